@@ -1,0 +1,211 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+using GallaRen;
+using GallaRen.Basics;
+using GallaRen.Config;
+using GallaRen.I18n;
+
+namespace LorroMex.Game
+{
+    /// <summary>
+    /// Settings stored under the fixed name "Bilderreihe", optionally per user.
+    /// </summary>
+    public class GameConfig : GallaRen.Config.CsGameConfig
+    {
+        private static string configName = "Bilderreihe";
+
+        public GameConfig(string userId)
+            : base(configName, userId)
+        {
+        }
+
+        public GameConfig()
+            : base(configName)
+        {
+        }
+
+        /// <summary>
+        /// Result details are shown unless the setting is turned off.
+        /// </summary>
+        private bool showResultDetails = true;
+        public bool ShowResultDetails
+        {
+            get { return showResultDetails; }
+            set { showResultDetails = value; }
+        }
+
+        /// <summary>
+        /// soll die Farbe für den Rand von Bildern dunkel gewählt werden (Schriftfarbe)
+        /// </summary>
+        public bool DarkBorder { get; set; }
+    }
+
+    public class GameConfigControl : CsGameConfigControl
+    {
+        private System.ComponentModel.IContainer components = null;
+        private GallaRen.Controls.CsLevelLimitControl levelLimitControl;
+        private System.Windows.Forms.ToolTip toolTip1;
+        private System.Windows.Forms.ColorDialog colorDialog1;
+        private GallaRen.Controls.CsHeaderLabel csHeaderLabel2;
+        private System.Windows.Forms.Panel panel2;
+        private System.Windows.Forms.CheckBox checkBoxShowResultDetails;
+        private GallaRen.Controls.FmBoolComboBox comboBoxDarkBorder;
+        private System.Windows.Forms.Label label1;
+
+        public GameConfigControl()
+            : base()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Konfigurationsdaten in Oberfläche anzeigen
+        /// </summary>
+        public override void ConfigToForm(CsGameDefinition gameDefinition, CsGameConfig config)
+        {
+            base.ConfigToForm(gameDefinition, config);
+
+            // The cast yields null for any other config type, and the next line then throws;
+            // callers must pass a GameConfig.
+            GameConfig gameConfig = config as GameConfig;
+            checkBoxShowResultDetails.Checked = gameConfig.ShowResultDetails;
+            comboBoxDarkBorder.SelectedBoolValue = gameConfig.DarkBorder;
+
+            // Runs after the base call, so the level limits shown use this game's full level list.
+            levelLimitControl.ConfigToControl(config, LevelParameter.GetAllLevel());
+        }
+
+
+        /// <summary>
+        /// "Config schreiben" (Daten aus Oberfläche Config übertragen)
+        /// </summary>
+        public override void FormToConfig(CsGameConfig config)
+        {
+            base.FormToConfig(config);
+
+            // Level limits are written before the game-specific values; both go into the same
+            // config object.
+            levelLimitControl.ControlToConfig(config);
+
+            GameConfig gameConfig = config as GameConfig;
+            gameConfig.ShowResultDetails = checkBoxShowResultDetails.Checked;
+
+            // True selects "schwarz" and false "hell", per the combo box's ItemTrueValue and
+            // ItemFalseValue.
+            gameConfig.DarkBorder = comboBoxDarkBorder.SelectedBoolValue;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.levelLimitControl = new GallaRen.Controls.CsLevelLimitControl();
+            this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
+            this.colorDialog1 = new System.Windows.Forms.ColorDialog();
+            this.csHeaderLabel2 = new GallaRen.Controls.CsHeaderLabel();
+            this.panel2 = new System.Windows.Forms.Panel();
+            this.checkBoxShowResultDetails = new System.Windows.Forms.CheckBox();
+            this.comboBoxDarkBorder = new GallaRen.Controls.FmBoolComboBox(this.components);
+            this.label1 = new System.Windows.Forms.Label();
+            this.panel2.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // levelLimitControl
+            // 
+            this.levelLimitControl.Dock = System.Windows.Forms.DockStyle.Top;
+            this.levelLimitControl.Font = new System.Drawing.Font("Microsoft Sans Serif", 12.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.levelLimitControl.Location = new System.Drawing.Point(0, 15);
+            this.levelLimitControl.Name = "levelLimitControl";
+            this.levelLimitControl.Size = new System.Drawing.Size(489, 148);
+            this.levelLimitControl.TabIndex = 1;
+            // 
+            // colorDialog1
+            // 
+            this.colorDialog1.AnyColor = true;
+            this.colorDialog1.FullOpen = true;
+            // 
+            // csHeaderLabel2
+            // 
+            this.csHeaderLabel2.Dock = System.Windows.Forms.DockStyle.Top;
+            this.csHeaderLabel2.Location = new System.Drawing.Point(0, 0);
+            this.csHeaderLabel2.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
+            this.csHeaderLabel2.Name = "csHeaderLabel2";
+            this.csHeaderLabel2.Size = new System.Drawing.Size(489, 24);
+            this.csHeaderLabel2.TabIndex = 0;
+            this.csHeaderLabel2.Text = "Sonstige Einstellungen";
+            this.csHeaderLabel2.TextAlign = System.Drawing.ContentAlignment.TopLeft;
+            // 
+            // panel2
+            // 
+            this.panel2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+                        | System.Windows.Forms.AnchorStyles.Right)));
+            this.panel2.Controls.Add(this.label1);
+            this.panel2.Controls.Add(this.comboBoxDarkBorder);
+            this.panel2.Controls.Add(this.checkBoxShowResultDetails);
+            this.panel2.Controls.Add(this.csHeaderLabel2);
+            this.panel2.Location = new System.Drawing.Point(0, 176);
+            this.panel2.Margin = new System.Windows.Forms.Padding(5);
+            this.panel2.Name = "panel2";
+            this.panel2.Size = new System.Drawing.Size(489, 116);
+            this.panel2.TabIndex = 3;
+            // 
+            // checkBoxShowResultDetails
+            // 
+            this.checkBoxShowResultDetails.AutoSize = true;
+            this.checkBoxShowResultDetails.Location = new System.Drawing.Point(27, 45);
+            this.checkBoxShowResultDetails.Name = "checkBoxShowResultDetails";
+            this.checkBoxShowResultDetails.Size = new System.Drawing.Size(411, 24);
+            this.checkBoxShowResultDetails.TabIndex = 1;
+            this.checkBoxShowResultDetails.Text = "Detailinfos zum Ergebnis anzeigen (Lerndauer, ...)?";
+            this.checkBoxShowResultDetails.UseVisualStyleBackColor = true;
+            // 
+            // comboBoxDarkBorder
+            // 
+            this.comboBoxDarkBorder.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.comboBoxDarkBorder.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.comboBoxDarkBorder.FormattingEnabled = true;
+            this.comboBoxDarkBorder.ItemFalseValue = "hell";
+            this.comboBoxDarkBorder.Items.AddRange(new object[] {
+            "schwarz",
+            "hell"});
+            this.comboBoxDarkBorder.ItemTrueValue = "schwarz";
+            this.comboBoxDarkBorder.Location = new System.Drawing.Point(257, 79);
+            this.comboBoxDarkBorder.Name = "comboBoxDarkBorder";
+            this.comboBoxDarkBorder.SelectedBoolValue = false;
+            this.comboBoxDarkBorder.Size = new System.Drawing.Size(232, 28);
+            this.comboBoxDarkBorder.TabIndex = 2;
+            // 
+            // label1
+            // 
+            this.label1.AutoSize = true;
+            this.label1.Location = new System.Drawing.Point(23, 82);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(235, 20);
+            this.label1.TabIndex = 3;
+            this.label1.Text = "Die Farbe für den Bildrand ist ";
+            // 
+            // GameConfigControl
+            // 
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
+            this.Controls.Add(this.panel2);
+            this.Controls.Add(this.levelLimitControl);
+            this.Margin = new System.Windows.Forms.Padding(5);
+            this.Name = "GameConfigControl";
+            this.Padding = new System.Windows.Forms.Padding(0, 15, 0, 0);
+            this.Size = new System.Drawing.Size(489, 300);
+            this.panel2.ResumeLayout(false);
+            this.panel2.PerformLayout();
+            this.ResumeLayout(false);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace GallaRen.Game
+{
+    /// <summary>
+    /// Four movement directions.
+    /// </summary>
+    public enum EsDirection { Up, Down, Left, Right }
+}
