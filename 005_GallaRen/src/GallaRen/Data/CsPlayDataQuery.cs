@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using GallaRen.Config;
+using LorroMex.Helper;
+
+namespace GallaRen.Data
+{
+    /// <summary>
+    /// Lädt und speichert die Spielergebnisse eines Spiels (XML-Datei im Statistikverzeichnis
+    /// dieses Computers). Jede Datei wird einmal geladen; alle Aufrufer erhalten dieselbe
+    /// Sammlung, und AddResult ergänzt sie.
+    /// </summary>
+    public static class CsPlayDataQuery
+    {
+        private const String FileName = "Results.xml";
+        private static Dictionary<String, CsPlayDataCollectionBase> loaded = new Dictionary<String, CsPlayDataCollectionBase>();
+
+        public static CsPlayDataCollectionBase GetResults(Int32 gameId)
+        {
+            return GetResults(CsGameDefinitionCollection.Find(gameId));
+        }
+
+        public static CsPlayDataCollectionBase GetResults(CsGameDefinition def)
+        {
+            String path = CsGameDefinitionPath.GetGameStatisticFilePath(def, FileName);
+            CsPlayDataCollectionBase results;
+            if (!loaded.TryGetValue(path, out results))
+            {
+                results = new CsPlayDataCollectionBase();
+                if (File.Exists(path))
+                {
+                    CsPlayDataBase[] data = (CsPlayDataBase[])FmXmlSerializer.Deserialize(path, typeof(CsPlayDataBase[]));
+                    if (data != null)
+                        results.AddRange(data);
+                }
+                loaded[path] = results;
+            }
+            return results;
+        }
+
+        /// <summary>
+        /// Hängt ein Ergebnis an und speichert alle Ergebnisse des Spiels.
+        /// </summary>
+        public static Boolean AddResult(CsGameDefinition def, CsPlayDataBase data)
+        {
+            CsPlayDataCollectionBase results = GetResults(def);
+            results.Add(data);
+            return Save(def, results);
+        }
+
+        public static Boolean Save(CsGameDefinition def, CsPlayDataCollectionBase results)
+        {
+            String path = CsGameDefinitionPath.GetGameStatisticFilePath(def, FileName);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            return FmXmlSerializer.Serialize(path, results.ToArray(typeof(CsPlayDataBase)));
+        }
+
+        /// <summary>
+        /// userId null = alle Anwender, variationId -1 = alle Variationen
+        /// </summary>
+        public static Int32 GetNumPlayed(Int32 gameId, String userId, Int32 variationId)
+        {
+            return GetResults(gameId).GetNumEntries(userId, variationId);
+        }
+
+        /// <summary>
+        /// Wurde das Spiel vor heute noch nie gespielt?
+        /// </summary>
+        public static Boolean IstErsterTrainingstag(String userId, Int32 gameId, Int32 variationId)
+        {
+            CsPlayDataBase first = GetResults(gameId).GetFirstPlayData(userId, variationId);
+            return first == null || first.Date.Date >= DateTime.Today;
+        }
+
+        public static Boolean HatTrainiert(Int32 gameId, String userId, Int32 variationId, DateTime since)
+        {
+            return GetResults(gameId).GetNumEntries(userId, variationId, since) > 0;
+        }
+
+        public static Boolean HatErfolgreichTrainiert(Int32 gameId, String userId, Int32 variationId, DateTime since)
+        {
+            return GetResults(gameId).GetNumEntries(userId, variationId, since, true, -1) > 0;
+        }
+    }
+}
