@@ -20,7 +20,7 @@ namespace LorroMex
                 else
                     version += "??";
 
-                if (GallaRen.FmLicenseManager.ProfessionalVersion)
+                if (GallaRen.Config.FmLicenseMode.IsProVersion)
                     version += " - Pro";
                 else
                     version += " - Home";

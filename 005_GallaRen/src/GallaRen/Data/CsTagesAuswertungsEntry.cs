@@ -34,6 +34,10 @@ namespace GallaRen.Data
             set { trainingsdauer = value; }
         }
 
+        public CsTagesAuswertungsEntry()
+        {
+        }
+
         public CsTagesAuswertungsEntry(DateTime EntryDate)
         {
             this.Date = EntryDate;

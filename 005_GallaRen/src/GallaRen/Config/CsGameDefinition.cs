@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Xml.Serialization;
+
+namespace GallaRen.Config
+{
+	/// <summary>
+	/// Die Definition einer Übung (Datei *.fmdef): Name, Ordner der Übungsdaten, Übungs-DLL und
+	/// die Klasse des Spiels darin.
+	/// </summary>
+	[Serializable]
+	public class CsGameDefinition
+	{
+		public int Id { get; set; }
+		public string DisplayName { get; set; }
+		public string FileSystemBaseName { get; set; }
+		public string AssemblyName { get; set; }
+		public string GameClassName { get; set; }
+		public bool HasConfiguration { get; set; }
+		public bool HasVariations { get; set; }
+		public bool MayAllVariationsBeShownTogether { get; set; }
+		public bool ShowStatistic { get; set; } = true;
+		public List<CsGameVariation> Variations { get; set; } = new List<CsGameVariation>();
+		public List<EsKognitiveLeistungen> KognitiveLeistungen { get; set; } = new List<EsKognitiveLeistungen>();
+
+		[XmlIgnore]
+		public Assembly LoadedAssembly { get; set; }
+
+		/// <summary>
+		/// Erzeugt die GameConfig der Übungs-DLL (im Namensraum der Spielklasse) für den Anwender.
+		/// </summary>
+		public CsGameConfig CreateGameConfigObject(string userId)
+		{
+			string nameSpace = GameClassName.Substring(0, GameClassName.LastIndexOf('.'));
+			Type type = CsGameDefinitionIO.LoadGameAssembly(this).GetType(nameSpace + ".GameConfig", true);
+			return (CsGameConfig)Activator.CreateInstance(type, userId);
+		}
+
+		public override string ToString()
+		{
+			return DisplayName;
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace LorroMex.Helper
+{
+	public static class DateTimeExtensions
+	{
+		public static string ToShortDateShortTimeString(this DateTime date)
+		{
+			return date.ToShortDateString() + " " + date.ToShortTimeString();
+		}
+
+		/// <summary>
+		/// Sortierbar und ohne ':' , damit der Text in Dateinamen stehen kann.
+		/// </summary>
+		public static string ToSortableDateTimeString(this DateTime date)
+		{
+			return date.ToString("yyyy-MM-dd_HH-mm-ss");
+		}
+	}
+}

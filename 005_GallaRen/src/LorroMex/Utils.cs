@@ -1,0 +1,4 @@
+// Der Namensraum LorroMex.Utils wird von den Versionsklassen eingebunden.
+namespace LorroMex.Utils
+{
+}

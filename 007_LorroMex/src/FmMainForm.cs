@@ -1,0 +1,67 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using GallaRen.Config;
+using GallaRen.Data;
+using GallaRen.Interfaces;
+using LorroMex.Helper;
+
+namespace LorroMex
+{
+	/// <summary>
+	/// Das Hauptfenster: die Startknöpfe der Übungen, der aktuelle Anwender und die Version.
+	/// </summary>
+	public class FmMainForm : Form
+	{
+		private readonly Label labelUser = new Label { Dock = DockStyle.Top, Height = 30, Font = new Font(FontFamily.GenericSansSerif, 12f), Padding = new Padding(10, 5, 0, 0) };
+		private readonly Label labelVersion = new Label { Dock = DockStyle.Bottom, Height = 22, Padding = new Padding(10, 0, 0, 0) };
+
+		public IFmAllGameButtonsContainer GameButtons { get; private set; }
+
+		public FmMainForm()
+		{
+			Text = "LorroMex";
+			Size = new Size(820, 560);
+			StartPosition = FormStartPosition.CenterScreen;
+			var panel = new FmGameButtonsPanel { Dock = DockStyle.Fill };
+			GameButtons = panel;
+			Controls.Add(panel);
+			Controls.Add(labelUser);
+			Controls.Add(labelVersion);
+			GameButtons.GameStarted += GameButtons_GameStarted;
+			GameButtons.PopulateGameContainer(CsGameDefinitionCollection.All, null);
+			ShowUser();
+			VersionText.Get(labelVersion);
+		}
+
+		public void ShowUser()
+		{
+			labelUser.Text = "Anwender: " + FmGlobalUsers.CurrentUser?.Name;
+		}
+
+		private void GameButtons_GameStarted(CsGameDefinition gameDefinition)
+		{
+			string error = RunGame(gameDefinition);
+			if (error != null)
+				MessageBox.Show(this, error, gameDefinition.DisplayName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			GameButtons.UpdateButtonStatus();
+		}
+
+		/// <summary>
+		/// Lädt die Übungs-DLL, erzeugt das Spiel und startet es; gibt bei einem Fehler die
+		/// Meldung zurück, sonst null.
+		/// </summary>
+		public string RunGame(CsGameDefinition def)
+		{
+			try {
+				Type type = CsGameDefinitionIO.LoadGameAssembly(def).GetType(def.GameClassName, true);
+				var game = (IGame)Activator.CreateInstance(type, def);
+				game.Run();
+				return null;
+			} catch (Exception ex) {
+				FmExceptionHandling.LogException(ex, "Kann die Übung " + def.DisplayName + " nicht starten");
+				return (ex.InnerException ?? ex).Message;
+			}
+		}
+	}
+}

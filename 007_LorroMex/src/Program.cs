@@ -1,0 +1,37 @@
+using System;
+using System.Windows.Forms;
+using GallaRen;
+using GallaRen.Config;
+using GallaRen.Controls;
+using GallaRen.Data;
+using LorroMex.Helper;
+
+namespace LorroMex
+{
+	public static class Program
+	{
+		/// <summary>
+		/// Richtet Pfade, Konfiguration, Anwender und Übungsdefinitionen ein und zeigt das
+		/// Hauptfenster.
+		/// </summary>
+		[STAThread]
+		static void Main()
+		{
+			Application.EnableVisualStyles();
+			Application.SetCompatibleTextRenderingDefault(false);
+			Init();
+			Application.Run(new FmMainForm());
+		}
+
+		public static void Init()
+		{
+			FmLogging.LogfilePath = System.IO.Path.Combine(FmInstPath.LogfileDir, "LorroMex.log");
+			FmGuiPath.Init(FmGamePath.SystemGuiPath);
+			CsApplicationConfig.Load();
+			CsApplicationDataIO.Load();
+			var defs = CsGameDefinitionIO.GetAllGameDefinitions();
+			defs.Sort((a, b) => a.Id.CompareTo(b.Id));
+			CsGameDefinitionCollection.Fill(defs);
+		}
+	}
+}
