@@ -46,10 +46,10 @@ namespace LorroMex.Game
             {
                 // Any shape other than ThreeD and Flat uses the shapes folder.
                 if (MyConfig.SelectedShape == GameConfig.DiceShapes.ThreeD)
-                    return Path.Combine(CsGameDefinitionPath.GetSystemGameDataPath(GameDef), "Wuerfel\\3d");
+                    return Path.Combine(CsGameDefinitionPath.GetSystemGameDataPath(GameDef), "Wuerfel", "3d");
                 else if (MyConfig.SelectedShape == GameConfig.DiceShapes.Flat)
-                    return Path.Combine(CsGameDefinitionPath.GetSystemGameDataPath(GameDef), "Wuerfel\\flach");
-                return Path.Combine(CsGameDefinitionPath.GetSystemGameDataPath(GameDef), "Wuerfel\\Formen");
+                    return Path.Combine(CsGameDefinitionPath.GetSystemGameDataPath(GameDef), "Wuerfel", "flach");
+                return Path.Combine(CsGameDefinitionPath.GetSystemGameDataPath(GameDef), "Wuerfel", "Formen");
             }
         }
         public string RuleImageDirectory
@@ -59,8 +59,8 @@ namespace LorroMex.Game
                 // Only geometric shapes have their own rule images; dice of both kinds share one
                 // folder.
                 if (MyConfig.SelectedShape == GameConfig.DiceShapes.GeometricShape)
-                    return Path.Combine(CsGameDefinitionPath.GetSystemGameDataPath(GameDef), "Wuerfel\\RulesFormen");
-                else return Path.Combine(CsGameDefinitionPath.GetSystemGameDataPath(GameDef), "Wuerfel\\Rules");
+                    return Path.Combine(CsGameDefinitionPath.GetSystemGameDataPath(GameDef), "Wuerfel", "RulesFormen");
+                else return Path.Combine(CsGameDefinitionPath.GetSystemGameDataPath(GameDef), "Wuerfel", "Rules");
             }
         }
 

@@ -13,5 +13,6 @@ namespace GallaRen.Controls
         /// </summary>
         All = 0x00000000,
         Numeric = 0x00000001,
+        Numbers = Numeric,
     }
 }
