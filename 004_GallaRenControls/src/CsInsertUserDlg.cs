@@ -91,7 +91,9 @@ namespace GallaRen.Controls
         return false;
 
       CsInsertUserDlg dlg = new CsInsertUserDlg(userToChange);
+      dlg.PwdProtectionUnlocked = pwdProtectionUnlocked;
       DialogResult result = dlg.ShowDialog();
+      pwdProtectionUnlocked = dlg.PwdProtectionUnlocked;
       // A form shown with ShowDialog is not disposed on close, so it is disposed here.
       dlg.Dispose();
       return result == DialogResult.OK;

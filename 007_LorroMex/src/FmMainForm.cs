@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using GallaRen.Config;
+using GallaRen.Controls;
 using GallaRen.Data;
 using GallaRen.Interfaces;
 using LorroMex.Helper;
@@ -28,6 +29,9 @@ namespace LorroMex
 			Controls.Add(panel);
 			Controls.Add(labelUser);
 			Controls.Add(labelVersion);
+			var buttonUser = new Button { Name = "buttonUser", Text = "Anwender...", Dock = DockStyle.Right, Width = 120 };
+			buttonUser.Click += (sender, e) => ChangeUser();
+			labelUser.Controls.Add(buttonUser);
 			GameButtons.GameStarted += GameButtons_GameStarted;
 			GameButtons.PopulateGameContainer(CsGameDefinitionCollection.All, null);
 			ShowUser();
@@ -37,6 +41,16 @@ namespace LorroMex
 		public void ShowUser()
 		{
 			labelUser.Text = "Anwender: " + FmGlobalUsers.CurrentUser?.Name;
+		}
+
+		/// <summary>
+		/// Öffnet die Anwenderverwaltung und zeigt danach den aktuellen Anwender und seine Knöpfe.
+		/// </summary>
+		public void ChangeUser()
+		{
+			CsUserDlg.ShowUserDlg();
+			ShowUser();
+			GameButtons.UpdateButtonStatus();
 		}
 
 		private void GameButtons_GameStarted(CsGameDefinition gameDefinition)

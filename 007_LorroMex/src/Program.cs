@@ -20,6 +20,8 @@ namespace LorroMex
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
 			Init();
+			if (FmGlobalUsers.Users.NumUser > 1)
+				CsUserDlg.ShowUserDlg();
 			Application.Run(new FmMainForm());
 		}
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using GallaRen.JSON;
 
 namespace GallaRen.Data
 {
@@ -27,6 +28,11 @@ namespace GallaRen.Data
 		public bool AnwenderWillFeedbackBeiLevelwechsel { get; set; } = true;
 		public bool AnwenderWillFeedbackBeiPersönlicherBestleistung { get; set; } = true;
 		public bool VideoPlayed { get; set; }
+
+		/// <summary>
+		/// Die Video-Einstellungen als JSON (CsVideoSettingsTranslator).
+		/// </summary>
+		public CsJsonObject VideoSettings { get; set; }
 
 		[AutoCopy(false)]
 		public CsTagesprogramm Tagesprogramm { get; set; }

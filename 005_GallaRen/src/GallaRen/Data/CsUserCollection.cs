@@ -196,7 +196,7 @@ namespace GallaRen.Data
 
 		/// <summary>
 		/// Skips the given user itself, so a user keeping their own password does not count as a
-		/// duplicate. The comparison is case sensitive.
+		/// duplicate. The comparison ignores case, as FindUserByPassword does.
 		/// </summary>
 		public bool ExistsPassword(string password, CsUser currentUser)
 		{
@@ -205,7 +205,7 @@ namespace GallaRen.Data
 				if (user.Id == currentUser.Id)
 					continue;
 
-				if (password == user.Password)
+				if (string.Equals(password, user.Password, StringComparison.OrdinalIgnoreCase))
 					return true;
 			}
 			return false;

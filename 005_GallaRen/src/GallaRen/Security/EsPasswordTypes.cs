@@ -12,6 +12,7 @@ namespace GallaRen.Security
 	/// </summary>
 	[Flags]
 	public enum EsPasswordTypes { None = 0x00000000, Master = 0x00000001, User = 0x00000002, Superuser = 0x00000004, CurrentUser = 0x00000008,
+		DeleteUser = Master, // Anwender löschen: nur mit dem Admin- oder Superuser-Passwort
 		/// <summary>
 		/// Combined values add distinct bits, so Master + User equals 0x3 and All equals 0xF.
 		/// </summary>
