@@ -9,7 +9,7 @@ namespace LorroMex.Sound
   {
     static public bool TestRestriction(EsRestrictions Restriction)
     {
-      if (Restriction == EsRestrictions.KeineBeschraenkung)
+      if (Restriction == EsRestrictions.None)
         return true;
 
       DateTime now = DateTime.Now;
