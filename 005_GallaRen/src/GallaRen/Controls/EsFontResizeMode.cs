@@ -3,5 +3,5 @@ namespace GallaRen.Controls
     /// <summary>
     /// Whether fonts may shrink only, or also grow.
     /// </summary>
-    public enum EsFontResizeMode { None, ShrinkOnly, ShrinkAndGrow }
+    public enum EsFontResizeMode { None, ShrinkOnly, ShrinkAndGrow, Bounds }
 }

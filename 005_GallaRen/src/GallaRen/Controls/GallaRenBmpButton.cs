@@ -140,6 +140,20 @@ namespace GallaRen.Controls {
             }
         }
 
+        /// <summary>
+        /// Automatische Schriftgröße: None aus, ShrinkOnly nur verkleinern, sonst an den Textbereich anpassen
+        /// </summary>
+        [DefaultValue(EsFontResizeMode.None)]
+        public EsFontResizeMode FontResizeMode {
+            get { return fontResizeMode; }
+            set {
+                fontResizeMode = value;
+                AutoFontResizing = value != EsFontResizeMode.None;
+                ShouldFontGrow = value != EsFontResizeMode.ShrinkOnly;
+            }
+        }
+        EsFontResizeMode fontResizeMode;
+
 
         [DefaultValue(true)]
         public bool HighRenderQuality {

@@ -1,0 +1,4 @@
+// Namensraum der Protokollierung, den die Controls importieren; FmLogging selbst liegt in LorroMex.Helper.
+namespace LorroMex.Logging
+{
+}
