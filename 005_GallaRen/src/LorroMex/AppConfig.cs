@@ -1,18 +1,19 @@
 namespace LorroMex
 {
-  /// <summary>
-  /// Programmweite Namensbestandteile
-  /// </summary>
-  public static class AppConfig
-  {
-    /// <summary>
-    /// Generation des Programms, ersetzt den Platzhalter "#v" in Datei- und Schlüsselnamen
-    /// </summary>
-    const string Version = "3";
+	/// <summary>
+	/// Name und Generation des Programms für Datei- und Schlüsselnamen.
+	/// </summary>
+	public static class AppConfig
+	{
+		public const string AppKuerzel = "LorroMex";
+		public const string AppGeneration = "3";
 
-    public static string ReplaceAppName(string text)
-    {
-      return text.Replace("#v", Version);
-    }
-  }
+		/// <summary>
+		/// Ersetzt den Platzhalter #v durch die Programmgeneration.
+		/// </summary>
+		public static string ReplaceAppName(string text)
+		{
+			return text.Replace("#v", AppGeneration);
+		}
+	}
 }
