@@ -10,8 +10,16 @@ namespace GallaRen.Controls {
     public class CsFontResizer {
         readonly Control control;
         bool resizing;
+        bool isActive;
 
-        public bool IsActive { get; set; }
+        /// <summary>Automatisch anpassen? (Einschalten passt sofort an)</summary>
+        public bool IsActive {
+            get { return isActive; }
+            set {
+                isActive = value;
+                Resize(BaseFont, false, 0);
+            }
+        }
         public bool ShouldFontGrow { get; set; }
         public bool AllowWordBreak { get; set; }
         /// <summary>Rand vom Textbereich (in %)</summary>
