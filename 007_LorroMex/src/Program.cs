@@ -20,7 +20,11 @@ namespace LorroMex
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
 			Init();
+			string serverMessage = FmClientServerMode.Connect();
+			if (serverMessage != null)
+				MessageBox.Show(serverMessage, "Lizenzserver", MessageBoxButtons.OK, MessageBoxIcon.Information);
 			Application.Run(new FmMainForm());
+			FmClientServerMode.Disconnect();
 		}
 
 		public static void Init()

@@ -35,6 +35,7 @@ namespace GallaRen.Data
 		public int TagProgAnzahlÜbungen { get; set; } = 3;
 		public List<int> TagProgPflichtübungen { get; set; } = new List<int>();
 		public string ServerName { get; set; }
+		public int ServerPort { get; set; } = 50300;
 
 		public static CsApplicationConfig Load()
 		{

@@ -48,7 +48,9 @@ namespace GallaRen.Data
 		{
 			if (user == null || !FmGlobalUsers.Users.UserExists(user.Id))
 				return false;
+			FmClientServerMode.RegisterCurrentUser(false);
 			FmGlobalUsers.CurrentUser = user;
+			FmClientServerMode.RegisterCurrentUser(true);
 			FmGamePath.CreateCurrentUserDirectory();
 			return Save(CsApplicationData.Data);
 		}
