@@ -20,9 +20,13 @@ namespace LorroMex
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
 			Init();
+			string serverMessage = FmClientServerMode.Connect();
+			if (serverMessage != null)
+				MessageBox.Show(serverMessage, "Lizenzserver", MessageBoxButtons.OK, MessageBoxIcon.Information);
 			if (FmGlobalUsers.Users.NumUser > 1)
 				CsUserDlg.ShowUserDlg();
 			Application.Run(new FmMainForm());
+			FmClientServerMode.Disconnect();
 		}
 
 		public static void Init()
