@@ -122,6 +122,9 @@ namespace LorroMex.Tests
 			CsApplicationDataIO.ChangeUser(erika);
 			string folder = Path.Combine(FmGamePath.UserDataBasePath, erika.Id);
 			Assert.True(Directory.Exists(folder));
+			CsGameDefinition game = CsGameDefinitionCollection.Find(10);
+			CsPlayDataQuery.AddResult(game, new CsPlayDataBase(erika.Id));
+			CsPlayDataQuery.AddResult(game, new CsPlayDataBase("1"));
 
 			Dialogs.Answer(() => Assert.False(CsUserDlg.DeleteUser(erika, ref unlocked)), f => {
 				f.Type("textBoxPwd", "Rose");
@@ -135,6 +138,8 @@ namespace LorroMex.Tests
 			Assert.Null(FmGlobalUsers.GetUserObject(erika.Id));
 			Assert.True(FmGlobalUsers.CurrentUser.IsStandardUser);
 			Assert.False(Directory.Exists(folder));
+			Assert.Equal(0, CsPlayDataQuery.GetNumPlayed(10, erika.Id, -1));
+			Assert.Equal(1, CsPlayDataQuery.GetNumPlayed(10, null, -1));
 		}
 
 		[Fact]

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Controls;
+using GallaRen.Config;
 using GallaRen.Data;
 using GallaRen.Security;
 
@@ -97,7 +98,8 @@ namespace GallaRen.Controls
     }
 
     /// <summary>
-    /// Löscht einen Anwender (nicht den Standardanwender) nach Rückfrage mit seinem Ordner; ist
+    /// Löscht einen Anwender (nicht den Standardanwender) nach Rückfrage mit seinem Ordner und
+    /// seinen Ergebnissen (eine neue Anwender-Id erbt sie sonst, CsUser.CreateId); ist
     /// PwdDeleteUserProtection eingestellt, erst nach dem Passwort (EsPasswordTypes.DeleteUser).
     /// </summary>
     public static bool DeleteUser(CsUser user, ref Boolean pwdProtectionUnlocked)
@@ -117,6 +119,14 @@ namespace GallaRen.Controls
         CsApplicationDataIO.ChangeUser(FmGlobalUsers.Users.FirstUser);
       FmGlobalUsers.Users.RemoveUserFromUserlist(user.Id);
       FmGamePath.DeleteUserDirectory(user.Id);
+      foreach (CsGameDefinition def in CsGameDefinitionCollection.All)
+      {
+        CsPlayDataCollectionBase results = CsPlayDataQuery.GetResults(def);
+        int count = results.Count;
+        results.DeleteUser(user.Id);
+        if (results.Count != count)
+          CsPlayDataQuery.Save(def, results);
+      }
       return CsApplicationDataIO.Save(CsApplicationData.Data);
     }
   }
