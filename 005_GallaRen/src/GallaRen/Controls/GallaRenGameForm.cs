@@ -38,6 +38,9 @@ namespace GallaRen.Controls
 			levelSelection = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(10, 18), Width = 180 };
 			levelSelection.SelectedIndexChanged += LevelSelection_SelectedIndexChanged;
 			Footer.Controls.Add(levelSelection);
+			var buttonUser = new CsStdButton { Text = "Anwender", Location = new Point(200, 14), Size = new Size(100, 30) };
+			buttonUser.Click += (sender, e) => GameController.RequestUserChanging();
+			Footer.Controls.Add(buttonUser);
 			buttonTextHelp = new CsStdButton { Text = "Text", Size = new Size(60, 30) };
 			buttonTextHelp.Click += (sender, e) => GameController.RequestTextHelp();
 			buttonConfig = new CsStdButton { Text = "Einst.", Size = new Size(60, 30) };

@@ -150,8 +150,18 @@ namespace LorroMex.Helper
 				MessageBox.Show(GameView, "Zu dieser Übung gibt es keine Beschreibung.", GameDef.DisplayName);
 		}
 
+		/// <summary>
+		/// Öffnet die Anwenderauswahl; für einen neuen Anwender gelten seine Konfiguration und sein
+		/// Level, und die Übung erfährt den Wechsel.
+		/// </summary>
 		public virtual void RequestUserChanging()
 		{
+			if (!CsUserDlg.ShowUserDlg())
+				return;
+			Config = FmReadGameConfig.Run(GameDef, FmGlobalUsers.CurrentUserId);
+			InitGameLevel(null, true);
+			GameView.ShowLevels(null, CurrentLevelParameter);
+			OnUserChanged(FmGlobalUsers.CurrentUserId);
 		}
 
 		public virtual void RequestHighScoreView()
