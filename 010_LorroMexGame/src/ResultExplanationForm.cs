@@ -60,7 +60,7 @@ namespace LorroMex.Game
             Size text = label.PreferredSize;
             ClientSize = new Size(Math.Max(text.Width, 420) + 40, text.Height + 150);
             button.Location = new Point(ClientSize.Width - 189, ClientSize.Height - 67);
-            Text = "Auflösung";
+            HeaderText = "Auflösung";
         }
 
         protected override void Dispose(bool disposing)

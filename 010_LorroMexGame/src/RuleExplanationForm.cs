@@ -44,7 +44,7 @@ namespace LorroMex.Game
             AcceptButton = button;
             CancelButton = button;
             ClientSize = new Size(620, y + 79);
-            Text = "Zählregeln";
+            HeaderText = "Zählregeln";
         }
 
         protected override void Dispose(bool disposing)
