@@ -47,6 +47,8 @@ namespace LorroMex.Helper
 			GameDef = gameDefinition;
 			GameView = view;
 			view.GameController = this;
+			// Die Ansicht gleich anordnen, damit Footer schon im Konstruktor der Übung an seinem Platz ist
+			view.PerformLayout();
 			string speechFile = CsGameDefinitionPath.GetSpeechCollectionFile(gameDefinition);
 			if (File.Exists(speechFile))
 				view.SpeechCol = CsSpeechCollection.FromFile(speechFile);
