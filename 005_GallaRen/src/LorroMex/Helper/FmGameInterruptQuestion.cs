@@ -12,7 +12,7 @@ namespace LorroMex.Helper
 		public static bool Ask(DateTime start, int durationInSeconds)
 		{
 			int rest = Math.Max(0, durationInSeconds - (int)(DateTime.Now - start).TotalSeconds);
-			string text = string.Format("Die Übung läuft noch {0} Sekunden. Wollen Sie die Übung wirklich abbrechen?", rest);
+			string text = (durationInSeconds > 0 ? string.Format("Die Übung läuft noch {0} Sekunden. ", rest) : "") + "Wollen Sie die Übung wirklich abbrechen?";
 			return MessageBox.Show(text, "Übung abbrechen", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
 		}
 	}
