@@ -777,15 +777,15 @@ namespace LorroMex.Game
                 ti.LogError(this, "Sind Haushalt und Technik erlaubt, muss die komplette Liste zurückgegeben werden");
 
             selectionList = Filter(false, true);
-            if (selectionList.Items.Count != 3 || selectionList[0].Id != "1" && selectionList[1].Id != "2" && selectionList[2].Id != "3")
+            if (selectionList.Items.Count != 3 || selectionList[0].Id != "1" || selectionList[1].Id != "2" || selectionList[2].Id != "3")
                 ti.LogError(this, "Die mit Auschluss 'Technik' gefilterte Liste enthält die falschen Elemente");
 
             selectionList = Filter(true, false);
-            if (selectionList.Items.Count != 3 || selectionList[0].Id != "1" && selectionList[1].Id != "2" && selectionList[2].Id != "4")
+            if (selectionList.Items.Count != 3 || selectionList[0].Id != "1" || selectionList[1].Id != "2" || selectionList[2].Id != "4")
                 ti.LogError(this, "Die mit Auschluss 'Haushalt' gefilterte Liste enthält die falschen Elemente");
 
             selectionList = Filter(false, false);
-            if (selectionList.Items.Count != 2 || selectionList[0].Id != "1" && selectionList[2].Id != "2" )
+            if (selectionList.Items.Count != 2 || selectionList[0].Id != "1" || selectionList[1].Id != "2" )
                 ti.LogError(this, "Die mit Auschluss 'Haushalt UND Technik' gefilterte Liste enthält die falschen Elemente");
         }
 

@@ -59,7 +59,7 @@ namespace LorroMex.Game
                 taskSequence = originalSequence.GetRandom(numEntries);
                 SequenceValidator.Validate(taskSequence, originalSequence, out correctEntries);
             }
-            while (correctEntries == numEntries);
+            while (correctEntries == taskSequence.Count);
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace GallaRen.Config
 
 		public static string GetSpeechCollectionFile(CsGameDefinition def)
 		{
-			return Path.Combine(GetSystemGameDataPath(def), "Speech\\" + "SpeechCol" + CsSpeechCollection.FileExt);
+			return Path.Combine(GetSystemGameDataPath(def), "Speech", "SpeechCol" + CsSpeechCollection.FileExt);
 		}
 
 		private static string GetCommonGameConfigFile(CsGameDefinition def)
