@@ -2,7 +2,7 @@ extern alias Schrittfolge;
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.ExceptionServices;
+using System.Reflection;
 using System.Windows.Forms;
 using GallaRen.Config;
 using GallaRen.Controls;
@@ -19,28 +19,20 @@ namespace LorroMex.Tests
 		static CsGameDefinition Def { get { return CsGameDefinitionCollection.Find(9); } }
 
 		/// <summary>
-		/// Opens Schrittfolge from the main window; a timer runs the job on the shown view and closes it.
+		/// Opens Schrittfolge from the main window and runs the job on the shown view, then closes it;
+		/// dialogs answers the modal dialogs the job opens.
 		/// </summary>
-		static void Play(Action<GameController> job, bool newData = true)
+		static void Play(Action<GameController> job, bool newData = true, params Action<Form>[] dialogs)
 		{
 			if (newData)
 				TestData.StartProgram();
-			ExceptionDispatchInfo error = null;
-			var timer = new Timer { Interval = 100 };
-			timer.Tick += (s, e) => {
-				var view = Application.OpenForms.OfType<GallaRenGameForm>().FirstOrDefault();
-				if (view == null || !view.Visible)
-					return;
-				timer.Stop();
-				try { job((GameController)view.GameController); } catch (Exception ex) { error = ExceptionDispatchInfo.Capture(ex); }
-				if (!view.IsDisposed)
-					view.Close();
-			};
-			timer.Start();
+			// Under the test host Application.ExecutablePath is not bin/: the referenced plug-in stands in for the loaded one.
+			Def.LoadedAssembly = typeof(GameController).Assembly;
 			using (var form = new FmMainForm())
-				Assert.Null(form.RunGame(Def));
-			timer.Dispose();
-			error?.Throw();
+				Dialogs.Answer(() => Assert.Null(form.RunGame(Def)), new Action<Form>[] { view => {
+					job((GameController)((GallaRenGameForm)view).GameController);
+					view.Close();
+				} }.Concat(dialogs).ToArray());
 		}
 
 		static Label[] Labels(GameController c, Func<Label, bool> which)
@@ -93,7 +85,7 @@ namespace LorroMex.Tests
 				Assert.Equal(EsGameState.AnzeigeEndergebnis, c.GameState);
 				Assert.False(c.Errors.IsEmpty);
 				Assert.Equal(c.Errors.Items.Select(e => e.ToString()), Marks(c).Select(l => l.Tag.ToString()));
-				Assert.Contains("sollte nicht vor", Marks(c)[0].Tag.ToString());
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Marks(c)[0], new object[] { EventArgs.Empty });
 				var stored = (CsPlayDataBase)CsPlayDataQuery.GetResults(9)[0];
 				Assert.Equal(c.Results.Points, stored[0]);
 				Assert.False(stored.Successful);
@@ -101,6 +93,9 @@ namespace LorroMex.Tests
 				Assert.True(SequenceValidator.Validate(c.Solution, c.Original, out n).IsEmpty);
 				c.RequestShowSolution();
 				Assert.Equal(c.Solution.Items.Select(e => e.Text), Steps(c).Select(l => l.Text));
+			}, true, hint => {
+				Assert.Contains("sollte nicht vor", string.Join("", hint.Controls.OfType<Label>().Select(l => l.Text)));
+				hint.Close();
 			});
 		}
 

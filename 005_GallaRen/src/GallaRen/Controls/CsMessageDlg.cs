@@ -12,6 +12,7 @@ namespace GallaRen.Controls
 		{
 			using (var dlg = new CsPopupDlg { HeaderText = title, ClientSize = new Size(360, 140) }) {
 				var label = new Label { Text = text, Dock = DockStyle.Fill, Padding = new Padding(10) };
+				dlg.Height += System.Math.Max(0, TextRenderer.MeasureText(text, label.Font, new Size(340, 0), TextFormatFlags.WordBreak).Height - 40);
 				dlg.Controls.Add(label);
 				label.BringToFront();
 				dlg.Controls.Add(new CsStdButton { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom });
