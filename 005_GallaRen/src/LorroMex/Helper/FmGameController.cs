@@ -103,10 +103,11 @@ namespace LorroMex.Helper
 			result.UserID = FmGlobalUsers.CurrentUserId;
 			if (level >= 0)
 				result.FloatLevel = level;
-			CsPlayDataQuery.AddResult(GameDef, result);
 			LastResult = result;
 			gameRunning = false;
+			// Das nächste Level zählt das neue Ergebnis selbst mit; deshalb wird es erst danach gespeichert.
 			InitGameLevel(result, false);
+			CsPlayDataQuery.AddResult(GameDef, result);
 			CsPlayState state = CsPlayStateQuery.FindOrCreateNewPlayState(GameDef.Id, FmGlobalUsers.CurrentUserId, GetVariationIdForLevelComputing());
 			state.NextLevel = CurrentLevelParameter.Level;
 			CsPlayStateQuery.Save(state);
