@@ -35,10 +35,10 @@ namespace GallaRen.Controls
 		public GallaRenGameForm()
 		{
 			Footer = new Panel { Dock = DockStyle.Bottom, Height = 60, BackColor = Color.Transparent };
-			levelSelection = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(10, 18), Width = 180 };
+			levelSelection = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(160, 18), Width = 180 };
 			levelSelection.SelectedIndexChanged += LevelSelection_SelectedIndexChanged;
 			Footer.Controls.Add(levelSelection);
-			var buttonUser = new CsStdButton { Text = "Anwender", Location = new Point(200, 14), Size = new Size(100, 30) };
+			var buttonUser = new CsStdButton { Text = "Anwender", Location = new Point(350, 14), Size = new Size(100, 30) };
 			buttonUser.Click += (sender, e) => GameController.RequestUserChanging();
 			Footer.Controls.Add(buttonUser);
 			buttonTextHelp = new CsStdButton { Text = "Text", Size = new Size(60, 30) };
