@@ -1,0 +1,96 @@
+extern alias Wuerfelmix;
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GallaRen.Config;
+using GallaRen.Controls;
+using GallaRen.Data;
+using LorroMex.Helper;
+using Wuerfelmix::LorroMex.Game;
+using Xunit;
+
+namespace LorroMex.Tests
+{
+	/// <summary>
+	/// Würfelmix played from the main window through the game framework (FmGameController,
+	/// GallaRenGameForm), the view's own buttons and the stored results.
+	/// </summary>
+	public class WuerfelmixTests
+	{
+		static CsGameDefinition Def { get { return CsGameDefinitionCollection.Find(10); } }
+
+		static void Play(Action<GameController, Form> job, params Action<Form>[] dialogs)
+		{
+			TestData.StartProgram();
+			// Under the test host Application.ExecutablePath is not bin/: the referenced plug-in stands in for the loaded one.
+			Def.LoadedAssembly = typeof(GameController).Assembly;
+			using (var form = new FmMainForm())
+				Dialogs.Answer(() => Assert.Null(form.RunGame(Def)), new Action<Form>[] { view => {
+					job((GameController)((GallaRenGameForm)view).GameController, view);
+					view.Close();
+				} }.Concat(dialogs).ToArray());
+		}
+
+		static Task CurrentTask(GameController c)
+		{
+			return (Task)typeof(GameController).GetField("task", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c);
+		}
+
+		static void Answer(Form view, int value)
+		{
+			view.Type("textBoxInput", value.ToString());
+			view.Press("buttonCheck");
+		}
+
+		[Fact]
+		public void TimedGameCountsAnswersAcrossLevelChangesAndStoresResultAndNextLevel()
+		{
+			Play((c, view) => {
+				int startLevel = c.CurrentLevelParameter.Level;
+				view.Press("buttonStart");
+				for (int i = 0; i < 6; i++)
+					Answer(view, CurrentTask(c).Result);
+				// Right answers raise the level during the game; the game goes on with its results.
+				Assert.True(c.CurrentLevelParameter.Level > startLevel);
+				typeof(GameController).GetMethod("RequestGameTimeOver", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, null);
+
+				CsPlayDataBase result = CsPlayDataQuery.GetResults(10).Cast<CsPlayDataBase>().Single();
+				Assert.Equal(6, (int)result[2]);
+				Assert.Equal(0, (int)result[1]);
+				Assert.Equal(FmGlobalUsers.CurrentUserId, result.UserID);
+				Assert.Equal(c.CurrentLevelParameter.Level, CsPlayStateQuery.FindOrCreateNewPlayState(10, FmGlobalUsers.CurrentUserId, 0).NextLevel);
+			});
+		}
+
+		[Fact]
+		public void WrongAnswerExplainsTheSolutionAndANewTaskFollows()
+		{
+			string explanation = null;
+			Play((c, view) => {
+				view.Press("buttonStart");
+				int solution = CurrentTask(c).Result;
+				var dice = CurrentTask(c).Wuerlfelliste;
+				Answer(view, solution + 1);
+				Assert.Contains("Richtig ist: " + solution, explanation);
+				Assert.NotSame(dice, CurrentTask(c).Wuerlfelliste);
+			}, dlg => { explanation = string.Join(" ", All(dlg).Select(x => x.Text)); dlg.Close(); });
+		}
+
+		static System.Collections.Generic.IEnumerable<Control> All(Control control)
+		{
+			return new[] { control }.Concat(control.Controls.Cast<Control>().SelectMany(All));
+		}
+
+		[Fact]
+		public void ManualLevelChangeBuildsTheBoardAtTheChosenLevel()
+		{
+			Play((c, view) => {
+				var levels = (ComboBox)((GallaRenGameForm)view).LevelSelection;
+				levels.SelectedIndex = 40;
+				Assert.Equal(40, c.CurrentLevelParameter.Level);
+				Assert.Equal(((LevelParameter)c.CurrentLevelParameter).NumWuerfel, CurrentTask(c).NumWuerfel);
+			});
+		}
+	}
+}
