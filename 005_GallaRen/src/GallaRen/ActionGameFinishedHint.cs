@@ -1,7 +1,6 @@
 namespace GallaRen
 {
   using GallaRen.Game;
-  using GallaRen.Navigation.Dialogs;
 
   public abstract class ActionGameFinishedHint : ActionInGameHint
   {

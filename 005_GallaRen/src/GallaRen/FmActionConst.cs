@@ -4,7 +4,6 @@ namespace GallaRen
   using System.Resources;
   using Controls;
   using LorroMex.Helper;
-  using GuiDefinition;
 
   public class FmActionConst
   {

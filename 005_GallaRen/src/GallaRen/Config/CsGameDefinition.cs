@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Xml.Serialization;
+using GallaRen.Data;
 
 namespace GallaRen.Config
 {
@@ -22,6 +23,10 @@ namespace GallaRen.Config
 		public bool MayAllVariationsBeShownTogether { get; set; }
 		public bool ShowStatistic { get; set; } = true;
 		public List<CsGameVariation> Variations { get; set; } = new List<CsGameVariation>();
+		/// <summary>
+		/// Die Zahlenwerte der Ergebnisse in der Reihenfolge, in der die Übung sie speichert.
+		/// </summary>
+		public List<CsResultDescription> ResultsDescriptions { get; set; } = new List<CsResultDescription>();
 		public List<EsKognitiveLeistungen> KognitiveLeistungen { get; set; } = new List<EsKognitiveLeistungen>();
 
 		[XmlIgnore]

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using GallaRen.Data;
 using GallaRen.Game;
+using LorroMex;
 using LorroMex.Helper;
 using LorroMex.Sound;
 
@@ -14,10 +15,12 @@ namespace GallaRen.Controls
 	/// Einstellungen, gesprochene Hilfe und der Zeitgeber der automatischen Hilfe. Alle Wünsche
 	/// des Anwenders gehen an den GameController.
 	/// </summary>
-	public class GallaRenGameForm : Form
+	public class GallaRenGameForm : Form, IFmGameView
 	{
 		protected CsStdButton buttonTextHelp;
 		protected CsStdButton buttonConfig;
+		protected CsStdButton buttonHighscore;
+		protected CsStdButton buttonStatistic;
 		private readonly ComboBox levelSelection;
 		private bool settingLevels;
 
@@ -42,6 +45,12 @@ namespace GallaRen.Controls
 			buttonTextHelp.Click += (sender, e) => GameController.RequestTextHelp();
 			buttonConfig = new CsStdButton { Text = "Einst.", Size = new Size(60, 30) };
 			buttonConfig.Click += (sender, e) => GameController.RequestConfigView();
+			buttonHighscore = new CsStdButton { Text = "Bestenliste", Location = new Point(200, 15), Size = new Size(90, 30) };
+			buttonHighscore.Click += (sender, e) => GameController.RequestHighScoreView();
+			buttonStatistic = new CsStdButton { Text = "Statistik", Location = new Point(300, 15), Size = new Size(90, 30) };
+			buttonStatistic.Click += (sender, e) => GameController.RequestStatisticView();
+			Footer.Controls.Add(buttonHighscore);
+			Footer.Controls.Add(buttonStatistic);
 			Controls.Add(buttonTextHelp);
 			Controls.Add(buttonConfig);
 			Controls.Add(Footer);
@@ -78,6 +87,16 @@ namespace GallaRen.Controls
 			return true;
 		}
 
+		/// <summary>
+		/// Zeigt mit einer Sprechblase auf den Knopf der Statistik.
+		/// </summary>
+		public virtual void ShowStatistikButtonHint()
+		{
+			new ToolTip { IsBalloon = true, ToolTipTitle = "Statistik" }.Show(FmDuSieText.Get(
+				"Hier siehst du, wie sich deine Ergebnisse entwickeln.", "Hier sehen Sie, wie sich Ihre Ergebnisse entwickeln."),
+				buttonStatistic, buttonStatistic.Width / 2, -60, 8000);
+		}
+
 		public virtual void StopAllTimer(bool stopSound)
 		{
 			TimerHelp.Stop();
@@ -89,6 +108,7 @@ namespace GallaRen.Controls
 		protected override void OnShown(EventArgs e)
 		{
 			base.OnShown(e);
+			buttonStatistic.Visible = GameController.GameDef.ShowStatistic;
 			GameController.RequestShowGameForTheFirstTime();
 		}
 

@@ -14,6 +14,7 @@ namespace GallaRen.Data
     public static class CsPlayDataQuery
     {
         private const String FileName = "Results.xml";
+        private const String PlayTimeFileName = "PlayTime.xml";
         private static Dictionary<String, CsPlayDataCollectionBase> loaded = new Dictionary<String, CsPlayDataCollectionBase>();
 
         public static CsPlayDataCollectionBase GetResults(Int32 gameId)
@@ -23,19 +24,37 @@ namespace GallaRen.Data
 
         public static CsPlayDataCollectionBase GetResults(CsGameDefinition def)
         {
-            String path = CsGameDefinitionPath.GetGameStatisticFilePath(def, FileName);
-            CsPlayDataCollectionBase results;
-            if (!loaded.TryGetValue(path, out results))
+            return Load(def, FileName, new CsPlayDataCollectionBase());
+        }
+
+        /// <summary>
+        /// Die Spielzeiten (CsPlayTime) aller Anwender in dieser Übung.
+        /// </summary>
+        public static CsPlayTimeCollection GetPlayTimes(CsGameDefinition def)
+        {
+            return (CsPlayTimeCollection)Load(def, PlayTimeFileName, new CsPlayTimeCollection());
+        }
+
+        public static Boolean AddPlayTime(CsGameDefinition def, CsPlayTime time)
+        {
+            CsPlayTimeCollection times = GetPlayTimes(def);
+            times.Add(time);
+            return Save(def, times, PlayTimeFileName);
+        }
+
+        private static CsPlayDataCollectionBase Load(CsGameDefinition def, String fileName, CsPlayDataCollectionBase results)
+        {
+            String path = CsGameDefinitionPath.GetGameStatisticFilePath(def, fileName);
+            CsPlayDataCollectionBase loadedResults;
+            if (loaded.TryGetValue(path, out loadedResults))
+                return loadedResults;
+            if (File.Exists(path))
             {
-                results = new CsPlayDataCollectionBase();
-                if (File.Exists(path))
-                {
-                    CsPlayDataBase[] data = (CsPlayDataBase[])FmXmlSerializer.Deserialize(path, typeof(CsPlayDataBase[]));
-                    if (data != null)
-                        results.AddRange(data);
-                }
-                loaded[path] = results;
+                CsPlayDataBase[] data = (CsPlayDataBase[])FmXmlSerializer.Deserialize(path, typeof(CsPlayDataBase[]));
+                if (data != null)
+                    results.AddRange(data);
             }
+            loaded[path] = results;
             return results;
         }
 
@@ -51,7 +70,12 @@ namespace GallaRen.Data
 
         public static Boolean Save(CsGameDefinition def, CsPlayDataCollectionBase results)
         {
-            String path = CsGameDefinitionPath.GetGameStatisticFilePath(def, FileName);
+            return Save(def, results, FileName);
+        }
+
+        private static Boolean Save(CsGameDefinition def, CsPlayDataCollectionBase results, String fileName)
+        {
+            String path = CsGameDefinitionPath.GetGameStatisticFilePath(def, fileName);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             return FmXmlSerializer.Serialize(path, results.ToArray(typeof(CsPlayDataBase)));
         }

@@ -16,5 +16,18 @@ namespace LorroMex.Helper
 		{
 			return date.ToString("yyyy-MM-dd_HH-mm-ss");
 		}
+
+		/// <summary>
+		/// Liegt das Datum mindestens so viele Kalendertage zurück? (DateTime.MinValue: immer)
+		/// </summary>
+		public static bool IsAtLeastNumDaysOld(this DateTime date, int days)
+		{
+			return (DateTime.Today - date.Date).TotalDays >= days;
+		}
+
+		public static bool IsAtLeastNumHoursOld(this DateTime date, int hours)
+		{
+			return (DateTime.Now - date).TotalHours >= hours;
+		}
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
+using GallaRen;
 using GallaRen.Config;
 using GallaRen.Controls;
 using GallaRen.Data;
@@ -20,6 +21,7 @@ namespace LorroMex.Helper
 	public abstract class FmGameController<TView> : IGame, IGameController, IResultFeedback where TView : GallaRenGameForm
 	{
 		private bool gameRunning;
+		private DateTime gameStart;
 
 		public TView GameView { get; private set; }
 		public CsGameDefinition GameDef { get; set; }
@@ -81,11 +83,17 @@ namespace LorroMex.Helper
 		protected void GameStarted()
 		{
 			gameRunning = true;
+			gameStart = DateTime.Now;
 			GameView.StopAllTimer(false);
 		}
 
+		/// <summary>
+		/// Speichert die Spielzeit seit GameStarted für den aktuellen Anwender.
+		/// </summary>
 		protected void GameStopped()
 		{
+			if (gameRunning)
+				CsPlayDataQuery.AddPlayTime(GameDef, new CsPlayTime(FmGlobalUsers.CurrentUserId) { Duration = DateTime.Now - gameStart });
 			gameRunning = false;
 		}
 
@@ -105,11 +113,42 @@ namespace LorroMex.Helper
 				result.FloatLevel = level;
 			CsPlayDataQuery.AddResult(GameDef, result);
 			LastResult = result;
-			gameRunning = false;
+			GameStopped();
 			InitGameLevel(result, false);
 			CsPlayState state = CsPlayStateQuery.FindOrCreateNewPlayState(GameDef.Id, FmGlobalUsers.CurrentUserId, GetVariationIdForLevelComputing());
 			state.NextLevel = CurrentLevelParameter.Level;
 			CsPlayStateQuery.Save(state);
+			// Die Bestenliste zeigt sich, wenn das Ergebnis darauf steht und genug gespielt wurde.
+			int variation = GetVariationForHighscore(result);
+			CsPlayDataCollectionBase results = CsPlayDataQuery.GetResults(GameDef);
+			if (results.IsOnHighscoreList(result.UserID, result, variation, false) && results.EnoughEntriesToShowTheHighscoreList(result.UserID, variation, false))
+				ShowHighscore(result, false);
+			FmActionLog.Run(FmActionContext.GameFinished, GameDef.Id, new ActionStatistikButtonHint(GameView, this));
+		}
+
+		/// <summary>
+		/// Ohne Varianten zeigt die Bestenliste alle Ergebnisse der Übung.
+		/// </summary>
+		private int GetVariationForHighscore(CsPlayDataBase result)
+		{
+			if (!GameDef.HasVariations)
+				return CsGameVariation.AllVariationsId;
+			return CsGameVariationList.GetForHighscore(GameDef, result != null ? result.Variation : GetVariationIdForLevelComputing());
+		}
+
+		/// <summary>
+		/// Zeigt die Bestenliste mit dem markierten Ergebnis; ein Klick auf den Knopf zählt für den
+		/// Hinweis auf die Varianten.
+		/// </summary>
+		private void ShowHighscore(CsPlayDataBase current, bool openedByUser)
+		{
+			using (CsHighscoreDlg dlg = new CsHighscoreDlg(GameDef, current, GetVariationForHighscore(current))) {
+				ActionHighscoreVariationHint hint = new ActionHighscoreVariationHint(dlg, GameDef);
+				if (openedByUser)
+					FmActionLog.AddRelatedUserAction(hint, GameDef.Id);
+				dlg.Shown += (sender, e) => FmActionLog.Run(openedByUser ? FmActionContext.Undefined : FmActionContext.GameFinished, GameDef.Id, hint);
+				dlg.ShowDialog(GameView);
+			}
 		}
 
 		public virtual void RequestEndButtonClicked()
@@ -130,7 +169,7 @@ namespace LorroMex.Helper
 
 		public void RequestGameViewClosed()
 		{
-			gameRunning = false;
+			GameStopped();
 		}
 
 		public void RequestTimeLimitCancelCheck()
@@ -156,10 +195,17 @@ namespace LorroMex.Helper
 
 		public virtual void RequestHighScoreView()
 		{
+			ShowHighscore(LastResult, true);
 		}
 
+		/// <summary>
+		/// Zeigt die Statistik; der Klick zählt für den Hinweis auf den Knopf.
+		/// </summary>
 		public virtual void RequestStatisticView()
 		{
+			FmActionLog.AddRelatedUserAction(new ActionStatistikButtonHint(GameView, this), GameDef.Id);
+			using (CsStatisticDlg dlg = new CsStatisticDlg(GameDef, FmGlobalUsers.CurrentUserId))
+				dlg.ShowDialog(GameView);
 		}
 
 		public virtual void RequestSendStatistic()
