@@ -41,13 +41,16 @@ namespace GallaRen.Controls
 			levelSelection = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(10, 18), Width = 180 };
 			levelSelection.SelectedIndexChanged += LevelSelection_SelectedIndexChanged;
 			Footer.Controls.Add(levelSelection);
+			var buttonUser = new CsStdButton { Text = "Anwender", Location = new Point(200, 14), Size = new Size(100, 30) };
+			buttonUser.Click += (sender, e) => GameController.RequestUserChanging();
+			Footer.Controls.Add(buttonUser);
 			buttonTextHelp = new CsStdButton { Text = "Text", Size = new Size(60, 30) };
 			buttonTextHelp.Click += (sender, e) => GameController.RequestTextHelp();
 			buttonConfig = new CsStdButton { Text = "Einst.", Size = new Size(60, 30) };
 			buttonConfig.Click += (sender, e) => GameController.RequestConfigView();
-			buttonHighscore = new CsStdButton { Text = "Bestenliste", Location = new Point(200, 15), Size = new Size(90, 30) };
+			buttonHighscore = new CsStdButton { Text = "Bestenliste", Location = new Point(310, 14), Size = new Size(90, 30) };
 			buttonHighscore.Click += (sender, e) => GameController.RequestHighScoreView();
-			buttonStatistic = new CsStdButton { Text = "Statistik", Location = new Point(300, 15), Size = new Size(90, 30) };
+			buttonStatistic = new CsStdButton { Text = "Statistik", Location = new Point(410, 14), Size = new Size(90, 30) };
 			buttonStatistic.Click += (sender, e) => GameController.RequestStatisticView();
 			Footer.Controls.Add(buttonHighscore);
 			Footer.Controls.Add(buttonStatistic);
