@@ -102,6 +102,19 @@ namespace LorroMex.Tests
 		}
 
 		[Fact]
+		public void HighscoreShowsTheVariationHintAfterTheThirdClick()
+		{
+			CsGameDefinition def = StartWithTestGame();
+			def.HasVariations = true;
+			def.Variations.Add(new CsGameVariation { Id = 0, Name = "Würfel" });
+			var dialogs = RunGame(def, game => {
+				for (int i = 0; i < 4; i++)
+					game.GameView.ButtonHighscore.PerformClick();
+			});
+			Assert.Equal(new[] { false, false, true, false }, dialogs.Cast<CsHighscoreDlg>().Select(d => d.HintLabel.Text.Contains("'Würfel'")));
+		}
+
+		[Fact]
 		public void StatisticsGroupByDayWeekAndMonthAndShowThePlayTime()
 		{
 			CsGameDefinition def = StartWithTestGame();

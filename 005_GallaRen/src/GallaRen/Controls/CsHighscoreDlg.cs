@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Windows.Forms;
 using GallaRen.Config;
@@ -49,6 +50,13 @@ namespace GallaRen.Controls
 			Controls.Add(HintLabel);
 			Controls.Add(new CsStdButton { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom, Height = 30 });
 			List.BringToFront();
+		}
+
+		protected override void OnShown(EventArgs e)
+		{
+			base.OnShown(e);
+			if (CurrentIndex >= 0)
+				List.EnsureVisible(CurrentIndex);
 		}
 
 		/// <summary>

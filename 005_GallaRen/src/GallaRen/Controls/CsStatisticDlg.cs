@@ -39,6 +39,7 @@ namespace GallaRen.Controls
 			Variation.SelectedIndex = 0;
 			Variation.Visible = gameDef.HasVariations;
 			Controls.AddRange(new Control[] { top, List, Summary, new CsStdButton { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom, Height = 30 } });
+			top.BringToFront();
 			List.BringToFront();
 			Mode.SelectedIndexChanged += (sender, e) => Fill();
 			Variation.SelectedIndexChanged += (sender, e) => Fill();
@@ -75,7 +76,7 @@ namespace GallaRen.Controls
 				List.Columns.Add("Erfolgreich", 70);
 			} else {
 				List.Columns.Add("Übungen", 60);
-				List.Columns.Add("Übungszeit", 70);
+				List.Columns.Add("Übungszeit", 80);
 			}
 			foreach (CsResultDescription desc in gameDef.ResultsDescriptions)
 				List.Columns.Add(desc.Name, 90);
