@@ -49,6 +49,8 @@ namespace LorroMex.Helper
 			GameDef = gameDefinition;
 			GameView = view;
 			view.GameController = this;
+			// Die Ansicht gleich anordnen, damit Footer schon im Konstruktor der Übung an seinem Platz ist
+			view.PerformLayout();
 			string speechFile = CsGameDefinitionPath.GetSpeechCollectionFile(gameDefinition);
 			if (File.Exists(speechFile))
 				view.SpeechCol = CsSpeechCollection.FromFile(speechFile);
@@ -111,10 +113,11 @@ namespace LorroMex.Helper
 			result.UserID = FmGlobalUsers.CurrentUserId;
 			if (level >= 0)
 				result.FloatLevel = level;
-			CsPlayDataQuery.AddResult(GameDef, result);
 			LastResult = result;
 			GameStopped();
+			// Das nächste Level zählt das neue Ergebnis selbst mit; deshalb wird es erst danach gespeichert.
 			InitGameLevel(result, false);
+			CsPlayDataQuery.AddResult(GameDef, result);
 			CsPlayState state = CsPlayStateQuery.FindOrCreateNewPlayState(GameDef.Id, FmGlobalUsers.CurrentUserId, GetVariationIdForLevelComputing());
 			state.NextLevel = CurrentLevelParameter.Level;
 			CsPlayStateQuery.Save(state);
