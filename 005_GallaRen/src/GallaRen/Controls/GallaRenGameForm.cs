@@ -48,9 +48,9 @@ namespace GallaRen.Controls
 			buttonTextHelp.Click += (sender, e) => GameController.RequestTextHelp();
 			buttonConfig = new CsStdButton { Text = "Einst.", Size = new Size(60, 30) };
 			buttonConfig.Click += (sender, e) => GameController.RequestConfigView();
-			buttonHighscore = new CsStdButton { Text = "Bestenliste", Location = new Point(310, 14), Size = new Size(90, 30) };
+			buttonHighscore = new CsStdButton { Text = "Bestenliste", Location = new Point(460, 14), Size = new Size(90, 30) };
 			buttonHighscore.Click += (sender, e) => GameController.RequestHighScoreView();
-			buttonStatistic = new CsStdButton { Text = "Statistik", Location = new Point(410, 14), Size = new Size(90, 30) };
+			buttonStatistic = new CsStdButton { Text = "Statistik", Location = new Point(560, 14), Size = new Size(90, 30) };
 			buttonStatistic.Click += (sender, e) => GameController.RequestStatisticView();
 			Footer.Controls.Add(buttonHighscore);
 			Footer.Controls.Add(buttonStatistic);
