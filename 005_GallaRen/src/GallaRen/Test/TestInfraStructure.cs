@@ -32,16 +32,16 @@ namespace GallaRen.Test {
             }
             errorsByName[test] = false;
             // Falls ein untergeordenter Test die Flags nicht gezürückgesetzt hat
-            int l = level;
+            int l = level + 1;
             while (errorsByLevel.ContainsKey(l)) {
-                errorsByLevel.Remove(l);
+                errorsByLevel.Remove(l++);
             }
 
             try {
                 LogTestHeader(test, "Start: {0}", test.TestName);
                 test.PrepareTest(this);
                 test.RunTest(this);
-                // sofern im letzten Unter-Test ein Fehler getan wurde oder in diesem selbst
+                // sofern in einem Unter-Test ein Fehler getan wurde oder in diesem selbst
                 if (errorsByName[test] || (errorsByLevel.ContainsKey(level + 1) 
                         && errorsByLevel[level + 1])) {
                     LogError(test, "Test GESCHEITERT: {0}", test.TestName);
@@ -132,12 +132,12 @@ namespace GallaRen.Test {
             errorOccured = true;
             errorsByLevel[level] = true;
             errorsByName[test] = true;
+            string statusMessage = string.Format(format, values);
             if (LogErrorEvent != null) {
-                string statusMessage = string.Format(format, values);
                 LogErrorEvent(statusMessage, level + 1);
-                // Änderungen sofort in die Logdatei (es muss nicht geflusht werden)
-                FmLogging.Write(statusMessage);
             }
+            // Änderungen sofort in die Logdatei (es muss nicht geflusht werden)
+            FmLogging.Write(statusMessage);
         }
 
         /// <summary>
@@ -203,10 +203,8 @@ namespace GallaRen.Test {
         /// wurde.
         /// </summary>
         public void RemoveTestUser() {
-            // Deletes the directory of whatever user is current at that point, normally the test
-            // user.
-            FmGamePath.DeleteUserDirectory(FmGlobalUsers.CurrentUserId);
             if (savedCurrentUser != null) {
+                FmGamePath.DeleteUserDirectory(FmGlobalUsers.CurrentUserId);
                 FmGlobalUsers.CurrentUser = savedCurrentUser;
             }
             savedCurrentUser = null;

@@ -1,0 +1,4 @@
+// Der Namensraum GallaRen.Data.SharedAssets wird von TestObjectCopier eingebunden.
+namespace GallaRen.Data.SharedAssets
+{
+}
