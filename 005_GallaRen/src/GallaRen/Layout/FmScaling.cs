@@ -24,7 +24,7 @@ namespace GallaRen.Layout
 				return size;
 			}
 			factor = Math.Max(factor, 0);
-			return new Size((int)(size.Width * factor), (int)(size.Height * factor));
+			return new Size((int)Math.Round(size.Width * factor), (int)Math.Round(size.Height * factor));
 		}
 	}
 }

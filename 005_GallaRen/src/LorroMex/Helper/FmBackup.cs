@@ -74,15 +74,14 @@ namespace LorroMex.Helper
         {
             // Example: "data.mdb" on 2012-03-05 14:07 becomes "<dir>\data.mdb - 2012.03.05 -
             // 14.07".
-            return String.Format(
-                "{0}\\{1} - {2}.{3}.{4} - {5}.{6}",
-                    backupDir,
+            return Path.Combine(backupDir, String.Format(
+                "{0} - {1}.{2}.{3} - {4}.{5}",
                     Path.GetFileName(orgFilePath),
                     backupDate.Year,
                     backupDate.Month.ToString("d2"),
                     backupDate.Day.ToString("d2"),
                     backupDate.Hour.ToString("d2"),
-                    backupDate.Minute.ToString("d2"));
+                    backupDate.Minute.ToString("d2")));
         }
 
         private static string CreateBackupFileSearchPattern(string filePath)

@@ -13,7 +13,7 @@ namespace LorroMex.Helper
         private const string RtfFooter = "\\par }";
         private const string RtfBoldStart = "\\b ";
         private const string RtfBoldEnd = "\\b0 ";
-        private const string RtfNewline = "\\par";
+        private const string RtfNewline = "\\par ";
         private const string RtfDefaultColor = "\\cf1 ";
         private const string RtfDefaultBackColor = "\\highlight0 ";
         private const string RtfUnderlineStart = "\\ul ";

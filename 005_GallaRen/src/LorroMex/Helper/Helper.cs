@@ -184,6 +184,8 @@ namespace LorroMex.Helper
             // Reads the machine-level variable rather than the process one, so the answer reflects
             // the installed system, not the bitness of this process.
             string os = Environment.GetEnvironmentVariable("PROCESSOR_ARCHITECTURE", EnvironmentVariableTarget.Machine);
+            if (os == null)
+                return Environment.Is64BitOperatingSystem;
 
             // Any value not beginning with "x86" is reported as 64 bit.
             if (os.StartsWith("x86"))

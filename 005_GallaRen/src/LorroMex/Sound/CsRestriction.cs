@@ -80,7 +80,7 @@ namespace LorroMex.Sound
           if (now > CsCalendar.Herbstanfang && now < CsCalendar.Winteranfang) return true;
           break;
         case EsRestrictions.Jahreszeit_Winter:
-          if (now > CsCalendar.Winteranfang && now < CsCalendar.Fruehlingsanfang) return true;
+          if (now > CsCalendar.Winteranfang || now < CsCalendar.Fruehlingsanfang) return true;
           break;
         case EsRestrictions.Monat_Januar:
           if (now.Month == 1) return true;
