@@ -14,6 +14,7 @@ namespace LorroMex
 		public event GameStartedDelegate GameStarted;
 
 		private readonly List<Button> buttons = new List<Button>();
+		private static readonly Color[] stateColors = { SystemColors.Control, Color.LightGreen, Color.Khaki, Color.Orange };
 
 		public IEnumerable<Button> GameButtons
 		{
@@ -40,13 +41,32 @@ namespace LorroMex
 		}
 
 		/// <summary>
-		/// Gibt nur die Knöpfe frei, die das Tagesprogramm des Anwenders erlaubt.
+		/// Gibt nur die Knöpfe frei, die das laufende Tagesprogramm des Anwenders erlaubt, und färbt
+		/// seine Übungen nach ihrem Stand (MenuButtonState).
 		/// </summary>
 		public void UpdateButtonStatus()
 		{
-			CsTagesprogramm programm = FmGlobalUsers.CurrentUser?.Tagesprogramm;
-			foreach (Button button in buttons)
-				button.Enabled = programm == null || programm.ShouldGameButtonBeEnabled(((CsGameDefinition)button.Tag).Id);
+			CsTagesprogramm programm = CsTagesprogramm.TagesprogrammIsRunning ? FmGlobalUsers.CurrentUser.Tagesprogramm : null;
+			foreach (Button button in buttons) {
+				int id = ((CsGameDefinition)button.Tag).Id;
+				button.Enabled = programm == null || programm.ShouldGameButtonBeEnabled(id);
+				button.BackColor = stateColors[(int)GetButtonState(id)];
+			}
+		}
+
+		/// <summary>
+		/// Der Stand einer Übung im laufenden Tagesprogramm; mit TagProgForceSuccess ist eine nur
+		/// erfolglos gespielte Übung begonnen.
+		/// </summary>
+		public static MenuButtonState GetButtonState(int gameId)
+		{
+			CsUser user = FmGlobalUsers.CurrentUser;
+			if (!CsTagesprogramm.TagesprogrammIsRunning || !user.Tagesprogramm.IsSelected(gameId))
+				return MenuButtonState.Grundstellung;
+			if (!user.Tagesprogramm.HatÜbungAbsolviert(gameId, user.Id))
+				return MenuButtonState.Offen;
+			return !CsApplicationConfig.Data.TagProgForceSuccess || user.Tagesprogramm.HatÜbungErfolgreichAbsolviert(gameId, user.Id)
+				? MenuButtonState.Ok : MenuButtonState.Begonnen;
 		}
 
 		/// <summary>

@@ -17,6 +17,8 @@ namespace LorroMex
 		private readonly Label labelUser = new Label { Dock = DockStyle.Top, Height = 30, Font = new Font(FontFamily.GenericSansSerif, 12f), Padding = new Padding(10, 5, 0, 0) };
 		private readonly Label labelVersion = new Label { Dock = DockStyle.Bottom, Height = 22, Padding = new Padding(10, 0, 0, 0) };
 
+		private CsUser shownUser;
+
 		public IFmAllGameButtonsContainer GameButtons { get; private set; }
 
 		public FmMainForm()
@@ -33,14 +35,31 @@ namespace LorroMex
 			buttonUser.Click += (sender, e) => ChangeUser();
 			labelUser.Controls.Add(buttonUser);
 			GameButtons.GameStarted += GameButtons_GameStarted;
-			GameButtons.PopulateGameContainer(CsGameDefinitionCollection.All, null);
 			ShowUser();
+			GameButtons.PopulateGameContainer(CsGameDefinitionCollection.All, null);
 			VersionText.Get(labelVersion);
 		}
 
+		/// <summary>
+		/// Zeigt den aktuellen Anwender; ist es ein anderer als zuvor, startet sein Tagesprogramm,
+		/// wenn es so eingestellt ist.
+		/// </summary>
 		public void ShowUser()
 		{
-			labelUser.Text = "Anwender: " + FmGlobalUsers.CurrentUser?.Name;
+			CsUser user = FmGlobalUsers.CurrentUser;
+			if (user != shownUser)
+				user?.Tagesprogramm?.AutoActivateIfConfigured();
+			shownUser = user;
+			labelUser.Text = "Anwender: " + user?.Name;
+		}
+
+		/// <summary>
+		/// Nach einer Übung: ist das Tagesprogramm damit erfüllt, wird das vermerkt (true).
+		/// </summary>
+		public bool CheckTagesprogramm()
+		{
+			ShowUser();
+			return CsTagesprogramm.TagesprogrammIsRunning && shownUser.Tagesprogramm.CheckTagesprogrammErfüllt(shownUser);
 		}
 
 		/// <summary>
@@ -58,6 +77,8 @@ namespace LorroMex
 			string error = RunGame(gameDefinition);
 			if (error != null)
 				MessageBox.Show(this, error, gameDefinition.DisplayName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			if (CheckTagesprogramm())
+				CsMessageDlg.Show("Tagesprogramm", FmDuSieText.Get("Du hast dein", "Sie haben Ihr") + " Tagesprogramm für heute erfüllt.");
 			GameButtons.UpdateButtonStatus();
 		}
 

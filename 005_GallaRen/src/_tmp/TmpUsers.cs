@@ -1,11 +1,7 @@
-// TEMPORARY (until the real classes land from the daily-programme and online-account work):
+// TEMPORARY (until the real classes land from the online-account work):
 // only so that CsInsertUserDlg compiles; none of these is reached while SupportRenreVio is off.
 using GallaRen.Data;
 
-namespace GallaRen.Controls
-{
-	public static class CsTagesprogrammDlg { public static void ShowTagesprogrammDlg(CsUser user, ref bool pwdProtectionUnlocked) { } }
-}
 namespace RenreVio
 {
 	public class LocalAccount { public string UserId; public OnlineAccessMode AccessMode; }
