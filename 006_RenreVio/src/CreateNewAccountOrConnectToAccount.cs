@@ -101,7 +101,6 @@ namespace RenreVio
       {
         data.Account.EncodedPwd=CsPassword.Encode(data.Pwd);
       }
-      data.Account.EncodedPwd=CsPassword.Encode(data.Pwd);
       data.Account.FillFrom(acc);
       return true;
     }

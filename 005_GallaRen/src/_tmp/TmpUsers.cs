@@ -6,10 +6,3 @@ namespace GallaRen.Controls
 {
 	public static class CsTagesprogrammDlg { public static void ShowTagesprogrammDlg(CsUser user, ref bool pwdProtectionUnlocked) { } }
 }
-namespace RenreVio
-{
-	public class LocalAccount { public string UserId; public OnlineAccessMode AccessMode; }
-	public static class AccountTranslator { public static LocalAccount GetAccount(CsUser user) { return null; } }
-	public static class OnlineAccessModeExplanator { public static string ExplainShort(OnlineAccessMode mode) { return mode.ToString(); } }
-	public static class ShowAccountInfo { public static void Run(CsUser user) { } }
-}

@@ -31,6 +31,8 @@ namespace GallaRen.Data
 		public bool PlayButtonClick { get; set; } = true;
 		public bool CountdownClickActive { get; set; } = true;
 		public bool SupportRenreVio { get; set; }
+		/// <summary>Adresse des Servers des Online-Zugangs (RenreVio).</summary>
+		public string RenreVioUrl { get; set; } = "http://127.0.0.1:50380/";
 		public bool TagProgForceSuccess { get; set; }
 		public int TagProgAnzahlÜbungen { get; set; } = 3;
 		public List<int> TagProgPflichtübungen { get; set; } = new List<int>();

@@ -34,6 +34,12 @@ namespace GallaRen.Data
 		/// </summary>
 		public CsJsonObject VideoSettings { get; set; }
 
+		/// <summary>
+		/// Der Online-Zugang (RenreVio.AccountTranslator); null: keiner.
+		/// </summary>
+		[AutoCopy(false)]
+		public RenreVio.LocalAccount OnlineAccount { get; set; }
+
 		[AutoCopy(false)]
 		public CsTagesprogramm Tagesprogramm { get; set; }
 
