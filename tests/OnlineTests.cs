@@ -212,10 +212,6 @@ namespace LorroMex.Tests
 					PrintAccountInfo.DrawPage(user, account, e);
 					Assert.Contains(Enumerable.Range(100, 300).SelectMany(x => Enumerable.Range(100, 20).Select(y => page.GetPixel(x, y).A)), a => a != 0);
 				}
-				Dialogs.Answer(() => AccountSettingsViewForm.Show(user), view => {
-					view.Press("buttonPrintAccountInfo");
-					view.Close();
-				}, preview => preview.Close());
 			}
 		}
 

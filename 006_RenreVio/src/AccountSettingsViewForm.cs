@@ -16,7 +16,7 @@ namespace RenreVio
     private static readonly string[] actionTexts=
     {
       "Verbindung lösen", "Gutschein einlösen", "Kennwort ändern", "E-Mail ändern", "Datenzugriff ändern",
-      "Kennwort hier vergessen", "Daten auf dem Server löschen", "Daten speichern", "Daten laden",
+      "Kennwort hier löschen", "Serverdaten löschen", "Daten speichern", "Daten laden",
       "Zugang löschen", "Zugangsdaten drucken", "Zugangsdaten mailen", "Kennwort zurücksetzen"
     };
     private readonly CsUser user;

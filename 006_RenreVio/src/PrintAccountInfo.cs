@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
-using GallaRen.Controls;
 using GallaRen.Data;
 
 namespace RenreVio
@@ -17,14 +16,7 @@ namespace RenreVio
       using (PrintPreviewDialog preview=new PrintPreviewDialog { Document=document })
       {
         document.PrintPage+=(sender, e) => DrawPage(user, account, e);
-        try
-        {
-          preview.ShowDialog();
-        }
-        catch (InvalidPrinterException ex)
-        {
-          CsMessageDlg.Show("Drucken", ex.Message);
-        }
+        preview.ShowDialog();
       }
     }
 

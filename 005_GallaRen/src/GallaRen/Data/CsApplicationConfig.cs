@@ -41,8 +41,7 @@ namespace GallaRen.Data
 
 		public static CsApplicationConfig Load()
 		{
-			if (File.Exists(FilePath))
-				Data = (CsApplicationConfig)FmXmlSerializer.Deserialize(FilePath, typeof(CsApplicationConfig));
+			Data = File.Exists(FilePath) ? (CsApplicationConfig)FmXmlSerializer.Deserialize(FilePath, typeof(CsApplicationConfig)) : null;
 			if (Data == null)
 				Data = new CsApplicationConfig();
 			return Data;
