@@ -45,7 +45,7 @@ namespace LorroMex.Game
         public SoundImageManager(string gameDataPath)
         {
             // The pictures are always read from Sets\Set0 under the game data path.
-            string setFolder = Path.Combine(gameDataPath, @"Sets\Set0");
+            string setFolder = Path.Combine(gameDataPath, "Sets", "Set0");
             soundImageCollection.Read(setFolder);
         }
 

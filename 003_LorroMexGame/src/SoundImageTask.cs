@@ -47,7 +47,6 @@ namespace LorroMex.Game
         {
             FmAudioPlayer.Play(soundChannel, ImageSound.GetSoundFile());
 
-            FmAudioPlayer.Play(ImageSound.GetSoundFile());
             // The timer starts only after the play calls return.
             startTime = DateTime.Now;
         }
