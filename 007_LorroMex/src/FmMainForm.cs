@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using GallaRen.Config;
+using GallaRen.Controls;
 using GallaRen.Data;
 using GallaRen.Interfaces;
 using LorroMex.Helper;
@@ -16,6 +17,8 @@ namespace LorroMex
 		private readonly Label labelUser = new Label { Dock = DockStyle.Top, Height = 30, Font = new Font(FontFamily.GenericSansSerif, 12f), Padding = new Padding(10, 5, 0, 0) };
 		private readonly Label labelVersion = new Label { Dock = DockStyle.Bottom, Height = 22, Padding = new Padding(10, 0, 0, 0) };
 
+		private CsUser shownUser;
+
 		public IFmAllGameButtonsContainer GameButtons { get; private set; }
 
 		public FmMainForm()
@@ -28,15 +31,45 @@ namespace LorroMex
 			Controls.Add(panel);
 			Controls.Add(labelUser);
 			Controls.Add(labelVersion);
+			var buttonUser = new Button { Name = "buttonUser", Text = "Anwender...", Dock = DockStyle.Right, Width = 120 };
+			buttonUser.Click += (sender, e) => ChangeUser();
+			labelUser.Controls.Add(buttonUser);
 			GameButtons.GameStarted += GameButtons_GameStarted;
-			GameButtons.PopulateGameContainer(CsGameDefinitionCollection.All, null);
 			ShowUser();
+			GameButtons.PopulateGameContainer(CsGameDefinitionCollection.All, null);
 			VersionText.Get(labelVersion);
 		}
 
+		/// <summary>
+		/// Zeigt den aktuellen Anwender; ist es ein anderer als zuvor, startet sein Tagesprogramm,
+		/// wenn es so eingestellt ist.
+		/// </summary>
 		public void ShowUser()
 		{
-			labelUser.Text = "Anwender: " + FmGlobalUsers.CurrentUser?.Name;
+			CsUser user = FmGlobalUsers.CurrentUser;
+			if (user != shownUser)
+				user?.Tagesprogramm?.AutoActivateIfConfigured();
+			shownUser = user;
+			labelUser.Text = "Anwender: " + user?.Name;
+		}
+
+		/// <summary>
+		/// Nach einer Übung: ist das Tagesprogramm damit erfüllt, wird das vermerkt (true).
+		/// </summary>
+		public bool CheckTagesprogramm()
+		{
+			ShowUser();
+			return CsTagesprogramm.TagesprogrammIsRunning && shownUser.Tagesprogramm.CheckTagesprogrammErfüllt(shownUser);
+		}
+
+		/// <summary>
+		/// Öffnet die Anwenderverwaltung und zeigt danach den aktuellen Anwender und seine Knöpfe.
+		/// </summary>
+		public void ChangeUser()
+		{
+			CsUserDlg.ShowUserDlg();
+			ShowUser();
+			GameButtons.UpdateButtonStatus();
 		}
 
 		private void GameButtons_GameStarted(CsGameDefinition gameDefinition)
@@ -44,6 +77,8 @@ namespace LorroMex
 			string error = RunGame(gameDefinition);
 			if (error != null)
 				MessageBox.Show(this, error, gameDefinition.DisplayName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+			if (CheckTagesprogramm())
+				CsMessageDlg.Show("Tagesprogramm", FmDuSieText.Get("Du hast dein", "Sie haben Ihr") + " Tagesprogramm für heute erfüllt.");
 			GameButtons.UpdateButtonStatus();
 		}
 

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using GallaRen.Data;
 using GallaRen.Game;
+using LorroMex;
 using LorroMex.Helper;
 using LorroMex.Sound;
 
@@ -14,10 +15,12 @@ namespace GallaRen.Controls
 	/// Einstellungen, gesprochene Hilfe und der Zeitgeber der automatischen Hilfe. Alle Wünsche
 	/// des Anwenders gehen an den GameController.
 	/// </summary>
-	public class GallaRenGameForm : Form
+	public class GallaRenGameForm : Form, IFmGameView
 	{
 		protected CsStdButton buttonTextHelp;
 		protected CsStdButton buttonConfig;
+		protected CsStdButton buttonHighscore;
+		protected CsStdButton buttonStatistic;
 		private readonly ComboBox levelSelection;
 		private bool settingLevels;
 
@@ -35,13 +38,22 @@ namespace GallaRen.Controls
 		public GallaRenGameForm()
 		{
 			Footer = new Panel { Dock = DockStyle.Bottom, Height = 60, BackColor = Color.Transparent };
-			levelSelection = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(10, 18), Width = 180 };
+			levelSelection = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(160, 18), Width = 180 };
 			levelSelection.SelectedIndexChanged += LevelSelection_SelectedIndexChanged;
 			Footer.Controls.Add(levelSelection);
+			var buttonUser = new CsStdButton { Text = "Anwender", Location = new Point(350, 14), Size = new Size(100, 30) };
+			buttonUser.Click += (sender, e) => GameController.RequestUserChanging();
+			Footer.Controls.Add(buttonUser);
 			buttonTextHelp = new CsStdButton { Text = "Text", Size = new Size(60, 30) };
 			buttonTextHelp.Click += (sender, e) => GameController.RequestTextHelp();
 			buttonConfig = new CsStdButton { Text = "Einst.", Size = new Size(60, 30) };
 			buttonConfig.Click += (sender, e) => GameController.RequestConfigView();
+			buttonHighscore = new CsStdButton { Text = "Bestenliste", Location = new Point(460, 14), Size = new Size(90, 30) };
+			buttonHighscore.Click += (sender, e) => GameController.RequestHighScoreView();
+			buttonStatistic = new CsStdButton { Text = "Statistik", Location = new Point(560, 14), Size = new Size(90, 30) };
+			buttonStatistic.Click += (sender, e) => GameController.RequestStatisticView();
+			Footer.Controls.Add(buttonHighscore);
+			Footer.Controls.Add(buttonStatistic);
 			Controls.Add(buttonTextHelp);
 			Controls.Add(buttonConfig);
 			Controls.Add(Footer);
@@ -78,6 +90,16 @@ namespace GallaRen.Controls
 			return true;
 		}
 
+		/// <summary>
+		/// Zeigt mit einer Sprechblase auf den Knopf der Statistik.
+		/// </summary>
+		public virtual void ShowStatistikButtonHint()
+		{
+			new ToolTip { IsBalloon = true, ToolTipTitle = "Statistik" }.Show(FmDuSieText.Get(
+				"Hier siehst du, wie sich deine Ergebnisse entwickeln.", "Hier sehen Sie, wie sich Ihre Ergebnisse entwickeln."),
+				buttonStatistic, buttonStatistic.Width / 2, -60, 8000);
+		}
+
 		public virtual void StopAllTimer(bool stopSound)
 		{
 			TimerHelp.Stop();
@@ -89,6 +111,7 @@ namespace GallaRen.Controls
 		protected override void OnShown(EventArgs e)
 		{
 			base.OnShown(e);
+			buttonStatistic.Visible = GameController.GameDef.ShowStatistic;
 			GameController.RequestShowGameForTheFirstTime();
 		}
 
