@@ -22,6 +22,8 @@ namespace LorroMex.Helper
 	{
 		private bool gameRunning;
 		private DateTime gameStart;
+		// Hat die Übung nach dem Spiel das nächste Level selbst berechnet (Doppelspiel)?
+		private bool levelComputedAfterGame;
 
 		public TView GameView { get; private set; }
 		public CsGameDefinition GameDef { get; set; }
@@ -78,13 +80,16 @@ namespace LorroMex.Helper
 		private void GameLevel_CurrentLevelChanged(FmLevelParameter level)
 		{
 			GameView.ShowLevels(null, level);
-			if (!gameRunning)
+			if (!gameRunning) {
+				levelComputedAfterGame = true;
 				OnLevelChanged(level);
+			}
 		}
 
 		protected void GameStarted()
 		{
 			gameRunning = true;
+			levelComputedAfterGame = false;
 			gameStart = DateTime.Now;
 			GameView.StopAllTimer(false);
 		}
@@ -106,17 +111,19 @@ namespace LorroMex.Helper
 
 		/// <summary>
 		/// Speichert das Ergebnis des aktuellen Anwenders, berechnet das nächste Level und merkt
-		/// es sich für den nächsten Start. level -1: das Level steht schon im Ergebnis.
+		/// es sich für den nächsten Start. level -1: das Level steht schon im Ergebnis. Hat die
+		/// Übung das nächste Level nach dem Spiel schon selbst berechnet, bleiben Ergebnis und Level.
 		/// </summary>
 		protected void SaveAndShowResult(CsPlayDataBase result, int level)
 		{
 			result.UserID = FmGlobalUsers.CurrentUserId;
-			if (level >= 0)
+			if (level >= 0 && !levelComputedAfterGame)
 				result.FloatLevel = level;
 			LastResult = result;
 			GameStopped();
 			// Das nächste Level zählt das neue Ergebnis selbst mit; deshalb wird es erst danach gespeichert.
-			InitGameLevel(result, false);
+			if (!levelComputedAfterGame)
+				InitGameLevel(result, false);
 			CsPlayDataQuery.AddResult(GameDef, result);
 			CsPlayState state = CsPlayStateQuery.FindOrCreateNewPlayState(GameDef.Id, FmGlobalUsers.CurrentUserId, GetVariationIdForLevelComputing());
 			state.NextLevel = CurrentLevelParameter.Level;
