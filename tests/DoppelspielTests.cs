@@ -1,334 +1,266 @@
+extern alias Doppelspiel;
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Doppelspiel::LorroMex.Game;
 using GallaRen.Config;
+using GallaRen.Controls;
 using GallaRen.Data;
-using GallaRen.Interfaces;
 using LorroMex.Helper;
 using Xunit;
 
 namespace LorroMex.Tests
 {
 	/// <summary>
-	/// Doppelspiel (003) as the main window runs it: the plug-in is loaded through its definition, the
-	/// game is created and run; the steps run inside the shown view and drive its controller, and a
-	/// timer answers the modal dialogs.
+	/// Doppelspiel opened from the main window: each job runs on the shown view and drives the
+	/// controller's requests (the timers' and buttons' calls), the modal dialogs are answered in order.
 	/// </summary>
 	public class DoppelspielTests
 	{
-		const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-		readonly List<string> dialogs = new List<string>();
-		Action<Form> answer = f => f.Close();
+		const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
+		static CsGameDefinition Def { get { return CsGameDefinitionCollection.Find(3); } }
 
-		static object Call(object o, string name, params object[] args)
+		static void Play(Action<GameController> job, params Action<Form>[] dialogs)
 		{
-			Type t = o.GetType();
-			while (t.GetMethod(name, All | BindingFlags.DeclaredOnly) == null)
-				t = t.BaseType;
-			return t.GetMethod(name, All | BindingFlags.DeclaredOnly).Invoke(o, args);
+			PlayAt(-1, job, dialogs);
 		}
 
-		static object Get(object o, string name)
+		static void PlayAt(int storedLevel, Action<GameController> job, params Action<Form>[] dialogs)
 		{
-			PropertyInfo p = o.GetType().GetProperty(name, All);
-			return p != null ? p.GetValue(o) : o.GetType().GetField(name, All).GetValue(o);
+			TestData.StartProgram();
+			CsPlayState state = CsPlayStateQuery.FindOrCreateNewPlayState(3, FmGlobalUsers.CurrentUserId, 0);
+			state.NextLevel = storedLevel;
+			CsPlayStateQuery.Save(state);
+			// Under the test host Application.ExecutablePath is not bin/: the referenced plug-in stands in for the loaded one.
+			Def.LoadedAssembly = typeof(GameController).Assembly;
+			using (var form = new FmMainForm())
+				Dialogs.Answer(() => Assert.Null(form.RunGame(Def)), new Action<Form>[] { view => {
+					job((GameController)((GallaRenGameForm)view).GameController);
+					view.Close();
+				} }.Concat(dialogs).ToArray());
 		}
+
+		static Action<Form> Closes<T>() { return f => { Assert.IsType<T>(f); f.Close(); }; }
+		static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, Hidden).GetValue(o); }
+		static void Call(object o, string name) { o.GetType().GetMethod(name, Hidden).Invoke(o, null); }
+		static GameResults Results(GameController c) { return Field<GameResults>(c, "gameResults"); }
+		static SoundImageManager Manager(GameController c) { return Field<SoundImageManager>(c, "soundImageManager"); }
+		static EsGameState State(GameController c) { return Field<EsGameState>(c, "gameState"); }
+		static List<NumberButton> Buttons(GameController c) { return Field<List<NumberButton>>(c.GameView, "numberButtons"); }
+		static List<Label> Pictures(GameController c) { return Field<FlowLayoutPanel>(c.GameView, "panelBilder").Controls.OfType<Label>().ToList(); }
 
 		/// <summary>
-		/// Under the test host the program folder is the host's, so the plug-in is loaded from bin/,
-		/// beside the tests, as LoadGameAssembly would load it from the program folder.
+		/// Releases the mouse button over a number button: the left one is right up to 20, the right one above.
 		/// </summary>
-		static CsGameDefinition Definition()
+		static void Click(NumberButton b, bool correct)
 		{
-			CsGameDefinition def = CsGameDefinitionCollection.Find(3);
-			def.LoadedAssembly = Assembly.LoadFile(Path.Combine(Path.GetDirectoryName(typeof(DoppelspielTests).Assembly.Location), def.AssemblyName));
-			return def;
+			var mouse = (b.Number <= 20) == correct ? MouseButtons.Left : MouseButtons.Right;
+			typeof(Control).GetMethod("OnMouseUp", Hidden).Invoke(b, new object[] { new MouseEventArgs(mouse, 1, 5, 5, 0) });
 		}
 
-		static Type GameType(string name)
+		static void ClickPicture(GameController c, SoundImage animal)
 		{
-			return CsGameDefinitionIO.LoadGameAssembly(Definition()).GetType("LorroMex.Game." + name, true);
+			typeof(Control).GetMethod("OnClick", Hidden).Invoke(Pictures(c).Single(l => l.Text == animal.Name), new object[] { EventArgs.Empty });
 		}
 
-		static void Wait(Func<bool> done, int ms = 5000)
+		static void Wait(Func<bool> done, int ms)
 		{
 			for (DateTime end = DateTime.Now.AddMilliseconds(ms); !done() && DateTime.Now < end; )
 				Application.DoEvents();
 			Assert.True(done());
 		}
 
-		void Play(Action<object, Form> steps, int storedLevel = -1)
+		static void Start(GameController c)
 		{
-			TestData.StartProgram();
-			CsPlayState state = CsPlayStateQuery.FindOrCreateNewPlayState(3, FmGlobalUsers.CurrentUserId, 0);
-			state.NextLevel = storedLevel;
-			CsPlayStateQuery.Save(state);
-			CsGameDefinition def = Definition();
-			var game = (IGame)Activator.CreateInstance(CsGameDefinitionIO.LoadGameAssembly(def).GetType(def.GameClassName, true), def);
-			var view = (Form)Get(game, "GameView");
-			Exception error = null;
-			var closer = new Timer { Interval = 100 };
-			closer.Tick += delegate {
-				foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != view && f.Modal).ToList()) {
-					dialogs.Add(f.GetType().Name);
-					try { answer(f); } catch (Exception ex) { error = ex; f.Close(); }
-				}
-			};
-			view.Shown += delegate {
-				view.BeginInvoke((MethodInvoker)delegate {
-					closer.Start();
-					try { steps(game, view); } catch (Exception ex) { error = ex; }
-					if (!view.IsDisposed)
-						view.Close();
-				});
-			};
-			game.Run();
-			closer.Dispose();
-			if (error != null)
-				throw new Exception("Im Spiel: " + error.Message, error);
-		}
-
-		static object Results(object game) { return Get(game, "gameResults"); }
-		static IList Buttons(Form view) { return (IList)Get(view, "numberButtons"); }
-		static List<Label> Pictures(Form view) { return ((Control)Get(view, "panelBilder")).Controls.OfType<Label>().ToList(); }
-		static string State(object game) { return Get(game, "gameState").ToString(); }
-
-		/// <summary>
-		/// A mouse button released over a number button, as the view receives it.
-		/// </summary>
-		static void Click(Control button, MouseButtons mouse)
-		{
-			typeof(Control).GetMethod("OnMouseUp", All).Invoke(button, new object[] { new MouseEventArgs(mouse, 1, 5, 5, 0) });
-		}
-
-		static MouseButtons Right(Control b, bool correct) { return ((int)Get(b, "Number") <= 20) == correct ? MouseButtons.Left : MouseButtons.Right; }
-
-		static void ClickPicture(Form view, object soundImage)
-		{
-			typeof(Control).GetMethod("OnClick", All).Invoke(Pictures(view).First(l => l.Text == (string)Get(soundImage, "Name")), new object[] { EventArgs.Empty });
-		}
-
-		void Start(object game)
-		{
-			Call(game, "RequestStartButtonClicked");
-			Assert.Equal("Running", State(game));
-			Assert.Contains("TaskHintForm", dialogs);
+			c.RequestStartButtonClicked();
+			Assert.Equal(EsGameState.Running, State(c));
 		}
 
 		[Fact]
 		public void OpensWithTheBoardOfTheStoredLevel()
 		{
-			Play((game, view) => {
-				Assert.Equal(5, ((FmLevelParameter)Get(game, "CurrentLevelParameter")).Level);
-				Assert.Equal(3, Pictures(view).Count);
-				Assert.Equal(15, Buttons(view).Count);
-				Assert.True(((Control)Get(view, "buttonStart")).Enabled);
-			}, 5);
+			PlayAt(5, c => {
+				Assert.Equal(5, c.CurrentLevelParameter.Level);
+				Assert.Equal(3, Pictures(c).Count);
+				Assert.Equal(15, Buttons(c).Count);
+				Assert.Equal(EsGameState.Grundstellung, State(c));
+			});
 		}
 
 		[Fact]
 		public void StartShowsTheTaskHintAndRunsClockAndTaskTimer()
 		{
-			Play((game, view) => {
-				Start(game);
-				Assert.True((bool)Get(Get(view, "stoppuhr"), "Running"));
-				Assert.True(((Timer)Get(view, "timerNextTask")).Enabled);
-				Assert.False(((Control)Get(view, "buttonStart")).Enabled);
-			});
+			Play(c => {
+				Field<Button>(c.GameView, "buttonStart").PerformClick();
+				Assert.Equal(EsGameState.Running, State(c));
+				Assert.True(Field<CsCountdownImage>(c.GameView, "stoppuhr").Running);
+				Assert.True(Field<Timer>(c.GameView, "timerNextTask").Enabled);
+				Assert.False(Field<Button>(c.GameView, "buttonStart").Enabled);
+			}, Closes<TaskHintForm>());
 		}
 
 		[Fact]
 		public void NumberButtonsAreJudgedByMouseButtonAndReplaced()
 		{
-			Play((game, view) => {
-				Start(game);
-				var first = (Control)Buttons(view)[0];
-				Click(first, Right(first, true));
-				Assert.Equal(1, Get(Results(game), "NumNumberButtonClickSuccess"));
-				Wait(() => first.IsDisposed);
-				Assert.Equal(12, Buttons(view).Count);
-				for (int i = 0; i < 3; i++) {
-					var b = (Control)Buttons(view)[0];
-					Click(b, Right(b, false));
-					Application.DoEvents();
-				}
-				Assert.Equal(3, Get(Results(game), "NumNumberButtonClickErrors"));
-				Assert.Equal(new[] { "TaskHintForm", "ClickHintForm" }, dialogs);
-			});
+			Play(c => {
+				Start(c);
+				NumberButton first = Buttons(c)[0];
+				Click(first, true);
+				Assert.Equal(1, Results(c).NumNumberButtonClickSuccess);
+				Wait(() => first.IsDisposed, 2000);
+				Assert.Equal(12, Buttons(c).Count);
+				for (int i = 0; i < 3; i++)
+					Click(Buttons(c)[i], false);
+				Assert.Equal(3, Results(c).NumConsecutiveWrongNumberButtonClick);
+			}, Closes<TaskHintForm>(), Closes<ClickHintForm>());
 		}
 
 		[Fact]
 		public void AnimalSoundTasksAreAnsweredByPictureClicksOrTimeout()
 		{
-			Play((game, view) => {
-				Start(game);
-				object manager = Get(game, "soundImageManager");
-				Call(game, "RequestNextTask");
-				Assert.True(((Timer)Get(view, "timerSoundImage")).Enabled);
-				ClickPicture(view, Get(Get(manager, "RunningTask"), "ImageShow"));
-				Assert.Equal(1, Get(Results(game), "NumSoundImageTaskSuccess"));
-				Assert.False(((Timer)Get(view, "timerSoundImage")).Enabled);
+			Play(c => {
+				Start(c);
+				Call(c, "RequestNextTask");
+				Assert.True(Field<Timer>(c.GameView, "timerSoundImage").Enabled);
+				ClickPicture(c, Manager(c).RunningTask.ImageShow);
+				Assert.Equal(1, Results(c).NumSoundImageTaskSuccess);
+				Assert.False(Field<Timer>(c.GameView, "timerSoundImage").Enabled);
 
-				Call(game, "RequestNextTask");
-				object shown = Get(Get(manager, "RunningTask"), "ImageShow");
-				ClickPicture(view, ((IEnumerable)Get(manager, "DisplayedImages")).Cast<object>().First(s => s != shown));
-				Assert.Equal(1, Get(Results(game), "NumSoundImageTaskErrors"));
-				Assert.Equal("SoundHintForm", dialogs.Last());
+				Call(c, "RequestNextTask");
+				ClickPicture(c, Manager(c).DisplayedImages.First(s => s != Manager(c).RunningTask.ImageShow));
+				Assert.Equal(1, Results(c).NumSoundImageTaskErrors);
 
-				Call(game, "RequestNextTask");
-				Call(game, "RequestSoundImageTimerOver");
-				Assert.Equal(3, Get(Results(game), "NumSoundImageTasks"));
-				Assert.Equal(2, Get(Results(game), "NumSoundImageTaskErrors"));
-				Assert.Equal(3, dialogs.Count);
-			});
+				Call(c, "RequestNextTask");
+				Call(c, "RequestSoundImageTimerOver");
+				Assert.Equal(3, Results(c).NumSoundImageTasks);
+				Assert.Equal(2, Results(c).NumSoundImageTaskErrors);
+			}, Closes<TaskHintForm>(), Closes<SoundHintForm>(), Closes<SoundHintForm>());
 		}
 
 		[Fact]
 		public void PictureClickWithoutSoundIsCountedAndExplained()
 		{
-			Play((game, view) => {
-				Start(game);
-				ClickPicture(view, ((IEnumerable)Get(Get(game, "soundImageManager"), "DisplayedImages")).Cast<object>().First());
-				Assert.Equal(1, Get(Results(game), "NumSoundImageClicksWithoutATask"));
-				Assert.Equal("CsPopupDlg", dialogs.Last());
-			});
+			Play(c => {
+				Start(c);
+				ClickPicture(c, Manager(c).DisplayedImages[0]);
+				Assert.Equal(1, Results(c).NumSoundImageClicksWithoutATask);
+			}, Closes<TaskHintForm>(), f => { Assert.Equal("Klick auf Bild", f.Text); f.Close(); });
 		}
 
 		[Fact]
 		public void BellsAreCountedAndAskedForAtTheEnd()
 		{
-			Play((game, view) => {
-				Call(game, "RequestManualLevelChange", ((IList)Get(Get(game, "GameLevel"), "LevelParameterCollection"))[5]);
-				var level = Get(game, "CurrentLevelParameter");
-				var percent = Get(level, "PercentNextTaskSoundImage");
-				level.GetType().GetProperty("PercentNextTaskSoundImage").SetValue(level, 0);
+			Play(c => {
+				c.RequestManualLevelChange(c.GameLevel.LevelParameterCollection[5]);
+				var level = (LevelParameter)c.CurrentLevelParameter;
+				int percent = level.PercentNextTaskSoundImage;
+				level.PercentNextTaskSoundImage = 0;
 				try {
-					Start(game);
+					Start(c);
 					for (int i = 0; i < 3; i++)
-						Call(game, "RequestNextTask");
+						Call(c, "RequestNextTask");
 				} finally {
-					level.GetType().GetProperty("PercentNextTaskSoundImage").SetValue(level, percent);
+					level.PercentNextTaskSoundImage = percent;
 				}
-				answer = f => {
-					if (f.GetType().Name == "CounterInputForm") {
-						f.Controls.OfType<NumericUpDown>().First().Value = 2;
-						f.Controls.OfType<Button>().First().PerformClick();
-						Assert.Contains("Es waren 3.", f.Controls.OfType<Label>().Select(l => l.Text));
-					}
-					f.Close();
-				};
-				Call(game, "RequestGameTimeOver");
-				Assert.Equal("CounterInputForm", dialogs.Last());
-				Assert.Contains("Glockentöne: 3, gezählt: 2", ((Control)Get(view, "results")).Text);
+				Call(c, "RequestGameTimeOver");
+				Assert.Contains("Glockentöne: 3, gezählt: 2", Field<Label>(c.GameView, "results").Text);
 				var stored = CsPlayDataQuery.GetResults(3).GetNewestSavedPlayData(FmGlobalUsers.CurrentUserId, -1);
+				Assert.Equal(3f, stored[6]);
 				Assert.Equal(1f, stored[7]);
 				Assert.False(stored.Successful);
+			}, Closes<TaskHintForm>(), f => {
+				Assert.IsType<CounterInputForm>(f);
+				f.Controls.OfType<NumericUpDown>().Single().Value = 2;
+				f.Controls.OfType<Button>().Single().PerformClick();
+				Assert.Contains("Es waren 3.", f.Controls.OfType<Label>().Select(l => l.Text));
+				f.Controls.OfType<Button>().Single().PerformClick();
 			});
 		}
 
 		[Fact]
 		public void EndOfPlayTimeShowsAndStoresTheResultAndTheNextLevel()
 		{
-			Play((game, view) => {
-				Start(game);
-				for (int i = 0; i < 4; i++) {
-					var b = (Control)Buttons(view)[i];
-					Click(b, Right(b, true));
-				}
-				Call(view, "StartGameTimer", 1);
-				Wait(() => State(game) == "AnzeigeEndergebnis");
-				Assert.True(((Control)Get(view, "results")).Visible);
-				Assert.Contains("geschafft", ((Control)Get(view, "results")).Text);
+			Play(c => {
+				Start(c);
+				for (int i = 0; i < 4; i++)
+					Click(Buttons(c)[i], true);
+				c.GameView.StartGameTimer(1);
+				Wait(() => State(c) == EsGameState.AnzeigeEndergebnis, 5000);
+				Assert.True(Field<Label>(c.GameView, "results").Visible);
+				Assert.StartsWith("Ergebnis: geschafft", Field<Label>(c.GameView, "results").Text);
 				var stored = CsPlayDataQuery.GetResults(3).GetNewestSavedPlayData(FmGlobalUsers.CurrentUserId, -1);
 				Assert.True(stored.Successful);
 				Assert.Equal(2, stored.Level);
 				Assert.Equal(4f, stored[2]);
 				Assert.Equal("3 Tierbilder", stored.Remarks);
+				Assert.Equal(3, c.CurrentLevelParameter.Level);
 				Assert.Equal(3, CsPlayStateQuery.FindOrCreateNewPlayState(3, FmGlobalUsers.CurrentUserId, 0).NextLevel);
-				Assert.Equal(3, ((FmLevelParameter)Get(game, "CurrentLevelParameter")).Level);
-			});
+			}, Closes<TaskHintForm>());
 		}
 
 		[Fact]
 		public void SetOverviewShowsAllAnimals()
 		{
-			Play((game, view) => {
-				int shown = 0;
-				answer = f => {
-					shown = f.Controls.OfType<FlowLayoutPanel>().Single().Controls.Count;
-					f.Close();
-				};
-				((Button)Get(view, "buttonTiere")).PerformClick();
-				Assert.Equal(new[] { "SoundSetOverviewForm" }, dialogs);
-				Assert.Equal(8, shown);
-			});
+			Play(c => Field<Button>(c.GameView, "buttonTiere").PerformClick(),
+				f => { Assert.Equal(8, f.Controls.OfType<FlowLayoutPanel>().Single().Controls.Count); f.Close(); });
 		}
 
 		[Fact]
 		public void HelpShowsTheHelpBoardAndReturnsToTheLevel()
 		{
-			Play((game, view) => {
-				((Button)Get(view, "buttonHilfe")).PerformClick();
-				Assert.Equal(4, Pictures(view).Count);
-				Assert.Equal(15, Buttons(view).Count);
-				Wait(() => Pictures(view).Count == 3, 20000);
-				Assert.Equal(12, Buttons(view).Count);
+			Play(c => {
+				Field<Button>(c.GameView, "buttonHilfe").PerformClick();
+				Assert.Equal(4, Pictures(c).Count);
+				Assert.Equal(15, Buttons(c).Count);
+				Wait(() => Pictures(c).Count == 3, 20000);
+				Assert.Equal(12, Buttons(c).Count);
 			});
 		}
 
 		[Fact]
 		public void EndAsksWhileRunningAndClosesOnYes()
 		{
-			Play((game, view) => {
-				Start(game);
-				answer = f => f.DialogResult = DialogResult.No;
-				((Button)Get(view, "buttonEnd")).PerformClick();
-				Assert.False(view.IsDisposed);
-				Assert.Equal("Running", State(game));
-				answer = f => f.DialogResult = DialogResult.Yes;
-				((Button)Get(view, "buttonEnd")).PerformClick();
-				Assert.True(view.IsDisposed || !view.Visible);
-				Assert.Equal(3, dialogs.Count);
-			});
+			Play(c => {
+				Start(c);
+				Field<Button>(c.GameView, "buttonEnd").PerformClick();
+				Assert.True(c.GameView.Visible);
+				Field<Button>(c.GameView, "buttonEnd").PerformClick();
+				Assert.False(c.GameView.Visible);
+			}, Closes<TaskHintForm>(), f => f.DialogResult = DialogResult.No, f => f.DialogResult = DialogResult.Yes);
 		}
 
 		[Fact]
 		public void RulesPointsForClicksReactionTimeAndBells()
 		{
-			TestData.StartProgram();
 			// Level factor 1, standard duration, sound and bell tasks, 4 pictures.
-			object r = Activator.CreateInstance(GameType("GameResults"), 240, 240, 5, 1f, true, true, 4);
-			Call(r, "NumberButtonClicked", true, 5, false);   // 8
-			Call(r, "NumberButtonClicked", true, 25, false);  // 13: changed between up to 20 and above
-			Call(r, "NumberButtonClicked", true, 30, true);   // 8 + 8 for a sum
-			Call(r, "SoundImageTaskFinished", true, 1000);    // 9 * 4 + (1800 / 60) * 4 = 156
-			Call(r, "BellsoundPlayed");
-			Call(r, "BellsoundPlayed");
-			Call(r, "BellsoundsAsked", 2);                    // 200
-			Assert.Equal(37 + 156 + 200, Get(r, "Points"));
-			Assert.True((bool)Get(r, "Success"));
-			Call(r, "BellsoundsAsked", 3);
-			Assert.Equal(1, Get(r, "BellSoundInputDifference"));
-			Assert.Equal((int)((37 + 156) * 0.7), Get(r, "Points"));
-			Assert.False((bool)Get(r, "Success"));
+			var r = new GameResults(240, 240, 5, 1f, true, true, 4);
+			r.NumberButtonClicked(true, 5, false);   // 8
+			r.NumberButtonClicked(true, 25, false);  // 13: from up to 20 to above 20
+			r.NumberButtonClicked(true, 30, true);   // 8, and 8 more for a sum
+			r.SoundImageTaskFinished(true, 1000);    // 9 * 4 for the task, (2800 - 1000) / 60 * 4 = 120 for the speed
+			r.BellsoundPlayed();
+			r.BellsoundPlayed();
+			r.BellsoundsAsked(2);                    // 100 a bell
+			Assert.Equal(37 + 156 + 200, r.Points);
+			Assert.True(r.Success);
+			r.BellsoundsAsked(3);
+			Assert.Equal(1, r.BellSoundInputDifference);
+			Assert.Equal((int)((37 + 156) * 0.7), r.Points);
+			Assert.False(r.Success);
 		}
 
 		[Fact]
 		public void RuleATaskWithoutItsAnimalShownIsRightOnlyWithoutAClick()
 		{
-			TestData.StartProgram();
-			object animal = Activator.CreateInstance(GameType("SoundImage"), "Hund", "Hund.png", "Hund.wav");
-			object task = Activator.CreateInstance(GameType("SoundImageTask"));
-			Call(task, "set_ImageSound", animal);
-			Assert.True((bool)Call(task, "IsCorrectAnswer", new object[] { null }));
-			Assert.False((bool)Call(task, "IsCorrectAnswer", animal));
-			Call(task, "set_ImageShow", animal);
-			Assert.True((bool)Call(task, "IsCorrectAnswer", animal));
-			Assert.False((bool)Call(task, "IsCorrectAnswer", new object[] { null }));
+			var animal = new SoundImage("Hund", "Hund.png", "Hund.wav");
+			var task = new SoundImageTask { ImageSound = animal };
+			Assert.True(task.IsCorrectAnswer(null));
+			Assert.False(task.IsCorrectAnswer(animal));
+			task.ImageShow = animal;
+			Assert.True(task.IsCorrectAnswer(animal));
+			Assert.False(task.IsCorrectAnswer(null));
 		}
 	}
 }

@@ -271,7 +271,7 @@ namespace LorroMex.Game
                 Font = new Font("Microsoft Sans Serif", 14.25F), Padding = new Padding(20), Visible = false };
             this.buttonHilfe = new CsStdButton(this.components) { Text = "&Hilfe", Bounds = new Rectangle(10, 545, 169, 47), Anchor = bottomLeft };
             this.buttonTiere = new CsStdButton(this.components) { Text = "&Tiere", Bounds = new Rectangle(185, 545, 169, 47), Anchor = bottomLeft };
-            this.stoppuhr = new CsCountdownImage { Bounds = new Rectangle(385, 552, 135, 33), Anchor = AnchorStyles.Bottom, ShowHours = false,
+            this.stoppuhr = new CsCountdownImage { Bounds = new Rectangle(10, 613, 135, 33), Anchor = bottomLeft, ShowHours = false,
                 MinutePosition = new Point(40, 5), SecondPosition = new Point(75, 5), Font = new Font("Microsoft Sans Serif", 14.25F, FontStyle.Bold) };
             this.buttonStart = new CsStdButton(this.components) { Text = "&Start", Bounds = new Rectangle(556, 545, 169, 47), Anchor = bottomRight };
             this.buttonEnd = new CsStdButton(this.components) { Text = "&Beenden", Bounds = new Rectangle(731, 545, 169, 47), Anchor = bottomRight };
@@ -297,6 +297,8 @@ namespace LorroMex.Game
             this.DoubleBuffered = true;
             this.Name = "GameView";
             this.Text = "Doppelspiel";
+            // Die Uhr steht links in der Fußleiste, vor ihr.
+            this.stoppuhr.BringToFront();
             this.ResumeLayout(false);
         }
 
