@@ -32,9 +32,21 @@ namespace GallaRen.Config
 		/// </summary>
 		public CsGameConfig CreateGameConfigObject(string userId)
 		{
+			return (CsGameConfig)Activator.CreateInstance(GetGameType("GameConfig"), userId);
+		}
+
+		/// <summary>
+		/// Erzeugt das Einstellungs-Control der Übungs-DLL (GameConfigControl).
+		/// </summary>
+		public CsGameConfigControl CreateConfigControl()
+		{
+			return (CsGameConfigControl)Activator.CreateInstance(GetGameType("GameConfigControl"));
+		}
+
+		private Type GetGameType(string name)
+		{
 			string nameSpace = GameClassName.Substring(0, GameClassName.LastIndexOf('.'));
-			Type type = CsGameDefinitionIO.LoadGameAssembly(this).GetType(nameSpace + ".GameConfig", true);
-			return (CsGameConfig)Activator.CreateInstance(type, userId);
+			return CsGameDefinitionIO.LoadGameAssembly(this).GetType(nameSpace + "." + name, true);
 		}
 
 		public override string ToString()

@@ -89,6 +89,7 @@ namespace GallaRen.Controls
 		protected override void OnShown(EventArgs e)
 		{
 			base.OnShown(e);
+			buttonConfig.Visible = GameController.GameDef.HasConfiguration;
 			GameController.RequestShowGameForTheFirstTime();
 		}
 

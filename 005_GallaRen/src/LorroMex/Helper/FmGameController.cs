@@ -58,6 +58,8 @@ namespace LorroMex.Helper
 		public void Run()
 		{
 			Config = FmReadGameConfig.Run(GameDef, FmGlobalUsers.CurrentUserId);
+			if (Config != null && Config.AskForVariationOnStart && !CsGameConfigVariationHandler.AskForVariationIfNeeded(GameDef, Config))
+				return;
 			GameLevel = new FmGameLevel(GameDef.Id);
 			GameLevel.SetLevelCollection(GetLevelCollection());
 			InitGameLevel(null, true);
@@ -166,8 +168,15 @@ namespace LorroMex.Helper
 		{
 		}
 
+		/// <summary>
+		/// Zeigt die Einstellungen der Übung; nach OK gilt das konfigurierte Levellimit sofort.
+		/// </summary>
 		public virtual void RequestConfigView()
 		{
+			if (!CsGameConfigControl.ShowDialog(GameView, GameDef, Config))
+				return;
+			GameLevel.LimitCurrentLevelToConfiguredLimit(Config.GetLevelConfig());
+			OnConfigChanged();
 		}
 
 		public abstract void RequestHelp();
