@@ -23,6 +23,8 @@ namespace LorroMex
 			string serverMessage = FmClientServerMode.Connect();
 			if (serverMessage != null)
 				MessageBox.Show(serverMessage, "Lizenzserver", MessageBoxButtons.OK, MessageBoxIcon.Information);
+			if (FmGlobalUsers.Users.NumUser > 1)
+				CsUserDlg.ShowUserDlg();
 			Application.Run(new FmMainForm());
 			FmClientServerMode.Disconnect();
 		}
