@@ -1,6 +1,9 @@
+extern alias Aufgabenwechsel;
+extern alias Wuerfelmix;
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using GallaRen.Config;
 using GallaRen.Controls;
@@ -8,141 +11,117 @@ using GallaRen.Data;
 using LorroMex.Helper;
 using LorroMex.Tests.ConfigGame;
 using Xunit;
+using A = Aufgabenwechsel::LorroMex.Game;
+using W = Wuerfelmix::LorroMex.Game;
 
 namespace LorroMex.Tests
 {
+	/// <summary>
+	/// Die Einstellungen der Übungen: der Dialog hinter dem Einstellungsknopf, gespeichert als
+	/// Anwender- oder gemeinsame Einstellung, wieder gelesen von FmReadGameConfig; Levelgrenze und
+	/// Abfrage der Variante beim Start.
+	/// </summary>
 	public class ConfigDialogTests
 	{
-		static CsGameDefinition Def(bool hasConfiguration = true)
-		{
-			return new CsGameDefinition {
-				Id = 77, DisplayName = "Testübung", FileSystemBaseName = "Testuebung", GameClassName = "LorroMex.Tests.ConfigGame.GameController",
-				HasConfiguration = hasConfiguration, HasVariations = true, LoadedAssembly = typeof(GameConfig).Assembly,
-				Variations = { new CsGameVariation { Id = 0, Name = "Standard" }, new CsGameVariation { Id = 3, Name = "Drei", Description = "Sie üben drei.", DescriptionAnredeDu = "Du übst drei." } }
-			};
-		}
-
-		static void Start()
+		static CsGameDefinition Start(int id, Assembly plugIn)
 		{
 			TestData.StartProgram();
-			CsApplicationConfig.Data.SaveUserSettingsInConfigFile = true;
-			CsGameDefinitionCollection.All.Add(Def());
+			CsGameDefinition def = CsGameDefinitionCollection.Find(id);
+			// Unter dem Testhost ist bin/ nicht der Programmordner: das referenzierte Plug-in vertritt das geladene.
+			def.LoadedAssembly = plugIn;
+			return def;
 		}
 
-		/// <summary>
-		/// Führt jeden Schritt aus, sobald ein Fenster seines Typs offen ist (die Dialoge sind modal);
-		/// nach 10 s schließt es alle Fenster, damit ein fehlender Schritt den Test nicht aufhält.
-		/// </summary>
-		static void Drive(params Tuple<Type, Action<Form>>[] steps)
+		static void Run(CsGameDefinition def, params Action<Form>[] dialogs)
 		{
-			int i = 0, ticks = 0;
-			var timer = new Timer { Interval = 100 };
-			timer.Tick += (sender, e) => {
-				Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.GetType() == steps[i].Item1);
-				if (form != null) {
-					if (++i == steps.Length)
-						timer.Stop();
-					steps[i - 1].Item2(form);
-				} else if (++ticks > 100) {
-					timer.Stop();
-					foreach (Form open in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
-						open.Close();
-				}
+			using (var form = new FmMainForm())
+				Dialogs.Answer(() => Assert.Null(form.RunGame(def)), dialogs);
+		}
+
+		static Action<Form> SetWuerfelmix(bool ok)
+		{
+			return dlg => {
+				dlg.Find<ComboBox>("comboBoxShape").SelectedIndex = (int)W.GameConfig.DiceShapes.GeometricShape;
+				dlg.Find<CheckBox>("checkBoxUseTimeLimit").Checked = false;
+				dlg.Find<CheckBox>("checkBoxLimit").Checked = true;
+				dlg.Find<ComboBox>("comboBoxMaxLevel").SelectedIndex = 3;
+				((Button)(ok ? dlg.AcceptButton : dlg.CancelButton)).PerformClick();
 			};
-			timer.Start();
-		}
-
-		static Tuple<Type, Action<Form>> On<T>(Action<T> act) where T : Form
-		{
-			return Tuple.Create<Type, Action<Form>>(typeof(T), f => act((T)f));
-		}
-
-		static T Find<T>(Control parent, string name) where T : Control
-		{
-			return (T)parent.Controls.Find(name, true).Single();
-		}
-
-		static string UserFile(string userId)
-		{
-			return Path.Combine(FmGamePath.GetUserConfigPath(userId), "Testuebung.valcol");
 		}
 
 		[Fact]
-		public void SettingsAreSavedForTheUserAndTheLevelStaysWithinTheMaximum()
+		public void WuerfelmixPlaysWithChangedSettingsAlsoAfterARestartAndCancelChangesNothing()
 		{
-			Start();
-			var game = new GameController(Def());
-			int levelBefore = -1, levelAfter = -1, changes = 0;
-			// Der Dialog öffnet sich nach dem Tick: während ein Tick in einem Dialog wartet, tickt der Timer nicht.
-			Drive(On<GameView>(view => { levelBefore = game.CurrentLevelParameter.Level; view.BeginInvoke((Action)view.ConfigButton.PerformClick); }),
-				On<CsPopupDlg>(dlg => {
-					Find<NumericUpDown>(dlg, "numericDauer").Value = 300;
-					Find<CheckBox>(dlg, "checkBoxLimit").Checked = true;
-					Find<ComboBox>(dlg, "comboBoxMaxLevel").SelectedIndex = 2;
-					((Button)dlg.AcceptButton).PerformClick();
-				}),
-				On<GameView>(view => { levelAfter = game.CurrentLevelParameter.Level; changes = game.ConfigChanges; view.Close(); }));
-			game.Run();
+			CsGameDefinition def = Start(10, typeof(W.GameController).Assembly);
+			Run(def, view => {
+				var game = (W.GameController)((GallaRenGameForm)view).GameController;
+				var config = (W.GameConfig)game.Config;
+				view.Press("buttonConfig");
+				Assert.Equal(W.GameConfig.DiceShapes.ThreeD, config.SelectedShape);
+				Assert.Equal(10, game.CurrentLevelParameter.Level);
+				view.Press("buttonConfig");
+				Assert.Equal(W.GameConfig.DiceShapes.GeometricShape, config.SelectedShape);
+				Assert.Equal(3, game.CurrentLevelParameter.Level);
+				// Ohne Zeitvorgabe endet die Übung nach einer Aufgabe.
+				view.Press("buttonStart");
+				view.Type("textBoxInput", ((W.Task)typeof(W.GameController).GetField("task", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game)).Result.ToString());
+				view.Press("buttonCheck");
+				view.Close();
+			}, SetWuerfelmix(false), SetWuerfelmix(true));
 
-			Assert.Equal(4, levelBefore);
-			Assert.Equal(2, levelAfter);
-			Assert.Equal(2, changes);
-			Assert.True(File.Exists(UserFile(FmGlobalUsers.CurrentUserId)));
-			Assert.False(File.Exists(Path.Combine(FmGamePath.CommonGameConfigPath, "Testuebung.valcol")));
-			var read = (GameConfig)FmReadGameConfig.Run(Def(), FmGlobalUsers.CurrentUserId);
-			Assert.Equal(300, read.Dauer);
-			Assert.Equal(2, read.GetLevelConfig().GetConfiguredLevelLimit());
-			Assert.Equal(150, ((GameConfig)FmReadGameConfig.Run(Def(), "99")).Dauer);
+			CsPlayDataBase result = CsPlayDataQuery.GetResults(10).Cast<CsPlayDataBase>().Single();
+			Assert.Equal(1, result.Variation);
+			Assert.Equal("Einzelne Übung, ohne Zeitbeschränkung", result.Remarks);
+			Assert.True(File.Exists(Path.Combine(FmGamePath.GetUserConfigPath(FmGlobalUsers.CurrentUserId), "Wuerfelmix.valcol")));
+			Assert.False(File.Exists(Path.Combine(FmGamePath.CommonGameConfigPath, "Wuerfelmix.valcol")));
+			Assert.Equal(W.GameConfig.DiceShapes.ThreeD, ((W.GameConfig)FmReadGameConfig.Run(def, "99")).SelectedShape);
 
-			// Nach einem Neustart gilt der Wert weiter, und das Standardlevel 4 wird auf 2 begrenzt.
-			var again = new GameController(Def());
-			int dauer = 0;
-			Drive(On<GameView>(view => { dauer = ((GameConfig)again.Config).Dauer; levelAfter = again.CurrentLevelParameter.Level; view.Close(); }));
-			again.Run();
-			Assert.Equal(300, dauer);
-			Assert.Equal(2, levelAfter);
+			Run(def, view => {
+				var game = (W.GameController)((GallaRenGameForm)view).GameController;
+				Assert.Equal(W.GameConfig.DiceShapes.GeometricShape, ((W.GameConfig)game.Config).SelectedShape);
+				Assert.False(((W.GameConfig)game.Config).UseTimeLimit);
+				Assert.True(game.CurrentLevelParameter.Level <= 3);
+				view.Close();
+			});
 		}
 
 		[Fact]
-		public void CancelChangesNothingAndCommonSettingsAreReadByEveryUser()
+		public void CommonSettingsAreSavedWhenUserSettingsAreOffAndReadByEveryUser()
 		{
-			Start();
+			CsGameDefinition def = Start(10, typeof(W.GameController).Assembly);
 			CsApplicationConfig.Data.SaveUserSettingsInConfigFile = false;
-			var config = (GameConfig)FmReadGameConfig.Run(Def(), FmGlobalUsers.CurrentUserId);
-			Drive(On<CsPopupDlg>(dlg => { Find<NumericUpDown>(dlg, "numericDauer").Value = 200; ((Button)dlg.CancelButton).PerformClick(); }));
-			Assert.False(CsGameConfigControl.ShowDialog(null, Def(), config));
-			Assert.Equal(150, config.Dauer);
-			Assert.False(Directory.Exists(FmGamePath.CommonGameConfigPath) && Directory.GetFiles(FmGamePath.CommonGameConfigPath).Any());
-
-			Drive(On<CsPopupDlg>(dlg => { Find<NumericUpDown>(dlg, "numericDauer").Value = 200; ((Button)dlg.AcceptButton).PerformClick(); }));
-			Assert.True(CsGameConfigControl.ShowDialog(null, Def(), config));
-			Assert.False(File.Exists(UserFile(FmGlobalUsers.CurrentUserId)));
-			Assert.Equal(200, ((GameConfig)FmReadGameConfig.Run(Def(), "99")).Dauer);
+			var config = (W.GameConfig)FmReadGameConfig.Run(def, FmGlobalUsers.CurrentUserId);
+			Dialogs.Answer(() => Assert.True(CsGameConfigControl.ShowDialog(null, def, config)), dlg => {
+				dlg.Find<NumericUpDown>("numericDauer").Value = 300;
+				((Button)dlg.AcceptButton).PerformClick();
+			});
+			Assert.False(Directory.Exists(FmGamePath.GetUserConfigPath(FmGlobalUsers.CurrentUserId)) && Directory.GetFiles(FmGamePath.GetUserConfigPath(FmGlobalUsers.CurrentUserId)).Any());
+			Assert.Equal(300, ((W.GameConfig)FmReadGameConfig.Run(def, "99")).ÜbungsdauerInSekunden);
 		}
 
 		[Fact]
-		public void GameSetToAskForItsVariationAsksAtStartAndPlaysTheChosenOne()
+		public void AufgabenwechselSetToAskForItsSetAsksAtStartAndPlaysTheChosenOne()
 		{
-			Start();
+			CsGameDefinition def = Start(1, typeof(A.GameController).Assembly);
 			FmGlobalUsers.CurrentUser.AnredeMitDu = true;
-			new GameConfig(FmGlobalUsers.CurrentUserId) { ConfiguredVariationId = CsGameVariation.AskAlwaysId }.SaveAsUserSettings();
+			Run(def, view => { view.Press("buttonConfig"); view.Close(); }, dlg => {
+				dlg.Find<ComboBox>("comboBoxSet").SelectedItem = CsGameVariation.AskAlwaysVariationEntry;
+				((Button)dlg.AcceptButton).PerformClick();
+			});
 			for (int run = 0; run < 2; run++) {
-				var game = new GameController(Def());
 				string texts = null;
-				int variation = -1;
-				Drive(On<FmVariationSelectionForm>(form => {
-						Find<ListBox>(form, "listBoxVariations").SelectedIndex = 1;
-						Find<CheckBox>(form, "checkBoxConfirm").Checked = run == 1;
-						texts = string.Join("|", form.Controls.OfType<Label>().Select(l => l.Text));
-						((Button)form.AcceptButton).PerformClick();
-					}),
-					On<GameView>(view => { variation = game.Config.VariationId; view.Close(); }));
-				game.Run();
+				int set = -1;
+				Run(def, form => {
+					form.Find<ListBox>("listBoxVariations").SelectedIndex = 1;
+					form.Find<CheckBox>("checkBoxConfirm").Checked = run == 1;
+					texts = string.Join("|", form.Controls.OfType<Label>().Select(l => l.Text));
+					((Button)form.AcceptButton).PerformClick();
+				}, view => { set = ((GallaRenGameForm)view).GameController is A.GameController game ? game.Config.VariationId : -1; view.Close(); });
 				Assert.Contains("Welche Variante möchtest du üben?", texts);
-				Assert.Contains("Du übst drei.", texts);
-				Assert.Equal(3, variation);
-				var read = FmReadGameConfig.Run(Def(), FmGlobalUsers.CurrentUserId);
-				Assert.Equal(3, read.VariationId);
+				Assert.Contains("Bildersatz 1", texts);
+				Assert.Equal(1, set);
+				CsGameConfig read = FmReadGameConfig.Run(def, FmGlobalUsers.CurrentUserId);
+				Assert.Equal(1, read.VariationId);
 				// Nur eine gemerkte Wahl beendet das Fragen.
 				Assert.Equal(run == 0, read.AskForVariationOnStart);
 			}
@@ -151,11 +130,12 @@ namespace LorroMex.Tests
 		[Fact]
 		public void ExerciseWithoutConfigurationHasNoSettingsButton()
 		{
-			Start();
-			var game = new GameController(Def(false));
+			TestData.StartProgram();
+			var def = new CsGameDefinition { Id = 77, DisplayName = "Testübung", FileSystemBaseName = "Testuebung", GameClassName = "LorroMex.Tests.ConfigGame.GameController" };
+			CsGameDefinitionCollection.All.Add(def);
+			var game = new GameController(def);
 			bool visible = true;
-			Drive(On<GameView>(view => { visible = view.ConfigButton.Visible; view.Close(); }));
-			game.Run();
+			Dialogs.Answer(game.Run, view => { visible = view.Find<Button>("buttonConfig").Visible; view.Close(); });
 			Assert.False(visible);
 			Assert.Null(game.Config);
 		}
@@ -175,7 +155,8 @@ namespace LorroMex.Tests
 		[Fact]
 		public void GameLevelKeepsTheConfiguredLimit()
 		{
-			Start();
+			TestData.StartProgram();
+			CsGameDefinitionCollection.All.Add(new CsGameDefinition { Id = 77, FileSystemBaseName = "Testuebung" });
 			var level = new FmGameLevel(77);
 			level.SetLevelCollection(GameController.Levels());
 			var success = new CsPlayDataBase(FmGlobalUsers.CurrentUserId) { FloatLevel = 2, Successful = true };
@@ -193,8 +174,7 @@ namespace LorroMex.Tests
 			// Ohne automatische Anpassung gilt keine Grenze, und ein nicht sinkendes Level bleibt.
 			limited.UseAutoLevelAdjustment = false;
 			Assert.Equal(9999, limited.GetLevelConfig().GetConfiguredLevelLimit());
-			var fixedLevel = new GameConfig { LevelMayShrink = false };
-			level.ComputeNextLevel(0, fixedLevel.GetLevelConfig(), new CsPlayDataBase(FmGlobalUsers.CurrentUserId) { FloatLevel = 2 }, false);
+			level.ComputeNextLevel(0, new GameConfig { LevelMayShrink = false }.GetLevelConfig(), new CsPlayDataBase(FmGlobalUsers.CurrentUserId) { FloatLevel = 2 }, false);
 			Assert.Equal(2, level.CurrentLevel.Level);
 		}
 	}

@@ -46,7 +46,7 @@ namespace GallaRen.Controls
 			Footer.Controls.Add(buttonUser);
 			buttonTextHelp = new CsStdButton { Text = "Text", Size = new Size(60, 30) };
 			buttonTextHelp.Click += (sender, e) => GameController.RequestTextHelp();
-			buttonConfig = new CsStdButton { Text = "Einst.", Size = new Size(60, 30) };
+			buttonConfig = new CsStdButton { Name = "buttonConfig", Text = "Einst.", Size = new Size(60, 30) };
 			buttonConfig.Click += (sender, e) => GameController.RequestConfigView();
 			buttonHighscore = new CsStdButton { Text = "Bestenliste", Location = new Point(460, 14), Size = new Size(90, 30) };
 			buttonHighscore.Click += (sender, e) => GameController.RequestHighScoreView();
