@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using GallaRen.I18n;
 using GallaRen.Test;
 
 namespace LorroMex.Game

@@ -3,9 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using GallaRen;
-using GallaRen.Basics;
 using GallaRen.Config;
-using GallaRen.I18n;
 
 namespace LorroMex.Game
 {
