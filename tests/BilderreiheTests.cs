@@ -159,6 +159,29 @@ namespace LorroMex.Tests
 		}
 
 		[Fact]
+		public void SettingsChangeBorderResultDetailsAndLevelLimit()
+		{
+			Play((c, view) => {
+				c.RequestManualLevelChange(c.GameLevel.LevelParameterCollection[4]);
+				view.Press("buttonConfig");
+				Assert.True(((GameConfig)c.Config).DarkBorder);
+				Assert.Equal(1, c.CurrentLevelParameter.Level);
+				StartAndLearn(view);
+				Assert.True(c.Images.All(i => i.BackColor.ToArgb() == SystemColors.ControlText.ToArgb()));
+				view.Press("buttonCheck");
+				Assert.DoesNotContain("Lerndauer", view.Find<Label>("labelResult").Text);
+			}, dlg => {
+				Assert.False(dlg.Find<FmBoolComboBox>("comboBoxDarkBorder").SelectedBoolValue);
+				Assert.True(dlg.Find<CheckBox>("checkBoxShowResultDetails").Checked);
+				dlg.Find<FmBoolComboBox>("comboBoxDarkBorder").SelectedItem = "schwarz";
+				dlg.Find<CheckBox>("checkBoxShowResultDetails").Checked = false;
+				dlg.Find<CheckBox>("checkBoxLimit").Checked = true;
+				dlg.Find<ComboBox>("comboBoxMaxLevel").SelectedIndex = 1;
+				((Button)dlg.AcceptButton).PerformClick();
+			});
+		}
+
+		[Fact]
 		public void HelpShowsAnExampleRowAndSpeaks()
 		{
 			Play((c, view) => {
