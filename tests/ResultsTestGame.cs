@@ -36,7 +36,7 @@ namespace LorroMex.Tests
 			GameStopped();
 			CsPlayResultPoints result = new CsPlayResultPoints { Successful = true };
 			result[0] = points;
-			SaveAndShowResult(result, 0);
+			SaveAndShowResult(result, -1);
 			return result;
 		}
 

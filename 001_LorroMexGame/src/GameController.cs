@@ -125,7 +125,8 @@ namespace LorroMex.Game
                 pr[5] = results.NumTasks;
                 pr.Variation = set.SetNum;
                 pr.Successful = results.Success;
-                SaveAndShowResult(pr, results.Level);
+                pr.FloatLevel = results.Level;
+                SaveAndShowResult(pr, -1);
             }
             GameState = EsGameState.AnzeigeEndergebnis;
             GameView.SetResult(results, CurrentLevelParameter);

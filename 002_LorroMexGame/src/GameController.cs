@@ -93,7 +93,8 @@ namespace LorroMex.Game
             pr[4] = gameResults.ReorderDuration;
             pr[5] = gameResults.NumAdditionalImages;
             pr.Successful = gameResults.IsSuccessful;
-            SaveAndShowResult(pr, gameResults.Level);
+            pr.FloatLevel = gameResults.Level;
+            SaveAndShowResult(pr, -1);
         }
 
         /// <summary>

@@ -92,7 +92,8 @@ namespace LorroMex.Game
             pr[4] = gameResults.NumSteps;
             pr.Successful = gameResults.IsSuccessful;
             pr.Remarks = Original.Title;
-            SaveAndShowResult(pr, gameResults.Level);
+            pr.FloatLevel = gameResults.Level;
+            SaveAndShowResult(pr, -1);
             creator.SaveCurrentUserData();
         }
 

@@ -22,8 +22,6 @@ namespace LorroMex.Helper
 	{
 		private bool gameRunning;
 		private DateTime gameStart;
-		// Hat die Übung nach dem Spiel das nächste Level selbst berechnet (Doppelspiel)?
-		private bool levelComputedAfterGame;
 
 		public TView GameView { get; private set; }
 		public CsGameDefinition GameDef { get; set; }
@@ -82,16 +80,13 @@ namespace LorroMex.Helper
 		private void GameLevel_CurrentLevelChanged(FmLevelParameter level)
 		{
 			GameView.ShowLevels(null, level);
-			if (!gameRunning) {
-				levelComputedAfterGame = true;
+			if (!gameRunning)
 				OnLevelChanged(level);
-			}
 		}
 
 		protected void GameStarted()
 		{
 			gameRunning = true;
-			levelComputedAfterGame = false;
 			gameStart = DateTime.Now;
 			GameView.StopAllTimer(false);
 		}
@@ -112,19 +107,17 @@ namespace LorroMex.Helper
 		}
 
 		/// <summary>
-		/// Speichert das Ergebnis des aktuellen Anwenders, berechnet das nächste Level und merkt
-		/// es sich für den nächsten Start. level -1: das Level steht schon im Ergebnis. Hat die
-		/// Übung das nächste Level nach dem Spiel schon selbst berechnet, bleiben Ergebnis und Level.
+		/// Speichert das Ergebnis des aktuellen Anwenders und merkt sich das nächste Level für den
+		/// nächsten Start. level: das nächste Level, wenn die Übung es schon selbst berechnet hat
+		/// (Doppelspiel); -1: es wird hier aus dem Ergebnis berechnet.
 		/// </summary>
 		protected void SaveAndShowResult(CsPlayDataBase result, int level)
 		{
 			result.UserID = FmGlobalUsers.CurrentUserId;
-			if (level >= 0 && !levelComputedAfterGame)
-				result.FloatLevel = level;
 			LastResult = result;
 			GameStopped();
 			// Das nächste Level zählt das neue Ergebnis selbst mit; deshalb wird es erst danach gespeichert.
-			if (!levelComputedAfterGame)
+			if (level < 0)
 				InitGameLevel(result, false);
 			CsPlayDataQuery.AddResult(GameDef, result);
 			CsPlayState state = CsPlayStateQuery.FindOrCreateNewPlayState(GameDef.Id, FmGlobalUsers.CurrentUserId, GetVariationIdForLevelComputing());
