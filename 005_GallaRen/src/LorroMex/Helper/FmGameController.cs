@@ -62,6 +62,8 @@ namespace LorroMex.Helper
 		public void Run()
 		{
 			Config = FmReadGameConfig.Run(GameDef, FmGlobalUsers.CurrentUserId);
+			if (Config != null && Config.AskForVariationOnStart && !CsGameConfigVariationHandler.AskForVariationIfNeeded(GameDef, Config))
+				return;
 			GameLevel = new FmGameLevel(GameDef.Id);
 			GameLevel.SetLevelCollection(GetLevelCollection());
 			InitGameLevel(null, true);
@@ -105,18 +107,18 @@ namespace LorroMex.Helper
 		}
 
 		/// <summary>
-		/// Speichert das Ergebnis des aktuellen Anwenders, berechnet das nächste Level und merkt
-		/// es sich für den nächsten Start. level -1: das Level steht schon im Ergebnis.
+		/// Speichert das Ergebnis des aktuellen Anwenders und merkt sich das nächste Level für den
+		/// nächsten Start. level: das nächste Level, wenn die Übung es schon selbst berechnet hat
+		/// (Doppelspiel); -1: es wird hier aus dem Ergebnis berechnet.
 		/// </summary>
 		protected void SaveAndShowResult(CsPlayDataBase result, int level)
 		{
 			result.UserID = FmGlobalUsers.CurrentUserId;
-			if (level >= 0)
-				result.FloatLevel = level;
 			LastResult = result;
 			GameStopped();
 			// Das nächste Level zählt das neue Ergebnis selbst mit; deshalb wird es erst danach gespeichert.
-			InitGameLevel(result, false);
+			if (level < 0)
+				InitGameLevel(result, false);
 			CsPlayDataQuery.AddResult(GameDef, result);
 			CsPlayState state = CsPlayStateQuery.FindOrCreateNewPlayState(GameDef.Id, FmGlobalUsers.CurrentUserId, GetVariationIdForLevelComputing());
 			state.NextLevel = CurrentLevelParameter.Level;
@@ -225,8 +227,15 @@ namespace LorroMex.Helper
 		{
 		}
 
+		/// <summary>
+		/// Zeigt die Einstellungen der Übung; nach OK gilt das konfigurierte Levellimit sofort.
+		/// </summary>
 		public virtual void RequestConfigView()
 		{
+			if (!CsGameConfigControl.ShowDialog(GameView, GameDef, Config))
+				return;
+			GameLevel.LimitCurrentLevelToConfiguredLimit(Config.GetLevelConfig());
+			OnConfigChanged();
 		}
 
 		public abstract void RequestHelp();
