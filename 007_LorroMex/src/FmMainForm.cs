@@ -34,6 +34,9 @@ namespace LorroMex
 			var buttonUser = new Button { Name = "buttonUser", Text = "Anwender...", Dock = DockStyle.Right, Width = 120 };
 			buttonUser.Click += (sender, e) => ChangeUser();
 			labelUser.Controls.Add(buttonUser);
+			var buttonSelfTest = new Button { Name = "buttonSelfTest", Text = "Selbsttest...", Dock = DockStyle.Right, Width = 120 };
+			buttonSelfTest.Click += (sender, e) => { using (var form = new FmTestForm()) form.ShowDialog(this); };
+			labelUser.Controls.Add(buttonSelfTest);
 			GameButtons.GameStarted += GameButtons_GameStarted;
 			ShowUser();
 			GameButtons.PopulateGameContainer(CsGameDefinitionCollection.All, null);
