@@ -1,10 +1,9 @@
-using System.Web.Script.Serialization;
+// Replacement (stubs/) for the embedded JSON library that CsJsonObject calls as GallaRen.JSON.JSON:
+// it hands the conversion on to the Newtonsoft.Json package.
+using Newtonsoft.Json;
 
 namespace GallaRen.JSON
 {
-    /// <summary>
-    /// The JSON conversion behind CsJsonObject, done by the framework's JavaScriptSerializer.
-    /// </summary>
     public class JSON
     {
         public delegate object GenericGetter(object obj);
@@ -15,12 +14,12 @@ namespace GallaRen.JSON
 
         public T ToObject<T>(string json)
         {
-            return new JavaScriptSerializer().Deserialize<T>(json);
+            return JsonConvert.DeserializeObject<T>(json);
         }
 
         public string ToJSON(object obj, bool useExtensions)
         {
-            return new JavaScriptSerializer().Serialize(obj);
+            return JsonConvert.SerializeObject(obj);
         }
     }
 }
