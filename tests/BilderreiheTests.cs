@@ -26,13 +26,7 @@ namespace LorroMex.Tests
 		static void Play(Action<GameController, Form> job, params Action<Form>[] dialogs)
 		{
 			TestData.StartProgram();
-			// Under the test host Application.ExecutablePath is not bin/: the referenced plug-in stands in for the loaded one.
-			Def.LoadedAssembly = typeof(GameController).Assembly;
-			using (var form = new FmMainForm())
-				Dialogs.Answer(() => Assert.Null(form.RunGame(Def)), new Action<Form>[] { view => {
-					job((GameController)((GallaRenGameForm)view).GameController, view);
-					view.Close();
-				} }.Concat(dialogs).ToArray());
+			TestData.PlayGame(2, job, dialogs);
 		}
 
 		static void Mouse(Control c, string what, int x, int y)

@@ -20,7 +20,6 @@ namespace LorroMex.Tests
 	public class DoppelspielTests
 	{
 		const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Instance;
-		static CsGameDefinition Def { get { return CsGameDefinitionCollection.Find(3); } }
 
 		static void Play(Action<GameController> job, params Action<Form>[] dialogs)
 		{
@@ -33,13 +32,7 @@ namespace LorroMex.Tests
 			CsPlayState state = CsPlayStateQuery.FindOrCreateNewPlayState(3, FmGlobalUsers.CurrentUserId, 0);
 			state.NextLevel = storedLevel;
 			CsPlayStateQuery.Save(state);
-			// Under the test host Application.ExecutablePath is not bin/: the referenced plug-in stands in for the loaded one.
-			Def.LoadedAssembly = typeof(GameController).Assembly;
-			using (var form = new FmMainForm())
-				Dialogs.Answer(() => Assert.Null(form.RunGame(Def)), new Action<Form>[] { view => {
-					job((GameController)((GallaRenGameForm)view).GameController);
-					view.Close();
-				} }.Concat(dialogs).ToArray());
+			TestData.PlayGame<GameController>(3, (c, view) => job(c), dialogs);
 		}
 
 		static Action<Form> Closes<T>() { return f => { Assert.IsType<T>(f); f.Close(); }; }

@@ -26,13 +26,7 @@ namespace LorroMex.Tests
 		{
 			if (newData)
 				TestData.StartProgram();
-			// Under the test host Application.ExecutablePath is not bin/: the referenced plug-in stands in for the loaded one.
-			Def.LoadedAssembly = typeof(GameController).Assembly;
-			using (var form = new FmMainForm())
-				Dialogs.Answer(() => Assert.Null(form.RunGame(Def)), new Action<Form>[] { view => {
-					job((GameController)((GallaRenGameForm)view).GameController);
-					view.Close();
-				} }.Concat(dialogs).ToArray());
+			TestData.PlayGame<GameController>(9, (c, view) => job(c), dialogs);
 		}
 
 		static Label[] Labels(GameController c, Func<Label, bool> which)

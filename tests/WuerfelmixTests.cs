@@ -18,18 +18,11 @@ namespace LorroMex.Tests
 	/// </summary>
 	public class WuerfelmixTests
 	{
-		static CsGameDefinition Def { get { return CsGameDefinitionCollection.Find(10); } }
 
 		static void Play(Action<GameController, Form> job, params Action<Form>[] dialogs)
 		{
 			TestData.StartProgram();
-			// Under the test host Application.ExecutablePath is not bin/: the referenced plug-in stands in for the loaded one.
-			Def.LoadedAssembly = typeof(GameController).Assembly;
-			using (var form = new FmMainForm())
-				Dialogs.Answer(() => Assert.Null(form.RunGame(Def)), new Action<Form>[] { view => {
-					job((GameController)((GallaRenGameForm)view).GameController, view);
-					view.Close();
-				} }.Concat(dialogs).ToArray());
+			TestData.PlayGame(10, job, dialogs);
 		}
 
 		static Task CurrentTask(GameController c)
