@@ -150,37 +150,14 @@ namespace LorroMex.Game
             GameView.ShowHelp();
         }
 
-        public override bool IsGoodResultForFirstRun(CsPlayDataBase result, int variationId)
-        {
-            return false;
-        }
-        protected override void OnShowGuiForTheFirstTime()
-        {
-        }
-        /// <summary>
-        /// Das Level wird erst beim Start gelesen.
-        /// </summary>
-        protected override void OnLevelChanged(FmLevelParameter levelInfo)
-        {
-        }
         public override FmLevelParameterCollection GetLevelCollection()
         {
             return LevelParameter.GetAllLevel();
-        }
-        protected override void InitGameLevel(CsPlayDataBase result, bool userChanged)
-        {
-            GameLevel.ComputeNextLevel(GetVariationIdForLevelComputing(), Config.GetLevelConfig(), result, userChanged);
-        }
-        protected override void OnUserChanged(string userId)
-        {
         }
         public override void OnConfigChanged()
         {
             GameView.ShowSets(TaskSet.ReadAllSets(DataPath), MyConfig.VariationId);
             GameState = EsGameState.Grundstellung;
-        }
-        protected override void OnVariationChanged(int variationNumber)
-        {
         }
         protected override void OnGameReset()
         {

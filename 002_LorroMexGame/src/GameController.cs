@@ -126,33 +126,13 @@ namespace LorroMex.Game
             GameView.ShowHelp();
         }
 
-        public override bool IsGoodResultForFirstRun(CsPlayDataBase result, int variationId)
-        {
-            return false;
-        }
-        protected override void OnShowGuiForTheFirstTime()
-        {
-        }
-        protected override void OnLevelChanged(FmLevelParameter levelInfo)
-        {
-        }
         public override FmLevelParameterCollection GetLevelCollection()
         {
             return LevelParameter.GetAllLevel();
         }
-        protected override void InitGameLevel(CsPlayDataBase result, bool userChanged)
-        {
-            GameLevel.ComputeNextLevel(GetVariationIdForLevelComputing(), Config.GetLevelConfig(), result, userChanged);
-        }
-        protected override void OnUserChanged(string userId)
-        {
-        }
         public override void OnConfigChanged()
         {
             OnGameReset();
-        }
-        protected override void OnVariationChanged(int variationNumber)
-        {
         }
         protected override void OnGameReset()
         {

@@ -111,23 +111,9 @@ namespace LorroMex.Game
             GameView.ShowHelp();
         }
 
-        public override bool IsGoodResultForFirstRun(CsPlayDataBase result, int variationId)
-        {
-            return false;
-        }
-        protected override void OnShowGuiForTheFirstTime()
-        {
-        }
-        protected override void OnLevelChanged(FmLevelParameter levelInfo)
-        {
-        }
         public override FmLevelParameterCollection GetLevelCollection()
         {
             return LevelParameter.GetAllLevel();
-        }
-        protected override void InitGameLevel(CsPlayDataBase result, bool userChanged)
-        {
-            GameLevel.ComputeNextLevel(GetVariationIdForLevelComputing(), Config.GetLevelConfig(), result, userChanged);
         }
         protected override void OnUserChanged(string userId)
         {
@@ -137,9 +123,6 @@ namespace LorroMex.Game
         {
             GameView.StepScale = MyConfig.QuestionViewScaleFactor;
             OnGameReset();
-        }
-        protected override void OnVariationChanged(int variationNumber)
-        {
         }
         protected override void OnGameReset()
         {

@@ -239,17 +239,39 @@ namespace LorroMex.Helper
 		}
 
 		public abstract void RequestHelp();
-		public abstract bool IsGoodResultForFirstRun(CsPlayDataBase result, int variationId);
+		public virtual bool IsGoodResultForFirstRun(CsPlayDataBase result, int variationId)
+		{
+			return false;
+		}
+
 		public abstract FmLevelParameterCollection GetLevelCollection();
 		public virtual void OnConfigChanged()
 		{
 		}
 
-		protected abstract void OnShowGuiForTheFirstTime();
-		protected abstract void OnLevelChanged(FmLevelParameter levelInfo);
-		protected abstract void InitGameLevel(CsPlayDataBase result, bool userChanged);
-		protected abstract void OnUserChanged(string userId);
-		protected abstract void OnVariationChanged(int variationNumber);
+		protected virtual void OnShowGuiForTheFirstTime()
+		{
+		}
+
+		protected virtual void OnLevelChanged(FmLevelParameter levelInfo)
+		{
+		}
+
+		/// <summary>
+		/// Das Level des Anwenders beim Start (userChanged) oder das nächste nach einem Ergebnis.
+		/// </summary>
+		protected virtual void InitGameLevel(CsPlayDataBase result, bool userChanged)
+		{
+			GameLevel.ComputeNextLevel(GetVariationIdForLevelComputing(), Config.GetLevelConfig(), result, userChanged);
+		}
+
+		protected virtual void OnUserChanged(string userId)
+		{
+		}
+
+		protected virtual void OnVariationChanged(int variationNumber)
+		{
+		}
 		protected abstract void OnGameReset();
 
 		public abstract void RunTest(TestInfraStructure ti);
