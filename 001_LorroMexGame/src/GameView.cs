@@ -148,17 +148,17 @@ namespace LorroMex.Game
             buttonTipp = new CsStdButton { Text = "&Tipp", Location = new Point(655, 420), Size = new Size(100, 50), TabStop = false };
             buttonTipp.Click += (sender, e) => MyGameController.RequestHint();
             labelResult = new Label { Location = new Point(215, 90), Size = new Size(400, 260), Font = big, BackColor = Color.White, BorderStyle = BorderStyle.FixedSingle, Visible = false };
-            comboSets = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(310, 18), Width = 150 };
+            comboSets = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(195, 489), Width = 150 };
             comboSets.SelectedIndexChanged += delegate
             {
                 if (!settingSets && comboSets.SelectedItem is TaskSet set)
                     MyGameController.RequestSetChange(set.SetNum);
             };
-            buttonHilfe = new CsStdButton { Text = "&Hilfe", Location = new Point(470, 13), Size = new Size(100, 35) };
+            buttonHilfe = new CsStdButton { Text = "&Hilfe", Location = new Point(355, 482), Size = new Size(100, 35) };
             buttonHilfe.Click += (sender, e) => MyGameController.RequestHelp();
-            buttonStart = new CsStdButton { Text = "&Start", Location = new Point(580, 13), Size = new Size(100, 35) };
+            buttonStart = new CsStdButton { Text = "&Start", Location = new Point(465, 482), Size = new Size(100, 35) };
             buttonStart.Click += (sender, e) => MyGameController.RequestStartButtonClicked();
-            buttonEnd = new CsStdButton { Text = "&Beenden", Location = new Point(690, 13), Size = new Size(100, 35) };
+            buttonEnd = new CsStdButton { Text = "&Beenden", Location = new Point(575, 482), Size = new Size(100, 35) };
             buttonEnd.Click += delegate
             {
                 DialogResult = DialogResult.None;
@@ -166,8 +166,7 @@ namespace LorroMex.Game
             };
             buttonTextHelp.Location = new Point(760, 45);
             buttonConfig.Location = new Point(760, 10);
-            Footer.Controls.AddRange(new Control[] { comboSets, buttonHilfe, buttonStart, buttonEnd });
-            Controls.AddRange(new Control[] { labelResult, labelPhase, pictureBox, labelRule, labelOrder, labelSolution, button1, button2, buttonTipp });
+            Controls.AddRange(new Control[] { labelResult, labelPhase, pictureBox, labelRule, labelOrder, labelSolution, button1, button2, buttonTipp, comboSets, buttonHilfe, buttonStart, buttonEnd });
             labelResult.BringToFront();
             ClientSize = new Size(830, 600);
             KeyPreview = true;

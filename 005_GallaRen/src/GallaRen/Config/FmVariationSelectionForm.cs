@@ -27,7 +27,7 @@ namespace GallaRen.Config
 			buttons.Controls.AddRange(new Control[] { cancel, ok });
 			AcceptButton = ok;
 			CancelButton = cancel;
-			Controls.AddRange(new Control[] { buttons, checkBoxConfirm, labelDescription, listBoxVariations });
+			Controls.AddRange(new Control[] { listBoxVariations, labelDescription, checkBoxConfirm, buttons });
 			listBoxVariations.BringToFront();
 		}
 
