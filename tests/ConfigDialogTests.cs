@@ -128,6 +128,37 @@ namespace LorroMex.Tests
 		}
 
 		[Fact]
+		public void AVariationChosenInTheSettingsPlaysAtItsOwnStoredLevel()
+		{
+			CsGameDefinition def = Start(1, typeof(A.GameController).Assembly);
+			foreach (int variation in new[] { 0, 1 }) {
+				CsPlayState state = CsPlayStateQuery.FindOrCreateNewPlayState(1, FmGlobalUsers.CurrentUserId, variation);
+				state.NextLevel = variation == 0 ? 2 : 6;
+				CsPlayStateQuery.Save(state);
+			}
+			int level = -1;
+			Run(def, view => {
+				var game = (A.GameController)((GallaRenGameForm)view).GameController;
+				Assert.Equal(2, game.CurrentLevelParameter.Level);
+				view.Press("buttonConfig");
+				level = game.CurrentLevelParameter.Level;
+				((A.GameConfig)game.Config).AnzahlAufgaben = 2;
+				game.RequestStartButtonClicked();
+				while (game.GameState == EsGameState.Running)
+					game.RequestAnswer(game.CurrentTask.SolutionButtonNumber);
+				view.Close();
+			}, dlg => {
+				dlg.Find<ComboBox>("comboBoxSet").SelectedIndex = 2;
+				((Button)dlg.AcceptButton).PerformClick();
+			});
+			Assert.Equal(6, level);
+			CsPlayDataBase result = CsPlayDataQuery.GetResults(1).Cast<CsPlayDataBase>().Single();
+			Assert.Equal(1, result.Variation);
+			Assert.Equal(6, result.Level);
+			Assert.Equal(2, CsPlayStateQuery.FindOrCreateNewPlayState(1, FmGlobalUsers.CurrentUserId, 0).NextLevel);
+		}
+
+		[Fact]
 		public void ExerciseWithoutConfigurationHasNoSettingsButton()
 		{
 			TestData.StartProgram();

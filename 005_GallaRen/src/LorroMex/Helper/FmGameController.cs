@@ -228,12 +228,16 @@ namespace LorroMex.Helper
 		}
 
 		/// <summary>
-		/// Zeigt die Einstellungen der Übung; nach OK gilt das konfigurierte Levellimit sofort.
+		/// Zeigt die Einstellungen der Übung; nach OK gilt das Level einer anders gewählten Variante
+		/// und das konfigurierte Levellimit sofort.
 		/// </summary>
 		public virtual void RequestConfigView()
 		{
+			int variationId = GetVariationIdForLevelComputing();
 			if (!CsGameConfigControl.ShowDialog(GameView, GameDef, Config))
 				return;
+			if (GetVariationIdForLevelComputing() != variationId)
+				InitGameLevel(null, true);
 			GameLevel.LimitCurrentLevelToConfiguredLimit(Config.GetLevelConfig());
 			OnConfigChanged();
 		}
