@@ -16,6 +16,9 @@ namespace LorroMex.Tests
 			Program.Init();
 			using (var form = new FmTestForm()) {
 				bool ok = form.RunTests();
+				// The exercises' views that the tests created must not ask for help later (their help timer: 20 s).
+				for (DateTime end = DateTime.Now.AddSeconds(21); DateTime.Now < end; System.Threading.Thread.Sleep(50))
+					Application.DoEvents();
 				foreach (ListViewItem item in form.LogList.Items)
 					Console.WriteLine((item.ForeColor == Color.Red ? "E " : "  ") + item.Text);
 				return ok ? 0 : 1;

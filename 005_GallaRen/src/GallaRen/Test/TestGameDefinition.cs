@@ -98,6 +98,10 @@ namespace GallaRen.Test
                     {
                         ti.LogError(this, "Kann Übung '{0}' nicht erzeugen", def.DisplayName);
                     }
+                    else
+                    {
+                        gameObject.CleanTest(ti);
+                    }
                 }
                 catch (Exception ex)
                 {

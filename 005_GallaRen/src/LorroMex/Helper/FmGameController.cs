@@ -285,8 +285,13 @@ namespace LorroMex.Helper
 		{
 		}
 
+		/// <summary>
+		/// Die Ansicht eines Testobjekts wird nie gezeigt: ihre Zeitgeber enden mit dem Test.
+		/// </summary>
 		public virtual void CleanTest(TestInfraStructure ti)
 		{
+			GameView.StopAllTimer(false);
+			GameView.Dispose();
 		}
 	}
 }
