@@ -76,6 +76,26 @@ namespace LorroMex.Tests
 		}
 
 		[Fact]
+		public void TextHelpUserGetsTheExercisesDescriptionInsteadOfSpokenHelp()
+		{
+			TestData.StartProgram();
+			FmGlobalUsers.CurrentUser.AnwenderWillHilfeInTextform = true;
+			string doku = CsGameDefinitionPath.GetDokuFile(CsGameDefinitionCollection.Find(10));
+			Assert.True(System.IO.File.Exists(doku));
+			string message = null;
+			TestData.PlayGame<GameController>(10, (c, view) => {
+				view.Press("buttonHilfe");
+				Assert.False(((GallaRenGameForm)view).Help.IsRunning);
+			}, dlg => {
+				// Mono's message box draws its text itself and keeps it in a field.
+				message = string.Join(" ", dlg.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(dlg)));
+				dlg.Close();
+			});
+			// Mono here cannot hand the file on to a viewer; the message names it.
+			Assert.Contains(doku, message);
+		}
+
+		[Fact]
 		public void ManualLevelChangeBuildsTheBoardAtTheChosenLevel()
 		{
 			Play((c, view) => {

@@ -31,7 +31,7 @@ namespace GallaRen.Config
 		public static string GetDokuFile(CsGameDefinition def)
 		{
 			// The help file is in a Doku subfolder of the shared game data folder.
-			return Path.Combine(GetSystemGameDataPath(def), @"Doku\Doku.htm");
+			return Path.Combine(GetSystemGameDataPath(def), "Doku", "Doku.htm");
 		}
 
 		public static string GetSystemGameDataPath(CsGameDefinition def)

@@ -183,13 +183,18 @@ namespace LorroMex.Helper
 		}
 
 		/// <summary>
-		/// Öffnet die Beschreibung der Übung (Doku.htm) im Standardprogramm.
+		/// Öffnet die Beschreibung der Übung (Doku.htm) im Standardprogramm; ohne eines nennt eine
+		/// Meldung Grund und Datei.
 		/// </summary>
 		public void RequestTextHelp()
 		{
 			string file = CsGameDefinitionPath.GetDokuFile(GameDef);
 			if (File.Exists(file))
-				Process.Start(file);
+				try {
+					Process.Start(file);
+				} catch (System.ComponentModel.Win32Exception e) {
+					MessageBox.Show(GameView, e.Message + "\n" + file, GameDef.DisplayName);
+				}
 			else
 				MessageBox.Show(GameView, "Zu dieser Übung gibt es keine Beschreibung.", GameDef.DisplayName);
 		}
