@@ -68,6 +68,19 @@ namespace LorroMex.Tests
 		}
 
 		[Fact]
+		public void AWeekIsKeyedByItsMondayAlsoAcrossTheYearsEnd()
+		{
+			Func<DateTime, int> week = d => Result(d, 0).GetDateKey(EFmResultCollectMode.Weeks);
+			Assert.Equal(20251229, week(new DateTime(2025, 12, 30)));
+			Assert.Equal(20251229, week(new DateTime(2026, 1, 2)));
+			Assert.Equal(20261228, week(new DateTime(2027, 1, 1)));
+			Assert.True(week(new DateTime(2027, 1, 1)) < week(new DateTime(2027, 1, 4)));
+			Assert.Equal(20240325, week(new DateTime(2024, 3, 31)));
+			var results = Collection(Result(new DateTime(2025, 12, 30, 9, 0, 0), 10), Result(new DateTime(2025, 12, 30, 18, 0, 0), 20), Result(new DateTime(2026, 1, 2), 30));
+			Assert.Equal(3, results.GetMiddleValues(-1, "1", CsStatConst.SinceEver, EFmResultCollectMode.Weeks, false).Cast<CsPlayDataBase>().Single().Counter);
+		}
+
+		[Fact]
 		public void FiltersSelectByUserVariationSuccessLevelAndTime()
 		{
 			DateTime d = new DateTime(2024, 5, 1, 12, 0, 0);

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -125,6 +126,8 @@ namespace LorroMex.Tests
 			CsGameDefinition game = CsGameDefinitionCollection.Find(10);
 			CsPlayDataQuery.AddResult(game, new CsPlayDataBase(erika.Id));
 			CsPlayDataQuery.AddResult(game, new CsPlayDataBase("1"));
+			CsPlayDataQuery.AddPlayTime(game, new CsPlayTime(erika.Id) { Duration = TimeSpan.FromSeconds(4) });
+			CsPlayDataQuery.AddPlayTime(game, new CsPlayTime("1") { Duration = TimeSpan.FromSeconds(5) });
 
 			Dialogs.Answer(() => Assert.False(CsUserDlg.DeleteUser(erika, ref unlocked)), f => {
 				f.Type("textBoxPwd", "Rose");
@@ -140,6 +143,8 @@ namespace LorroMex.Tests
 			Assert.False(Directory.Exists(folder));
 			Assert.Equal(0, CsPlayDataQuery.GetNumPlayed(10, erika.Id, -1));
 			Assert.Equal(1, CsPlayDataQuery.GetNumPlayed(10, null, -1));
+			Assert.Equal(TimeSpan.Zero, CsPlayDataQuery.GetPlayTimes(game).GetPlayTime(erika.Id));
+			Assert.Equal(TimeSpan.FromSeconds(5), CsPlayDataQuery.GetPlayTimes(game).GetPlayTime("1"));
 		}
 
 		[Fact]

@@ -120,13 +120,7 @@ namespace GallaRen.Controls
       FmGlobalUsers.Users.RemoveUserFromUserlist(user.Id);
       FmGamePath.DeleteUserDirectory(user.Id);
       foreach (CsGameDefinition def in CsGameDefinitionCollection.All)
-      {
-        CsPlayDataCollectionBase results = CsPlayDataQuery.GetResults(def);
-        int count = results.Count;
-        results.DeleteUser(user.Id);
-        if (results.Count != count)
-          CsPlayDataQuery.Save(def, results);
-      }
+        CsPlayDataQuery.DeleteUser(def, user.Id);
       return CsApplicationDataIO.Save(CsApplicationData.Data);
     }
   }

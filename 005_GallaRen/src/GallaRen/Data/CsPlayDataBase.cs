@@ -175,8 +175,8 @@ namespace GallaRen.Data
             switch (mode)
             {
                 case EFmResultCollectMode.Weeks:
-                    return Date.Year * 100 + CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(
-                        Date, CalendarWeekRule.FirstFourDayWeek, DayOfWeek.Monday);
+                    DateTime monday = Date.Date.AddDays(-(((Int32)Date.DayOfWeek + 6) % 7));
+                    return monday.Year * 10000 + monday.Month * 100 + monday.Day;
                 case EFmResultCollectMode.Months:
                     return Date.Year * 100 + Date.Month;
                 case EFmResultCollectMode.Hours:

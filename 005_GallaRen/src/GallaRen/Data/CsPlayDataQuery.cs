@@ -68,6 +68,23 @@ namespace GallaRen.Data
             return Save(def, results);
         }
 
+        /// <summary>
+        /// Entfernt die Ergebnisse und Spielzeiten eines Anwenders aus dieser Übung.
+        /// </summary>
+        public static void DeleteUser(CsGameDefinition def, String userId)
+        {
+            DeleteUser(def, userId, GetResults(def), FileName);
+            DeleteUser(def, userId, GetPlayTimes(def), PlayTimeFileName);
+        }
+
+        private static void DeleteUser(CsGameDefinition def, String userId, CsPlayDataCollectionBase data, String fileName)
+        {
+            int count = data.Count;
+            data.DeleteUser(userId);
+            if (data.Count != count)
+                Save(def, data, fileName);
+        }
+
         public static Boolean Save(CsGameDefinition def, CsPlayDataCollectionBase results)
         {
             return Save(def, results, FileName);
