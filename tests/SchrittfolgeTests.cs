@@ -127,7 +127,7 @@ namespace LorroMex.Tests
 				c.RequestStartButtonClicked();
 				ids.Add(c.Original.Id);
 			}, false);
-			Assert.Equal(new[] { "1", "2", "3" }, ids.OrderBy(i => i));
+			Assert.Equal(3, ids.Distinct().Count());
 		}
 
 		[Fact]
@@ -177,7 +177,7 @@ namespace LorroMex.Tests
 		[Fact]
 		public void DataSequencesAreValidAndTasksComeFromUnusedOnesPerUser()
 		{
-			Assert.Equal(3, LoadData().Count);
+			Assert.Equal(4, LoadData().Count);
 			var creator = new SequenceTaskCreator(Def);
 			var other = new CsUser { Id = "u2" };
 			FmGamePath.CreateUserDirectory(other.Id);
@@ -205,7 +205,12 @@ namespace LorroMex.Tests
 			Sequence orig, task;
 			for (int i = 0; i < 3; i++) {
 				creator.BuildTask(FmGlobalUsers.CurrentUser, 5, out orig, out task, new GameConfig { IncludeBereichHaushalt = false });
-				Assert.Equal("3", orig.Id);
+				Assert.Contains(orig.Id, new[] { "3", "4" });
+				// With neither area the general sequence is drawn; a hang fails instead of blocking the run.
+				Sequence general = null;
+				Assert.True(System.Threading.Tasks.Task.Run(() => creator.BuildTask(FmGlobalUsers.CurrentUser, 5, out general, out task,
+					new GameConfig { IncludeBereichHaushalt = false, IncludeBereichTechnik = false })).Wait(10000));
+				Assert.Equal("4", general.Id);
 				creator.BuildTask(FmGlobalUsers.CurrentUser, 5, out orig, out task, new GameConfig { UseSelectedSequences = true, SelectedSequences = "2" });
 				Assert.Equal("2", orig.Id);
 			}
