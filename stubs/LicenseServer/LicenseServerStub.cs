@@ -45,6 +45,7 @@ namespace LorroMex.Stubs
 
 		public FmServerAnswer Connect(FmServerConnectParam clientData, bool forceLicense)
 		{
+			DropDeadApps();
 			lock (apps) apps[clientData.AppInstanceId] = clientData;
 			return Log(new FmServerAnswer(FmServerRetcode.NoAvailableMachineLicense, "Keine Lizenz für {0}", clientData.ComputerId), "Connect " + clientData);
 		}
@@ -85,11 +86,19 @@ namespace LorroMex.Stubs
 
 		public FmServerState GetServerState()
 		{
+			DropDeadApps();
+			return new FmServerState { NumRunningApps = NumApps };
+		}
+
+		/// <summary>
+		/// Disconnects the instances whose alive check fails (ended without disconnecting).
+		/// </summary>
+		private void DropDeadApps()
+		{
 			List<FmServerConnectParam> all;
 			lock (apps) all = apps.Values.ToList();
 			foreach (var app in all.Where(a => !FmRemoting.CheckAlive(a.ClientAliveCheck, 3000)))
 				Disconnect(app.AppInstanceId);
-			return new FmServerState { NumRunningApps = NumApps };
 		}
 
 		public bool FreeComputerMachineLicense(string computerId) => false;
