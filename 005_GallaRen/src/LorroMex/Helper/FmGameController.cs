@@ -183,8 +183,8 @@ namespace LorroMex.Helper
 		}
 
 		/// <summary>
-		/// Öffnet die Beschreibung der Übung (Doku.htm) im Standardprogramm; ohne eines nennt eine
-		/// Meldung Grund und Datei.
+		/// Öffnet die Beschreibung der Übung (Doku.htm) im Standardprogramm; lässt sie sich nicht
+		/// übergeben, nennt eine Meldung Grund und Datei.
 		/// </summary>
 		public void RequestTextHelp()
 		{
