@@ -193,6 +193,7 @@ namespace LorroMex.Tests
 				mover.Moved += (c, snapped, p) => events.Add("moved " + snapped + " " + p);
 				button.Mouse("down", 5, 5);
 				button.Mouse("move", 5 + 135, 5 + 125);   // to (145,135), 5 px from the snap point (150,140)
+				button.Mouse("move", 6, 5);   // one pixel on, still on the same snap point
 				button.Mouse("up", 0, 0);
 				Assert.Equal(new Point(150, 140), button.Location);
 				button.Mouse("down", 5, 5);

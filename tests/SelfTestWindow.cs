@@ -42,6 +42,9 @@ namespace LorroMex.Tests
 			ti.LogStatusEvent += (msg, level) => lines.Add(level + " " + msg);
 			ti.LogErrorEvent += (msg, level) => lines.Add(level + " E " + msg);
 			string programLog = FmLogging.LogfilePath;
+			string userDirectory = GallaRen.Controls.FmGamePath.GetUserConfigPath(GallaRen.Data.FmGlobalUsers.CurrentUserId);
+			ti.RemoveTestUser();	// without a test user the real user's folder stays
+			Assert.True(Directory.Exists(userDirectory));
 			ti.InitLogfile();
 			var root = new Fake { TestName = "Wurzel", Children = new[] {
 				new Fake { TestName = "A", Children = new[] { new Fake { TestName = "A1", Fails = true }, new Fake { TestName = "A2" } } },

@@ -60,7 +60,7 @@ namespace GallaRen
       // Nicht wenn bereits drei mal (in der Version für den Heimgebrauch) geklickt wurde
       // In der Pro-Version soll es jedoch immer angezeigt werden, weil andere Lehrer bestimme
       // Werte wissen wollen
-      if (actionProps.NumRelatedUserActions >= 3)
+      if (!FmLicenseMode.IsProVersion && actionProps.NumRelatedUserActions >= 3)
       {
         return false;
       }

@@ -50,7 +50,7 @@ namespace GallaRen.Controls {
             set { base.ForeColor = value; }
         }
 
-        [DefaultValue(typeof(Color), "TopLeft")]
+        [DefaultValue(typeof(ContentAlignment), "TopLeft")]
         public new ContentAlignment TextAlign {
             get { return base.TextAlign; }
             set { base.TextAlign = value; }

@@ -676,6 +676,7 @@ namespace GallaRen.Controls {
         }
 
         protected override void OnResize(EventArgs e) {
+            base.OnResize(e);
             // Before the first image paint there is nothing to scale to, and no Invalidate
             // happens.
             if (outputImage == null)

@@ -67,12 +67,12 @@ namespace GallaRen.Data
         {
             TimeSpan Time = TimeSpan.Zero;
             StartDatum = StartDatum.Date;
-            // The end is the following midnight; an entry at exactly that moment is still counted
-            // because of the <=.
+            // The end is the following midnight; an entry at exactly that moment belongs to the next
+            // day, as in GetPlayDates.
             EndeDatum = EndeDatum.Date.AddDays(1);
 
             foreach (CsPlayTime Entry in this)
-                if ((Entry.Date >= StartDatum) && (Entry.Date <= EndeDatum))
+                if ((Entry.Date >= StartDatum) && (Entry.Date < EndeDatum))
                     if (Entry.UserID == UserID || UserID == null)
                         Time += Entry.Duration;
 

@@ -23,8 +23,11 @@ namespace GallaRen.Export
 			try {
 				StreamWriter writer = null;
 				FileIO.RepeatOnIoException(() => writer = new StreamWriter(filePath, appendFile, Encoding.Default));
-				Export(writer, gameDef, userId, !appendFile);
-				writer.Dispose();
+				try {
+					Export(writer, gameDef, userId, !appendFile);
+				} finally {
+					writer.Dispose();
+				}
 			} catch (Exception exc) {
 				string msg = string.Format("Kann die Datei {0} nicht erzeugen!", filePath);
 				FmExceptionHandling.LogException(exc, msg);

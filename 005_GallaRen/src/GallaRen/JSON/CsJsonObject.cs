@@ -99,6 +99,7 @@ namespace GallaRen.JSON
         public void Update() {
             if (this.managedObject == null) {
                 EncodedString = null;
+                return;
             }
             try {
                 EncodedString = JSON.Instance.ToJSON(managedObject, false);

@@ -381,7 +381,7 @@ namespace GallaRen.Layout
                 snapPoint = p;
                 OnSnappedToPoint(p, movedControl);
             }
-            else
+            else if (!snapped)
             {
                 snapPoint = Point.Empty;
             }

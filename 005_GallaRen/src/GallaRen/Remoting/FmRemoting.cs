@@ -157,7 +157,8 @@ namespace GallaRen.Remoting
                     dict["tokenImpersonationLevel"] = impersonate ? TokenImpersonationLevel.Impersonation : TokenImpersonationLevel.Identification;
 	                dict["protectionLevel"] = ProtectionLevel.EncryptAndSign;
                 }
-				BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full};
+				// Der Client nimmt nur die AliveCheck-Aufrufe des Servers an (ohne Parameter).
+				BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Low};
 				
 				ChannelServices.RegisterChannel(new TcpChannel(dict, null, serverProvider), enableSecurity);
 				

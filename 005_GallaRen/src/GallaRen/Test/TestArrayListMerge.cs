@@ -166,7 +166,7 @@ namespace GallaRen.Test {
         /// <param name="items"></param>
         private void CheckElements (TestInfraStructure ti, string msg, ArrayList resultList, params object[] items) {
             ArrayList expList = new ArrayList (items);
-            // A wrong count is logged, but the order is still compared below.
+            // A wrong count is logged, but the order is still compared below, as far as both lists go.
             if (resultList.Count != items.Length) {
                 ti.LogError (this,
                    "{0}: Die erzeugte Liste enthält {1} anstatt {2} Elemente\n"
@@ -174,7 +174,7 @@ namespace GallaRen.Test {
                     msg, resultList.Count, items.Length,
                     resultList.ConvertToString (), expList.ConvertToString ());
             }
-            for (int i = 0; i < resultList.Count; i++) {
+            for (int i = 0; i < resultList.Count && i < items.Length; i++) {
                 if ((int)resultList[i] != (int)items[i]) {
                     ti.LogError (this,
                         "{0}: Die Wertreihenfolge stimmt nicht:\n"

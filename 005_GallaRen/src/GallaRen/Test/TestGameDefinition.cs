@@ -45,7 +45,7 @@ namespace GallaRen.Test
                         ti.LogError(this, "Die ID {0} wurde mehrmals vergeben (Übung: {1})", def.Id, def.DisplayName);
                     }
                     // ID in Liste speichern, damit alle Ids geprüft werden
-                    gameIds.Add(def.Id, null);
+                    gameIds[def.Id] = null;
                 }
                 catch(Exception ex)
                 {
