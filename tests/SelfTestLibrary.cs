@@ -90,6 +90,10 @@ namespace LorroMex.Tests
 			Assert.Contains("\\f0\\fs24\\cf1 \\b Fett\\b0 ", rtf);
 			using (var box = new RichTextBox { Rtf = rtf })
 				Assert.Equal("Fett normal\nzweite Zeile blau unten", box.Text.TrimEnd('\n'));
+			// Text that starts with a digit after a size or color, and text with RTF's own characters.
+			text.AddText(20, "3 Punkte").StartColor(1).AddText("2 blau").EndColor().AddText(" C:\\Daten\\{neu}");
+			using (var box = new RichTextBox { Rtf = text.ToString() })
+				Assert.EndsWith("unten3 Punkte2 blau C:\\Daten\\{neu}", box.Text.TrimEnd('\n'));
 		}
 
 		[Fact]

@@ -75,7 +75,7 @@ namespace LorroMex.Helper
             if (string.IsNullOrEmpty(text))
                 return this;
 
-            // Text is not escaped, so backslashes or braces in it change the RTF markup.
+            // TranslateText escapes backslashes and braces, so the text cannot change the RTF markup.
             rtfText += TranslateText(text);
             return this;
         }
@@ -98,7 +98,7 @@ namespace LorroMex.Helper
 
             // Sets the size for all following text, not just this piece; \fs counts half-points,
             // so 20 means 10 pt.
-            rtfText += string.Format("\\f0\\fs{0}{1}", fontSize, TranslateText(text));
+            rtfText += string.Format("\\f0\\fs{0} {1}", fontSize, TranslateText(text));
             return this;
         }
 
@@ -163,9 +163,8 @@ namespace LorroMex.Helper
 
         public FmRichText StartColor(int idx)
         {
-            // No trailing space is added here, so text that begins with a letter would merge with
-            // the control word.
-            rtfText += string.Format("\\cf{0}", idx + ColorTableOffset);
+            // The trailing space ends the control word, so following text cannot merge with it.
+            rtfText += string.Format("\\cf{0} ", idx + ColorTableOffset);
             return this;
         }
 
@@ -216,8 +215,9 @@ namespace LorroMex.Helper
 
         private string TranslateText(string text)
         {
-            // Line endings are normalized to \n first so that "\r\n" produces one \par and not
-            // two.
+            // Backslashes and braces are escaped before any markup is added. Line endings are
+            // normalized to \n first so that "\r\n" produces one \par and not two.
+            text = text.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}");
             text = text.Replace("\r\n", "\n");
             text = text.Replace("\r", "\n");
             text = text.Replace("\n", RtfNewline);
