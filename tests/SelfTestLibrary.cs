@@ -48,6 +48,7 @@ namespace LorroMex.Tests
 		{
 			string dir = NewFolder(), file = Path.Combine(dir, "daten.xml"), backupDir = Path.Combine(dir, "Sicherung");
 			File.WriteAllText(file, "neu");
+			File.SetLastWriteTime(file, DateTime.Now.AddDays(-10));   // unchanged for longer than the backups are kept
 			Directory.CreateDirectory(backupDir);
 			string old = Path.Combine(backupDir, "daten.xml - 2000.01.01 - 10.00"), other = Path.Combine(backupDir, "andere.xml - 2000.01.01 - 10.00");
 			foreach (string f in new[] { old, other }) {

@@ -28,6 +28,8 @@ namespace LorroMex.Helper
                 // minute target the same file.
                 string backupFile = CreateBackupFileName(filePath, backupDir, DateTime.Now);
                 FileIO.CopyFile(filePath, backupFile);
+                // The copy keeps the source's write time; the backup's age counts from now.
+                File.SetLastWriteTime(backupFile, DateTime.Now);
 
                 return true;
             }
@@ -49,9 +51,8 @@ namespace LorroMex.Helper
                 // followed by " - ".
                 foreach (String file in Directory.GetFiles(backupDir, pattern))
                 {
-                    // Age comes from the last write time, which a copy normally keeps from the
-                    // source file rather than the backup time. Zero days removes everything older
-                    // than now, including the backup just made.
+                    // Age comes from the last write time, which Backup sets to the backup time.
+                    // Zero days removes everything older than now, including the backup just made.
                     if (File.GetLastWriteTime(file) < DateTime.Now.AddDays(-numDaysToKeepFiles))
                     {
                         FileIO.DeleteFile(file);
