@@ -63,6 +63,18 @@ namespace LorroMex.Tests
 		}
 
 		[Fact]
+		public void CopyDirectoryKeepsSubfoldersWhetherOrNotARootEndsInASeparator()
+		{
+			string dir = NewFolder(), source = Path.Combine(dir, "Quelle");
+			Directory.CreateDirectory(Path.Combine(source, "Unter"));
+			File.WriteAllText(Path.Combine(source, "Unter", "a.txt"), "a");
+			FileIO.CopyDirectory(source + Path.DirectorySeparatorChar, Path.Combine(dir, "Ziel1"), "*.txt");
+			FileIO.CopyDirectory(source, Path.Combine(dir, "Ziel2") + Path.DirectorySeparatorChar, "*.txt");
+			foreach (string dest in new[] { "Ziel1", "Ziel2" })
+				Assert.Equal("a", File.ReadAllText(Path.Combine(dir, dest, "Unter", "a.txt")));
+		}
+
+		[Fact]
 		public void ManualCsvExportAppendsRowsUnderOneHeader()
 		{
 			TestData.StartProgram();

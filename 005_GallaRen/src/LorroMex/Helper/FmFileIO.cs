@@ -331,7 +331,7 @@ namespace LorroMex.Helper
                 throw new Exception("Verzeichniskopierfehler: Quellverzeichnis nicht vorhanden");
             }
 
-            // Both paths are made absolute so the prefix replacement below matches the paths
+            // Both paths are made absolute so the source root is the prefix of the paths
             // GetFiles returns.
             sourceDir = System.IO.Path.GetFullPath(sourceDir);
             destDir = System.IO.Path.GetFullPath(destDir);
@@ -351,9 +351,9 @@ namespace LorroMex.Helper
             {
                 foreach (string sourceFile in files)
                 {
-                    // Swaps the source root for the destination root, which keeps the relative
-                    // subfolder path.
-                    string destFile = sourceFile.Replace(sourceDir, destDir);	// damit pattern greift
+                    // Puts the path below the source root under the destination root, which keeps
+                    // the relative subfolder path whether or not either root ends in a separator.
+                    string destFile = System.IO.Path.Combine(destDir, sourceFile.Substring(sourceDir.Length).TrimStart(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar));	// damit pattern greift
 
                     CreateDirectory(System.IO.Path.GetDirectoryName(destFile));
                     CopyFile(sourceFile, destFile);
