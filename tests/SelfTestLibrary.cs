@@ -173,6 +173,16 @@ namespace LorroMex.Tests
 		}
 
 		[Fact]
+		public void LevelCollectionNumbersNewLevelsAfterClear()
+		{
+			var levels = new FmLevelParameterCollection();
+			levels.Add(new FmLevelParameter("Level 1", true, 1, 1));
+			levels.Clear();
+			levels.Add(new FmLevelParameter("Neu", true, 1, 1));
+			Assert.Equal(new object[] { 1, 0 }, new object[] { levels.NumLevel, levels.LevelCollection[0].Level });
+		}
+
+		[Fact]
 		public void DriveFindsADirectoryAndFileOnAReadyDrive()
 		{
 			string dir = NewFolder(), file = Path.Combine(dir, "probe.txt");

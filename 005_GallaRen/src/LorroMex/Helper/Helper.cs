@@ -307,9 +307,8 @@ namespace LorroMex.Helper
         {
             // The null-conditional call allows Clear when the list was already set to null.
             levelCollection?.Clear();
-            // After Clear the list is null, so LevelCollection must be assigned a new list before
-            // Add or NumLevel is used again.
-            levelCollection = null;
+            // After Clear the collection holds an empty list, so Add and NumLevel work on it.
+            levelCollection = new List<FmLevelParameter>();
         }
     }
 }
