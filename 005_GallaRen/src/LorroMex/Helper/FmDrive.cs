@@ -62,11 +62,12 @@ namespace LorroMex.Helper
         {
             if (directory == null)
                 directory = string.Empty;
-            // Strips a leading "X:" so the remaining path can be combined with each candidate
-            // drive; a path of 3 characters or fewer, such as "C:\", stays unchanged.
+            // Strips a leading "X:" and the separators after it so the remaining relative path can
+            // be combined with each candidate drive; a path of 3 characters or fewer, such as
+            // "C:\", stays unchanged.
             if (directory.Length > 3)
                 if (directory[1] == ':')
-                    directory = directory.Substring(2);
+                    directory = directory.Substring(2).TrimStart('\\', '/');
 
             List<DriveInfo> drives = GetDrives(driveType, true);
             foreach (DriveInfo drive in drives)
