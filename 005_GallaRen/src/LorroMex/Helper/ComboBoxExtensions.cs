@@ -24,6 +24,7 @@ namespace LorroMex.Helper
                     newWidth = newWidth2;
                 }
             }
+            g.Dispose();
 
             if ( comboBox.DropDownWidth != newWidth )
             {

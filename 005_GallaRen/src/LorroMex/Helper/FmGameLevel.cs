@@ -259,11 +259,12 @@ namespace LorroMex.Helper
             {
                 if (levelConfig.UseAutoLevelAdjustment)
                 {
-                    CurrentLevel = ComputeNextLevel(variationId, levelConfig, lastResult);
+                    FmLevelParameter nextLevel = ComputeNextLevel(variationId, levelConfig, lastResult);
 
                     // If next level is undefined, e.g. because all results are missing, use a default level.
-                    if (CurrentLevel == null)
-                        CurrentLevel = GetDefaultLevel(levelConfig);
+                    if (nextLevel == null)
+                        nextLevel = GetDefaultLevel(levelConfig);
+                    CurrentLevel = nextLevel;
                 }
                 else
                 {
