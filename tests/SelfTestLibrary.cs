@@ -48,6 +48,7 @@ namespace LorroMex.Tests
 		{
 			string dir = NewFolder(), file = Path.Combine(dir, "daten.xml"), backupDir = Path.Combine(dir, "Sicherung");
 			File.WriteAllText(file, "neu");
+			File.SetLastWriteTime(file, DateTime.Now.AddDays(-10));   // unchanged for longer than the backups are kept
 			Directory.CreateDirectory(backupDir);
 			string old = Path.Combine(backupDir, "daten.xml - 2000.01.01 - 10.00"), other = Path.Combine(backupDir, "andere.xml - 2000.01.01 - 10.00");
 			foreach (string f in new[] { old, other }) {
@@ -59,6 +60,18 @@ namespace LorroMex.Tests
 			Assert.Equal(new[] { other, backup }.OrderBy(f => f), Directory.GetFiles(backupDir).OrderBy(f => f));
 			Assert.Equal("neu", File.ReadAllText(backup));
 			Assert.False(FmBackup.Backup(Path.Combine(dir, "fehlt.xml"), backupDir));
+		}
+
+		[Fact]
+		public void CopyDirectoryKeepsSubfoldersWhetherOrNotARootEndsInASeparator()
+		{
+			string dir = NewFolder(), source = Path.Combine(dir, "Quelle");
+			Directory.CreateDirectory(Path.Combine(source, "Unter"));
+			File.WriteAllText(Path.Combine(source, "Unter", "a.txt"), "a");
+			FileIO.CopyDirectory(source + Path.DirectorySeparatorChar, Path.Combine(dir, "Ziel1"), "*.txt");
+			FileIO.CopyDirectory(source, Path.Combine(dir, "Ziel2") + Path.DirectorySeparatorChar, "*.txt");
+			foreach (string dest in new[] { "Ziel1", "Ziel2" })
+				Assert.Equal("a", File.ReadAllText(Path.Combine(dir, dest, "Unter", "a.txt")));
 		}
 
 		[Fact]
@@ -90,6 +103,10 @@ namespace LorroMex.Tests
 			Assert.Contains("\\f0\\fs24\\cf1 \\b Fett\\b0 ", rtf);
 			using (var box = new RichTextBox { Rtf = rtf })
 				Assert.Equal("Fett normal\nzweite Zeile blau unten", box.Text.TrimEnd('\n'));
+			// Text that starts with a digit after a size or color, and text with RTF's own characters.
+			text.AddText(20, "3 Punkte").StartColor(1).AddText("2 blau").EndColor().AddText(" C:\\Daten\\{neu}");
+			using (var box = new RichTextBox { Rtf = text.ToString() })
+				Assert.EndsWith("unten3 Punkte2 blau C:\\Daten\\{neu}", box.Text.TrimEnd('\n'));
 		}
 
 		[Fact]
@@ -153,6 +170,16 @@ namespace LorroMex.Tests
 			Assert.Equal(2, two.Distinct().Count());
 			Assert.Subset(new HashSet<string>(list), new HashSet<string>(two));
 			Assert.Equal(3, list.GetRandom(5).Count);
+		}
+
+		[Fact]
+		public void LevelCollectionNumbersNewLevelsAfterClear()
+		{
+			var levels = new FmLevelParameterCollection();
+			levels.Add(new FmLevelParameter("Level 1", true, 1, 1));
+			levels.Clear();
+			levels.Add(new FmLevelParameter("Neu", true, 1, 1));
+			Assert.Equal(new object[] { 1, 0 }, new object[] { levels.NumLevel, levels.LevelCollection[0].Level });
 		}
 
 		[Fact]
