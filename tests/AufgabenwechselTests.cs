@@ -1,6 +1,7 @@
 extern alias Aufgabenwechsel;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -247,6 +248,22 @@ namespace LorroMex.Tests
 
 			var alt = new GamePhase(EsGameMode.Alternate, false, 8, 0, 0);
 			Assert.Equal("AABBAABB", new string(Enumerable.Range(0, 8).Select(i => new GameTaskManager().GetNextTask(set, alt, i).TaskType.TaskTypeChar).ToArray()));
+		}
+
+		[Fact]
+		public void SetWithoutAPictureForAKeyFailsInsteadOfRecursingForever()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "lorromex-set-" + Guid.NewGuid().ToString("N"), "set0");
+			foreach (string sub in new[] { "A1, B1", "A1, B2", "A2, B1", "A2, B2" })
+				Directory.CreateDirectory(Path.Combine(dir, sub));
+			File.WriteAllText(Path.Combine(dir, "A1, B1", "rot.png"), "");
+			File.WriteAllText(Path.Combine(dir, "A2, B1", "blau.png"), "");
+			File.WriteAllLines(Path.Combine(dir, "description.txt"), new[] { "Rot oder Blau", "Farbe?;rot;blau", "Helligkeit?;hell;dunkel" });
+			var set = new TaskSet(dir, 0);
+			Assert.EndsWith("rot.png", set.GetNextImageFile(set.TaskTypeA, 1));
+			// The rest of the pool does not fit; refilled, it gives the picture again.
+			Assert.EndsWith("rot.png", set.GetNextImageFile(set.TaskTypeA, 1));
+			Assert.Throws<Exception>(() => set.GetNextImageFile(set.TaskTypeB, 2));
 		}
 
 		[Fact]

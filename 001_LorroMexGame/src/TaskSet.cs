@@ -203,10 +203,12 @@ namespace LorroMex.Game
 
             }
 
-            // fehler
+            // fehler: passt kein einziges Bild des Sets, hilft auch kein Neubeginn
+            if (unusedFiles.Count == files.Count)
+                throw new Exception(string.Format("Das Set '{0}' enthält kein Bild für Aufgabe {1} mit Knopf {2}.", Name, taskType.TaskTypeChar, buttonNumber));
             unusedFiles.Clear();
-            // When no unused picture fits, the pool is emptied and refilled. If no picture at all
-            // fits the rule and key, this recursion never ends.
+            // When no unused picture fits, the pool is emptied and refilled once; the full pool
+            // then holds a fitting picture.
             return GetNextImageFile(taskType, buttonNumber);
         }
 
