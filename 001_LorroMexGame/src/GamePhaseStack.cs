@@ -45,7 +45,9 @@ namespace LorroMex.Game
 
         public GamePhase PeekFirstPhase()
         {
-            // Stack.Peek throws when the stack is empty, unlike the other two accessors.
+            if (phases.Count == 0)
+                return null;
+
             return phases.Peek();
         }
 

@@ -161,7 +161,7 @@ namespace LorroMex.Game
                     return FmRandom.Next(0, 2) == 0 ? set.TaskTypeA : set.TaskTypeB;
                 default:
                     // Wechselnd: entweder kommen immer zwei A oder B oder A und B gleichzeitig.
-                    return (taskIndex/phase.NumSameTasks % phase.NumSameTasks == 0) ? set.TaskTypeA : set.TaskTypeB;
+                    return (taskIndex/phase.NumSameTasks % 2 == 0) ? set.TaskTypeA : set.TaskTypeB;
             }
         }
 

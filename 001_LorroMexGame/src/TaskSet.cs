@@ -251,11 +251,16 @@ namespace LorroMex.Game
 
             // The first line is the set name, the second is rule A and the third is rule B. A
             // missing line hands null to FromDescription, which throws.
-            Name = reader.ReadLine();
-            TaskTypeA = TaskType.FromDescription(reader.ReadLine(), 'A');
-            TaskTypeB = TaskType.FromDescription(reader.ReadLine(), 'B');
-
-            reader.Close();
+            try
+            {
+                Name = reader.ReadLine();
+                TaskTypeA = TaskType.FromDescription(reader.ReadLine(), 'A');
+                TaskTypeB = TaskType.FromDescription(reader.ReadLine(), 'B');
+            }
+            finally
+            {
+                reader.Close();
+            }
         }
 
         class FileEntry
