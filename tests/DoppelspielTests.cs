@@ -9,6 +9,7 @@ using GallaRen.Config;
 using GallaRen.Controls;
 using GallaRen.Data;
 using LorroMex.Helper;
+using LorroMex.Sound;
 using Xunit;
 
 namespace LorroMex.Tests
@@ -254,6 +255,16 @@ namespace LorroMex.Tests
 			task.ImageShow = animal;
 			Assert.True(task.IsCorrectAnswer(animal));
 			Assert.False(task.IsCorrectAnswer(null));
+		}
+
+		[Fact]
+		public void TaskSoundPlaysOnlyOnTheGivenChannel()
+		{
+			TestData.StartProgram();
+			string wav = System.IO.Path.Combine(CsGameDefinitionPath.GetSystemGameDataPath(CsGameDefinitionCollection.Find(3)), "Speech", "Stille.wav");
+			FmAudioPlayer.Stop(EFmAudioChannel.Default);
+			new SoundImageTask { ImageSound = new SoundImage("Hund", "Hund.png", wav) }.PlaySound(EFmAudioChannel.SoundEffect1);
+			Assert.False(FmAudioPlayer.IsPlaying(FmStandardAudioChannel.Get(EFmAudioChannel.Default)));
 		}
 	}
 }

@@ -47,7 +47,7 @@ namespace LorroMex.Game
         {
             FmAudioPlayer.Play(soundChannel, ImageSound.GetSoundFile());
 
-            // The timer starts only after the play calls return.
+            // The timer starts only after the play call returns.
             startTime = DateTime.Now;
         }
     }
