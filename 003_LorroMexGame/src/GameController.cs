@@ -199,9 +199,9 @@ namespace LorroMex.Game
                 ExecuteSoundImageTask();
                 return;
             }
-            // A draw below PercentNextTaskSoundImage gives a sound-image task, anything else a
+            // A draw up to PercentNextTaskSoundImage gives a sound-image task, anything else a
             // bell. With 60, about six in ten tasks show an animal.
-            if (FmRandom.Next(1, 101) < MyCurrentLevelParameter.PercentNextTaskSoundImage)
+            if (FmRandom.Next(1, 101) <= MyCurrentLevelParameter.PercentNextTaskSoundImage)
             {
                 ExecuteSoundImageTask();
             }

@@ -71,7 +71,7 @@ namespace LorroMex.Game
             SoundImageTask task = new SoundImageTask();
             // On the first branch the played sound belongs to a shown picture. On the other branch
             // ImageShow stays null, so no picture click can be judged correct.
-            if ((FmRandom.Next(100) <= percentCorrectSounds))
+            if ((FmRandom.Next(100) < percentCorrectSounds))
             {
                 task.ImageShow = displayedImages[FmRandom.Next(0,displayedImages.Count)];
                 task.ImageSound = task.ImageShow;
