@@ -105,5 +105,17 @@ namespace LorroMex.Tests
 				Assert.Equal(((LevelParameter)c.CurrentLevelParameter).NumWuerfel, CurrentTask(c).NumWuerfel);
 			});
 		}
+
+		[Fact]
+		public void AGameLongerThanTheStandardLosesTwoPointsPerSecondOverButNeverGoesBelowZero()
+		{
+			GameResults standard = new GameResults(150, 150), longer = new GameResults(200, 150), longest = new GameResults(900, 150);
+			foreach (var r in new[] { standard, longer, longest }) {
+				r.NewTask(300, 1, 5, 1, 4);
+				r.AddResult(true, 4);
+			}
+			Assert.Equal(standard.Points * 150 / 200 - 50 * 2, longer.Points);
+			Assert.Equal(0, longest.Points);
+		}
 	}
 }

@@ -34,10 +34,11 @@ namespace LorroMex.Game
                 {
                     int secondsToDeduct = durationInSeconds - standardDurationInSeconds;
                     // Integer arithmetic truncates. With 300 points, a standard of 150 s and 200 s
-                    // taken: 300 * 150 / 200 = 225, plus 50 * 2 = 100, gives 325. Because duration
+                    // taken: 300 * 150 / 200 = 225, minus 50 * 2 = 100, gives 125. Because duration
                     // must exceed the standard to get here, a non-negative standard rules out
-                    // division by zero.
-                    return (points*standardDurationInSeconds/durationInSeconds) + secondsToDeduct*2;
+                    // division by zero. A long game (up to 900 s) can deduct more than it has, so
+                    // the points stop at 0.
+                    return Math.Max(0, (points*standardDurationInSeconds/durationInSeconds) - secondsToDeduct*2);
                 }
                 return points;
             }
