@@ -18,6 +18,8 @@ namespace LorroMex.Game
     public class GameView : GallaRenGameForm
     {
         private string imageDirectory;
+        // The rule dialog of the latest help segment; its close step is lost when the help stops.
+        private RuleExplanationForm ruleDialog;
 
         GameController MyGameController
         {
@@ -136,8 +138,10 @@ namespace LorroMex.Game
             }
             // The dialog is created while the segment is built so that the show step and the close
             // step act on the same instance. The close step also disposes it, so this segment
-            // cannot show it again.
-            var dlg = new RuleExplanationForm(ruleViewer1.Rules);
+            // cannot show it again. Help.Clear above dropped the close step of an earlier
+            // segment, so its dialog is disposed here.
+            if (ruleDialog != null) ruleDialog.Dispose();
+            var dlg = ruleDialog = new RuleExplanationForm(ruleViewer1.Rules);
             hs.AddPause(1500);
             hs.AddSpeechEntry("HilfeRegelDialog");
             hs.AddDelegate(delegate()
@@ -352,6 +356,8 @@ namespace LorroMex.Game
             base.StopAllTimer(stopSound);
             timerNoReaction.Stop();
             stoppuhr.Stop();
+            // The stopped help no longer reaches the close step of its rule dialog.
+            if (ruleDialog != null) ruleDialog.Dispose();
         }
 
         /// <summary>
