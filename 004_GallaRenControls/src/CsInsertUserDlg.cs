@@ -433,6 +433,8 @@ namespace GallaRen.Controls
       this.checkBoxOnlyTexthelp.Checked = this.user.AnwenderWillHilfeInTextform;
       this.checkBoxAnwenderWillFeedbackBeiLevelwechsel.Checked = user.AnwenderWillFeedbackBeiLevelwechsel;
       this.checkBoxAnwenderWillFeedbackBeiPersönlicherBestleistung.Checked = user.AnwenderWillFeedbackBeiPersönlicherBestleistung;
+      // CheckedChanged fires only on a change, so the dependent check box is set here as well.
+      CheckBoxAnwenderWillSprachkommentare_CheckedChanged(this, EventArgs.Empty);
 
       // Passes userToChange, not user, so a new user always starts with index 0.
       SetAnredeComboBox(userToChange);
