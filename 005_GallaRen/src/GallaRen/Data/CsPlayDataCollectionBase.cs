@@ -540,7 +540,10 @@ namespace GallaRen.Data
                         entry.Counter++;
                         // erhöhen wenn neuer Wert größer ist
                         if (entry.CompareTo(result) < 0)
+                        {
                             hashtable[key] = result.Clone();
+                            hashtable[key].Counter = entry.Counter;
+                        }
                     }
                 }
 
