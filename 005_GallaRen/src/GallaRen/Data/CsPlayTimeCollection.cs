@@ -30,10 +30,8 @@ namespace GallaRen.Data
         public TimeSpan GetPlayTime(String UserID, DateTime Since)
         {
             TimeSpan result = TimeSpan.Zero;
-            // Only hours and minutes are removed, so seconds and milliseconds of Since remain in
-            // the cutoff.
-            Since = Since.AddHours(-Since.Hour);
-            Since = Since.AddMinutes(-Since.Minute);
+            // The cutoff is the midnight that begins the day of Since.
+            Since = Since.Date;
             foreach (CsPlayTime data in this)
                 if (data.Date >= Since && data.UserID == UserID)
                     result += data.Duration;
