@@ -77,7 +77,7 @@ namespace LorroMex.Sound
     /// <returns>true if wave was played, false otherwise</returns>
     public bool EnqueueWave(string id, int wahrscheinlichkeit)
     {
-      if (FmRandom.Next(101) <= wahrscheinlichkeit)
+      if (FmRandom.Next(100) < wahrscheinlichkeit)
       {
         EnqueueWave(id);
         return true;
