@@ -234,7 +234,7 @@ namespace LorroMex.Sound
         else
         {
           var sq = (FmAudioQueueEntry)param;
-          FmAudioPlayer.Play(soundQueueChannel, sq.Path, false, sq.Volume, SoundQueueChannelSoundFinished, true);
+          FmAudioPlayer.Play(soundQueueChannel, sq.Path, sq.Looped, sq.Volume, SoundQueueChannelSoundFinished, true);
         }
         isPlaying = true;
       }
