@@ -119,8 +119,11 @@ namespace LorroMex.Sound
       if (!CreateQueue() || errorFlag)
         return;
       
-      syncSoundQueue.Clear();      
-      StopInternal();
+      lock (syncSoundQueue.SyncRoot)
+      {
+        syncSoundQueue.Clear();
+        StopInternal();
+      }
     }
 
     static void StopInternal()
@@ -250,7 +253,10 @@ namespace LorroMex.Sound
 
       silenceTimer = new Timer(x =>
       {
-        SoundQueueChannelSoundFinished();
+        // x ist der Timer selbst; nach Stop() (anderer Thread) ist er nicht mehr silenceTimer
+        lock (syncSoundQueue.SyncRoot)
+          if (x == silenceTimer)
+            SoundQueueChannelSoundFinished();
       });
       silenceTimer.Change(interval, -1);
     }
