@@ -32,11 +32,12 @@ namespace GallaRen.Export
 				StreamWriter writer = null;
 				// The lambda assigns the writer so the retry helper can repeat only the open step.
 				FileIO.RepeatOnIoException(() => writer = new StreamWriter(filePath, true, Encoding.Default));
-				if (isNewFile) {
-					WriteHeader(writer, allItems);
+				using (writer) {
+					if (isNewFile) {
+						WriteHeader(writer, allItems);
+					}
+					WriteLine(writer, allItems);
 				}
-				WriteLine(writer, allItems);
-				writer.Dispose();
 			} catch (Exception exc) {
 				string msg = string.Format("Kann die Datei {0} nicht erzeugen!", filePath);
 				FmExceptionHandling.LogException(exc, msg);
