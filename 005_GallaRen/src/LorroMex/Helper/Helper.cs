@@ -164,10 +164,11 @@ namespace LorroMex.Helper
         {
             try
             {
-                // A missing key makes OpenSubKey return null and the chained call throw, which the
+                // A missing key makes OpenSubKey return null and GetValue throw, which the
                 // catch turns into null; a ProductName that is not a string also yields null
                 // through the as cast.
-                return Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion").GetValue("ProductName") as string;
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion"))
+                    return key.GetValue("ProductName") as string;
             }
             catch (Exception)
             {
