@@ -128,8 +128,12 @@ namespace GallaRen.Export
 				writer.Write(";" + Math.Round((double)entry.GetStatisticValue(desc.Index), desc.NumDigits));
 			}
 
-			// Remarks are written unquoted, so a semicolon in a remark moves the later cells.
-			writer.Write(";" + entry.Remarks);
+			// A remark with a semicolon, quote or line break is quoted (inner quotes doubled), so it
+			// stays one cell.
+			string remarks = entry.Remarks ?? string.Empty;
+			if (remarks.IndexOfAny(new char[] { ';', '"', '\r', '\n' }) >= 0)
+				remarks = "\"" + remarks.Replace("\"", "\"\"") + "\"";
+			writer.Write(";" + remarks);
 			writer.WriteLine();
 		}
 	}
