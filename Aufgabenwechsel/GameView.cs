@@ -24,7 +24,7 @@ namespace LorroMex.Game
         {
             bool running = gameState == EsGameState.Running;
             buttonStart.Enabled = buttonHilfe.Enabled = comboSets.Enabled = !running;
-            button1.Enabled = button2.Enabled = buttonTipp.Enabled = running;
+            buttonAnswer1.Enabled = buttonAnswer2.Enabled = buttonTipp.Enabled = running;
             labelResult.Visible = gameState == EsGameState.AnzeigeEndergebnis;
             if (running)
             {
@@ -39,8 +39,8 @@ namespace LorroMex.Game
             string text = phase.Mode == EsGameMode.OnlyTaskA ? a : phase.Mode == EsGameMode.OnlyTaskB ? b
                 : (phase.Mode == EsGameMode.Alternate ? "Abwechselnd, immer zweimal A, dann zweimal B\n" : "Gemischt, A oder B\n") + a + "\n" + b;
             labelPhase.Text = (phase.IsTraining ? "Übung – " : "") + text;
-            button1.Text = Caption(phase, set, 1);
-            button2.Text = Caption(phase, set, 2);
+            buttonAnswer1.Text = Caption(phase, set, 1);
+            buttonAnswer2.Text = Caption(phase, set, 2);
         }
 
         private static string Caption(GamePhase phase, TaskSet set, int n)
@@ -107,7 +107,7 @@ namespace LorroMex.Game
             hs.AddPause(500);
             hs.AddSpeechEntryWithPointer("HilfeBild", pictureBox);
             hs.AddSpeechEntryWithPointer("HilfeAufgabe", labelRule);
-            hs.AddSpeechEntryWithPointer("HilfeTasten", button1);
+            hs.AddSpeechEntryWithPointer("HilfeTasten", buttonAnswer1);
             hs.AddSpeechEntryWithPointer("HilfeReihenfolge", labelOrder);
             hs.AddSpeechEntryWithPointer("HilfeTipp", buttonTipp);
             hs.AddSpeechEntryWithPointer("HilfeLevelauswahl", LevelSelection);
@@ -141,10 +141,10 @@ namespace LorroMex.Game
             labelRule = new Label { Location = new Point(12, 335), Size = new Size(806, 30), Font = new Font(big, FontStyle.Bold), TextAlign = ContentAlignment.MiddleCenter };
             labelOrder = new Label { Location = new Point(12, 365), Size = new Size(806, 25), Font = big, TextAlign = ContentAlignment.MiddleCenter };
             labelSolution = new Label { Location = new Point(12, 390), Size = new Size(806, 25), Font = big, ForeColor = Color.DarkRed, TextAlign = ContentAlignment.MiddleCenter };
-            button1 = new CsStdButton { Text = "1", Location = new Point(195, 420), Size = new Size(210, 50), Font = big, TabStop = false };
-            button1.Click += (sender, e) => MyGameController.RequestAnswer(1);
-            button2 = new CsStdButton { Text = "2", Location = new Point(425, 420), Size = new Size(210, 50), Font = big, TabStop = false };
-            button2.Click += (sender, e) => MyGameController.RequestAnswer(2);
+            buttonAnswer1 = new CsStdButton { Text = "1", Location = new Point(195, 420), Size = new Size(210, 50), Font = big, TabStop = false };
+            buttonAnswer1.Click += (sender, e) => MyGameController.RequestAnswer(1);
+            buttonAnswer2 = new CsStdButton { Text = "2", Location = new Point(425, 420), Size = new Size(210, 50), Font = big, TabStop = false };
+            buttonAnswer2.Click += (sender, e) => MyGameController.RequestAnswer(2);
             buttonTipp = new CsStdButton { Text = "&Tipp", Location = new Point(655, 420), Size = new Size(100, 50), TabStop = false };
             buttonTipp.Click += (sender, e) => MyGameController.RequestHint();
             labelResult = new Label { Location = new Point(215, 90), Size = new Size(400, 260), Font = big, BackColor = Color.White, BorderStyle = BorderStyle.FixedSingle, Visible = false };
@@ -166,7 +166,7 @@ namespace LorroMex.Game
             };
             buttonTextHelp.Location = new Point(760, 45);
             buttonConfig.Location = new Point(760, 10);
-            Controls.AddRange(new Control[] { labelResult, labelPhase, pictureBox, labelRule, labelOrder, labelSolution, button1, button2, buttonTipp, comboSets, buttonHilfe, buttonStart, buttonEnd });
+            Controls.AddRange(new Control[] { labelResult, labelPhase, pictureBox, labelRule, labelOrder, labelSolution, buttonAnswer1, buttonAnswer2, buttonTipp, comboSets, buttonHilfe, buttonStart, buttonEnd });
             labelResult.BringToFront();
             ClientSize = new Size(830, 600);
             KeyPreview = true;
@@ -179,8 +179,8 @@ namespace LorroMex.Game
         private Label labelRule;
         private Label labelOrder;
         private Label labelSolution;
-        private CsStdButton button1;
-        private CsStdButton button2;
+        private CsStdButton buttonAnswer1;
+        private CsStdButton buttonAnswer2;
         private CsStdButton buttonTipp;
         private Label labelResult;
         private ComboBox comboSets;
