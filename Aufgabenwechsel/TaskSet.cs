@@ -80,9 +80,9 @@ namespace LorroMex.Game
 
             // The pattern "set*" can match names that are not numbers; ReadSet filters those out,
             // and they give null.
-            foreach (string addressDirectory in Directory.GetDirectories(GetAllSetsBaseDir(gameSystemDataPath), "set*"))
+            foreach (string setDir in Directory.GetDirectories(GetAllSetsBaseDir(gameSystemDataPath), "set*"))
             {
-                TaskSet set = ReadSet(addressDirectory);
+                TaskSet set = ReadSet(setDir);
                 if (set != null)
                     sets.Add(set);
             }
@@ -228,8 +228,7 @@ namespace LorroMex.Game
             string[] fileNames = Directory.GetFiles(path, pattern);
             for (int i=0; i < fileNames.Length; i++)
             {
-                FileEntry fe = new FileEntry(buttonNumberTaskA, buttonNumberTaskB, fileNames[i]);
-                files.Add(fe);
+                files.Add(new FileEntry(buttonNumberTaskA, buttonNumberTaskB, fileNames[i]));
             }
         }
 

@@ -53,14 +53,13 @@ namespace LorroMex.Game
         {
             // The expected format is "description;title of button 1;title of button 2", with
             // exactly three fields.
-            string[] arr = line.Split(';');
-            if (arr.Length != 3)
+            string[] fields = line.Split(';');
+            if (fields.Length != 3)
             {
                 throw new Exception(string.Format("Ungültige Zeile in der Set-Beschreibung: {0}", line));
             }
 
-            TaskType result = new TaskType(taskTypeChar, arr[0].Trim(), arr[1].Trim(), arr[2].Trim());
-            return result;
+            return new TaskType(taskTypeChar, fields[0].Trim(), fields[1].Trim(), fields[2].Trim());
 
         }
     }
