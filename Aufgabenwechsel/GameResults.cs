@@ -169,7 +169,7 @@ namespace LorroMex.Game
         public float PercentCorrectResults
         {
             // When NumTasks is 0 this is NaN.
-            get { return (float)Math.Round((float)NumSuccess / (float)NumTasks * 100f, 2); }
+            get { return (float)Math.Round((float)NumSuccess / NumTasks * 100f, 2); }
         }
 
         private const int SkippedTasksAfterError = 3;

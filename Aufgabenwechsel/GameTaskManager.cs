@@ -108,8 +108,7 @@ namespace LorroMex.Game
                 var phaseTasksEnumerator = PhaseTasks(set, phase).GetEnumerator();
                 while (phaseTasksEnumerator.MoveNext())
                 {
-                    SingleTask task = phaseTasksEnumerator.Current;
-                    yield return task;
+                    yield return phaseTasksEnumerator.Current;
                 }
                 phaseTasksEnumerator.Dispose();
 
