@@ -63,7 +63,7 @@ namespace LorroMex.Game
         
         public void NextTask(EFmAudioChannel soundChannel, int percentCorrectSounds)
         {
-            if ((object)soundImageCollection == null || displayedImages == null)
+            if (soundImageCollection == null || displayedImages == null)
             {
                 return;
             }

@@ -40,7 +40,7 @@ namespace LorroMex.Game
             endTime = DateTime.Now;
             // This compares references, so the clicked image must be the same instance as
             // ImageShow. When ImageShow is null, every non-null click counts as wrong.
-            return (object)clickedImage == (object)ImageShow;
+            return clickedImage == ImageShow;
         }
         
         public void PlaySound(EFmAudioChannel soundChannel)
