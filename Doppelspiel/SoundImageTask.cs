@@ -11,11 +11,11 @@ namespace LorroMex.Game
     {
         DateTime startTime;
         DateTime endTime;
-        SoundImage image;
+        SoundImage imageShow;
         public SoundImage ImageShow
         {
-            get { return image; }
-            set { image = value; }
+            get { return imageShow; }
+            set { imageShow = value; }
         }
         
         SoundImage imageSound;
