@@ -353,12 +353,12 @@ namespace LorroMex.Game
 
             // Interval limits are whole seconds; the value is converted to milliseconds when the
             // timer is armed.
-            int timeMS = FmRandom.Next(MyCurrentLevelParameter.MinNextTaskInterval, MyCurrentLevelParameter.MaxNextTaskInterval + 1);
+            int intervalInSeconds = FmRandom.Next(MyCurrentLevelParameter.MinNextTaskInterval, MyCurrentLevelParameter.MaxNextTaskInterval + 1);
 
             // dont start within 10 Seconds of game end
-            timeMS = Math.Min(RestspielzeitInSekunden - 10, timeMS);
+            intervalInSeconds = Math.Min(RestspielzeitInSekunden - 10, intervalInSeconds);
 
-            this.GameView.ActivateNextTaskTimer(true, timeMS * 1000);
+            this.GameView.ActivateNextTaskTimer(true, intervalInSeconds * 1000);
         }
 
         /// <summary>
