@@ -323,7 +323,7 @@ namespace LorroMex.Game
             {
                 NumNumberButtonClickSuccess++;
                 int points = 8;
-                if (lastNumberClickCorrect && AreBothNumbersDifferent(lastClickedNumber, number))
+                if (lastNumberClickCorrect && IsOnlyOneNumberAbove20(lastClickedNumber, number))
                 {
                     points = 13;
                 }
@@ -344,7 +344,7 @@ namespace LorroMex.Game
             lastNumberClickCorrect = correct;
         }
 
-        bool AreBothNumbersDifferent(int number1, int number2)
+        bool IsOnlyOneNumberAbove20(int number1, int number2)
         {
             return (number1 > 20) != (number2 > 20);
         }
