@@ -400,7 +400,7 @@ namespace LorroMex.Game
             CsPlayResultPoints result = new CsPlayResultPoints(FmGlobalUsers.CurrentUserId);
 
             result.FloatLevel = gameResults.Level;
-            result[0] = gameResults.Points;
+            result[CsPlayResultPoints.PointIndex] = gameResults.Points;
             // Whole minutes, truncated: 330 s is stored as 5.
             result[1] = MyConfig.ÜbungsdauerInSekunden / 60;
             result[2] = gameResults.NumNumberButtonClicks;
