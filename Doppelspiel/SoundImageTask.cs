@@ -11,11 +11,11 @@ namespace LorroMex.Game
     {
         DateTime startTime;
         DateTime endTime;
-        SoundImage image;
+        SoundImage imageShow;
         public SoundImage ImageShow
         {
-            get { return image; }
-            set { image = value; }
+            get { return imageShow; }
+            set { imageShow = value; }
         }
         
         SoundImage imageSound;
@@ -40,7 +40,7 @@ namespace LorroMex.Game
             endTime = DateTime.Now;
             // This compares references, so the clicked image must be the same instance as
             // ImageShow. When ImageShow is null, every non-null click counts as wrong.
-            return (object)clickedImage == (object)ImageShow;
+            return clickedImage == ImageShow;
         }
         
         public void PlaySound(EFmAudioChannel soundChannel)
