@@ -20,53 +20,53 @@ namespace RenreVio
 
     public static Account GetAccount(string userId, RenreVioResult errors)
     {
-      string d="Online-Zugang abfragen";
-      return Call(PhpScripts.GetAccount, d, errors, r => new Account
+      string description="Online-Zugang abfragen";
+      return Call(PhpScripts.GetAccount, description, errors, r => new Account
       {
         UserId=userId,
         EMail=r.GetHeader("EMail"),
-        AccessMode=(OnlineAccessMode)Enum.Parse(typeof(OnlineAccessMode), r.GetRequestedHeader("AccessMode", d)),
-        ExpiryDate=DateTime.ParseExact(r.GetRequestedHeader("ExpiryDate", d), "dd.MM.yyyy HH:mm:ss", CultureInfo.CreateSpecificCulture("de-DE")),
+        AccessMode=(OnlineAccessMode)Enum.Parse(typeof(OnlineAccessMode), r.GetRequestedHeader("AccessMode", description)),
+        ExpiryDate=DateTime.ParseExact(r.GetRequestedHeader("ExpiryDate", description), "dd.MM.yyyy HH:mm:ss", CultureInfo.CreateSpecificCulture("de-DE")),
         IsLocked=r.GetHeader("Locked")=="1",
         LockReason=r.GetHeader("LockReason"),
         IsDeleted=r.GetHeader("Deleted")=="1"
       }, "UserId", userId);
     }
 
-    public static bool ChangePassword(LocalAccount a, string newPwd, RenreVioResult errors)
+    public static bool ChangePassword(LocalAccount account, string newPwd, RenreVioResult errors)
     {
-      return Call(PhpScripts.ChangePwd, "Kennwort ändern", errors, r => true, "UserId", a.UserId, "Pwd", a.EncodedPwd, "NewPwd", CsPassword.Encode(newPwd));
+      return Call(PhpScripts.ChangePwd, "Kennwort ändern", errors, r => true, "UserId", account.UserId, "Pwd", account.EncodedPwd, "NewPwd", CsPassword.Encode(newPwd));
     }
 
-    public static bool ChangeEMail(LocalAccount a, string email, RenreVioResult errors)
+    public static bool ChangeEMail(LocalAccount account, string email, RenreVioResult errors)
     {
-      return Call(PhpScripts.ChangeEMail, "E-Mail-Adresse ändern", errors, r => true, "UserId", a.UserId, "Pwd", a.EncodedPwd, "EMail", email);
+      return Call(PhpScripts.ChangeEMail, "E-Mail-Adresse ändern", errors, r => true, "UserId", account.UserId, "Pwd", account.EncodedPwd, "EMail", email);
     }
 
-    public static bool ChangeSettings(LocalAccount a, OnlineAccessMode mode, RenreVioResult errors)
+    public static bool ChangeSettings(LocalAccount account, OnlineAccessMode mode, RenreVioResult errors)
     {
-      return Call(PhpScripts.ChangeSettings, "Datenzugriff ändern", errors, r => true, "UserId", a.UserId, "Pwd", a.EncodedPwd, "AccessMode", mode.ToString());
+      return Call(PhpScripts.ChangeSettings, "Datenzugriff ändern", errors, r => true, "UserId", account.UserId, "Pwd", account.EncodedPwd, "AccessMode", mode.ToString());
     }
 
-    public static bool ConvertCoupon(LocalAccount a, string coupon, RenreVioResult errors)
+    public static bool ConvertCoupon(LocalAccount account, string coupon, RenreVioResult errors)
     {
-      return Call(PhpScripts.ConvertCoupon, "Gutschein einlösen", errors, r => true, "UserId", a.UserId, "Pwd", a.EncodedPwd, "Coupon", coupon);
+      return Call(PhpScripts.ConvertCoupon, "Gutschein einlösen", errors, r => true, "UserId", account.UserId, "Pwd", account.EncodedPwd, "Coupon", coupon);
     }
 
-    public static bool KillAccount(LocalAccount a, RenreVioResult errors)
+    public static bool KillAccount(LocalAccount account, RenreVioResult errors)
     {
-      return Call(PhpScripts.KillAccount, "Online-Zugang löschen", errors, r => true, "UserId", a.UserId, "Pwd", a.EncodedPwd);
+      return Call(PhpScripts.KillAccount, "Online-Zugang löschen", errors, r => true, "UserId", account.UserId, "Pwd", account.EncodedPwd);
     }
 
     /// <summary>Der Server schickt ein neues Kennwort an die E-Mail-Adresse des Zugangs.</summary>
-    public static bool ResetPassword(LocalAccount a, RenreVioResult errors)
+    public static bool ResetPassword(LocalAccount account, RenreVioResult errors)
     {
-      return Call(PhpScripts.ResetPassword, "Kennwort zurücksetzen", errors, r => true, "UserId", a.UserId);
+      return Call(PhpScripts.ResetPassword, "Kennwort zurücksetzen", errors, r => true, "UserId", account.UserId);
     }
 
-    public static bool EMailAccountInfo(LocalAccount a, RenreVioResult errors)
+    public static bool EMailAccountInfo(LocalAccount account, RenreVioResult errors)
     {
-      return Call(PhpScripts.EMailAccountInfo, "Zugangsdaten schicken", errors, r => true, "UserId", a.UserId);
+      return Call(PhpScripts.EMailAccountInfo, "Zugangsdaten schicken", errors, r => true, "UserId", account.UserId);
     }
 
     private static T Call<T>(string url, string description, RenreVioResult errors, Func<RenreVioHttpRequest, T> read, params string[] fields)
