@@ -53,20 +53,20 @@ namespace RenreVio
     /// <summary>Fragt den Zustand beim Server ab, speichert ihn und zeigt ihn an.</summary>
     private void ShowState()
     {
-      LocalAccount a=Account;
-      if (a==null) return;
+      LocalAccount account=Account;
+      if (account==null) return;
       RenreVioResult errors=new RenreVioResult();
       RenreVioApiBase.RunAction("Zustand wird abgefragt", errors, () => { UpdateLocalAccountState.Run(user, ApiConfig.ProductCode, errors); return true; });
       CsApplicationDataIO.Save(CsApplicationData.Data);
       labelState.Text=string.Format("Zugangsnummer: {0}\nE-Mail-Adresse: {1}\nDatenzugriff: {2}\nGültig bis: {3:d}\nZustand: {4}\nDaten auf dem Server: {5}\nZuletzt abgefragt: {6:g}",
-        a.UserId, a.EMail, OnlineAccessModeExplanator.ExplainShort(a.AccessMode), a.ExpiryDate,
-        a.IsDeleted ? "gelöscht" : a.IsLocked ? "gesperrt " + a.LockReason : a.ExpiryDate<DateTime.Now ? "abgelaufen" : "in Ordnung",
-        a.ServerFileDate==DateTime.MinValue ? "keine" : a.ServerFileDate.ToString("g"), a.LastStateUpdated);
+        account.UserId, account.EMail, OnlineAccessModeExplanator.ExplainShort(account.AccessMode), account.ExpiryDate,
+        account.IsDeleted ? "gelöscht" : account.IsLocked ? "gesperrt " + account.LockReason : account.ExpiryDate<DateTime.Now ? "abgelaufen" : "in Ordnung",
+        account.ServerFileDate==DateTime.MinValue ? "keine" : account.ServerFileDate.ToString("g"), account.LastStateUpdated);
     }
 
     private void Execute(AccountAction action)
     {
-      LocalAccount a=Account;
+      LocalAccount account=Account;
       RenreVioResult errors=RenreVioApiBase.Errors;
       switch (action)
       {
@@ -75,48 +75,48 @@ namespace RenreVio
           Drop();
           return;
         case AccountAction.ConvertCoupon:
-          Wizard(WizardTask.ConvertCoupon, d => AccountManager.ConvertCoupon(a, d.CouponId, errors));
+          Wizard(WizardTask.ConvertCoupon, d => AccountManager.ConvertCoupon(account, d.CouponId, errors));
           break;
         case AccountAction.ChangePassword:
           Wizard(WizardTask.ChangePwd, d =>
           {
-            if (!AccountManager.ChangePassword(a, d.NewPwd, errors)) return false;
-            a.EncodedPwd=CsPassword.Encode(d.NewPwd);
+            if (!AccountManager.ChangePassword(account, d.NewPwd, errors)) return false;
+            account.EncodedPwd=CsPassword.Encode(d.NewPwd);
             return true;
           });
           break;
         case AccountAction.ChangeEMail:
-          Wizard(WizardTask.ChangeEMail, d => AccountManager.ChangeEMail(a, d.EMail, errors));
+          Wizard(WizardTask.ChangeEMail, d => AccountManager.ChangeEMail(account, d.EMail, errors));
           break;
         case AccountAction.ChangeSettings:
-          Wizard(WizardTask.ChangeSettings, d => AccountManager.ChangeSettings(a, d.AccessMode, errors));
+          Wizard(WizardTask.ChangeSettings, d => AccountManager.ChangeSettings(account, d.AccessMode, errors));
           break;
         case AccountAction.DeleteLocalPassword:
-          a.EncodedPwd=null;
+          account.EncodedPwd=null;
           break;
         case AccountAction.DeleteDataFromServer:
-          if (Ask("Sollen Ihre Daten auf dem Server gelöscht werden?") && Run(() => FileManager.DeletePlayData(a.UserId, a.EncodedPwd, errors)))
+          if (Ask("Sollen Ihre Daten auf dem Server gelöscht werden?") && Run(() => FileManager.DeletePlayData(account.UserId, account.EncodedPwd, errors)))
             CsMessageDlg.Show(Text, "Ihre Daten auf dem Server sind gelöscht.");
           break;
         case AccountAction.SaveData:
           UploadGameData.Run(user, true);
           break;
         case AccountAction.LoadData:
-          DownloadGameData.Run(user, a.ImportFilter, true);
+          DownloadGameData.Run(user, account.ImportFilter, true);
           break;
         case AccountAction.DeleteOnlineAccount:
-          if (!Ask("Soll der Online-Zugang mit allen Daten auf dem Server gelöscht werden?") || !Run(() => AccountManager.KillAccount(a, errors))) break;
+          if (!Ask("Soll der Online-Zugang mit allen Daten auf dem Server gelöscht werden?") || !Run(() => AccountManager.KillAccount(account, errors))) break;
           Drop();
           return;
         case AccountAction.PrintAccountInfo:
-          PrintAccountInfo.Run(user, a);
+          PrintAccountInfo.Run(user, account);
           return;
         case AccountAction.EMailAccountInfo:
-          if (Run(() => AccountManager.EMailAccountInfo(a, errors)))
+          if (Run(() => AccountManager.EMailAccountInfo(account, errors)))
             CsMessageDlg.Show(Text, "Die Zugangsdaten wurden an die E-Mail-Adresse des Zugangs geschickt.");
           break;
         case AccountAction.ResetPassword:
-          if (Ask("Soll ein neues Kennwort an die E-Mail-Adresse des Zugangs geschickt werden?") && Run(() => AccountManager.ResetPassword(a, errors)))
+          if (Ask("Soll ein neues Kennwort an die E-Mail-Adresse des Zugangs geschickt werden?") && Run(() => AccountManager.ResetPassword(account, errors)))
             CsMessageDlg.Show(Text, "Das neue Kennwort wurde geschickt. Verbinden Sie das Profil damit neu.");
           break;
       }
