@@ -1,0 +1,4 @@
+namespace GallaRen.Data
+{
+    public enum EFmResultTransformType { Default, SecondsAsMinutesAndSeconds }
+}
