@@ -47,16 +47,16 @@ namespace GallaRen.Data
         // based on results
         public Int32 GetNumEntries(String userID, Int32 variationId, DateTime from, DateTime until, Boolean onlySuccessful, Int32 level)
         {
-            Int32 Count = 0;
+            Int32 count = 0;
             // Each entry decides for itself whether it matches user, variation, success, level and
             // the from/until window.
             this.ForEach(entry =>
             {
                 if (entry.Check(variationId, userID, onlySuccessful, level, from, until))
-                    Count++;
+                    count++;
             });
 
-            return Count;
+            return count;
         }
 
         /// <summary>
@@ -123,12 +123,12 @@ namespace GallaRen.Data
         {
             // Returns zero both when nothing was played and when the newest entry was just saved;
             // callers cannot tell these cases apart.
-            CsPlayDataBase FirstEntry = GetNewestSavedPlayData(UserID, variationId);
+            CsPlayDataBase newestEntry = GetNewestSavedPlayData(UserID, variationId);
 
-            if (FirstEntry == null)
+            if (newestEntry == null)
                 return TimeSpan.Zero;
 
-            return DateTime.Now - FirstEntry.Date;
+            return DateTime.Now - newestEntry.Date;
         }
 
         public CsPlayDataBase GetNewestSavedPlayData(String UserID, int variationId)
@@ -249,44 +249,44 @@ namespace GallaRen.Data
         {
             // Seeding with a matching entry guarantees that the comparison loop below never starts
             // from null.
-            CsPlayDataBase newestEntry = null;
+            CsPlayDataBase smallestEntry = null;
 
             if (onlySuccess)
-                newestEntry = GetFirstSuccessfulPlayData(UserID, variationId);
+                smallestEntry = GetFirstSuccessfulPlayData(UserID, variationId);
             else
-                newestEntry = GetFirstPlayData(UserID, variationId);
+                smallestEntry = GetFirstPlayData(UserID, variationId);
 
-            if (newestEntry == null)
+            if (smallestEntry == null)
                 return null;
 
             // Ties keep the earlier candidate, because only a strictly smaller entry replaces it.
             foreach (CsPlayDataBase entry in this)
                 if (entry.CheckUser(UserID) && entry.CheckSuccess(onlySuccess) && entry.CheckVariation(variationId))
-                    if (entry.CompareTo(newestEntry) < 0)
-                        newestEntry = entry;
+                    if (entry.CompareTo(smallestEntry) < 0)
+                        smallestEntry = entry;
 
-            return newestEntry;
+            return smallestEntry;
         }
 
         public CsPlayDataBase GetBiggestPlayData(String UserID, int variationId, Boolean onlySuccess)
         {
-            CsPlayDataBase newestEntry = null;
+            CsPlayDataBase biggestEntry = null;
 
             if (onlySuccess)
-                newestEntry = GetFirstSuccessfulPlayData(UserID, variationId);
+                biggestEntry = GetFirstSuccessfulPlayData(UserID, variationId);
             else
-                newestEntry = GetFirstPlayData(UserID, variationId);
+                biggestEntry = GetFirstPlayData(UserID, variationId);
 
-            if (newestEntry == null)
+            if (biggestEntry == null)
                 return null;
 
             // Ties keep the earlier candidate, because only a strictly bigger entry replaces it.
             foreach (CsPlayDataBase entry in this)
                 if (entry.CheckUser(UserID) && entry.CheckSuccess(onlySuccess) && entry.CheckVariation(variationId))
-                    if (entry.CompareTo(newestEntry) > 0)
-                        newestEntry = entry;
+                    if (entry.CompareTo(biggestEntry) > 0)
+                        biggestEntry = entry;
 
-            return newestEntry;
+            return biggestEntry;
         }
 
         /// <summary>
@@ -436,7 +436,7 @@ namespace GallaRen.Data
         #region Aggegated value
         public CsPlayDataCollectionBase GetMiddleValues(Int32 variation, String userId, DateTime startDate, EFmResultCollectMode mode, Boolean onlySuccess)
         {
-            SortedDictionary<Int32, CsPlayDataBase> hashtable = new SortedDictionary<Int32, CsPlayDataBase>();
+            SortedDictionary<Int32, CsPlayDataBase> buckets = new SortedDictionary<Int32, CsPlayDataBase>();
             foreach (CsPlayDataBase result in this)
                 if (result.Check(variation, userId, onlySuccess, -1, startDate, CsStatConst.UntilEver))
                 {
@@ -446,15 +446,15 @@ namespace GallaRen.Data
 
                     CsPlayDataBase entry = null;
                     // selbst wenn vorhanden noch ein Datum drauf!
-                    if (!hashtable.ContainsKey(key))
+                    if (!buckets.ContainsKey(key))
                     {
                         entry = result.GetResultObject();
-                        hashtable.Add(key, entry);
+                        buckets.Add(key, entry);
                         entry.Counter = 1;
                     }
                     else
                     {
-                        entry = hashtable[key];
+                        entry = buckets[key];
                         entry.Counter++;
                     }
 
@@ -466,7 +466,7 @@ namespace GallaRen.Data
                 }
 
             CsPlayDataCollectionBase newResults = new CsPlayDataCollectionBase();
-            foreach (CsPlayDataBase entry in hashtable.Values)
+            foreach (CsPlayDataBase entry in buckets.Values)
             {
                 // Example: three entries in a bucket are summed by Add and then divided by a
                 // Counter of 3.
@@ -480,7 +480,7 @@ namespace GallaRen.Data
             DateTime startDate, EFmResultCollectMode mode, Boolean onlySuccess,
             List<CsResultDescription> valueDescription)
         {
-            SortedDictionary<Int32, CsPlayDataBase> hashtable = new SortedDictionary<Int32, CsPlayDataBase>();
+            SortedDictionary<Int32, CsPlayDataBase> buckets = new SortedDictionary<Int32, CsPlayDataBase>();
             foreach (CsPlayDataBase result in this)
                 if (result.Check(variation, userId, onlySuccess, -1, startDate, CsStatConst.UntilEver))
                 {
@@ -488,15 +488,15 @@ namespace GallaRen.Data
 
                     CsPlayDataBase entry = null;
                     // selbst wenn vorhanden noch ein Datum drauf!
-                    if (!hashtable.ContainsKey(key))
+                    if (!buckets.ContainsKey(key))
                     {
                         entry = result.GetResultObject();
-                        hashtable.Add(key, entry);
+                        buckets.Add(key, entry);
                         entry.Counter = 1;
                     }
                     else
                     {
-                        entry = hashtable[key];
+                        entry = buckets[key];
                         entry.Counter++;
                     }
                     
@@ -507,7 +507,7 @@ namespace GallaRen.Data
                 }
 
             CsPlayDataCollectionBase newResults = new CsPlayDataCollectionBase();
-            foreach (CsPlayDataBase entry in hashtable.Values)
+            foreach (CsPlayDataBase entry in buckets.Values)
             {
                 // FinishAggregation receives the count so that each value description can apply
                 // its own final step.
@@ -520,7 +520,7 @@ namespace GallaRen.Data
         public CsPlayDataCollectionBase GetMaxValues(Int32 variation, string userId, DateTime startDate,
             EFmResultCollectMode mode, Boolean onlySuccess)
         {
-            SortedDictionary<Int32, CsPlayDataBase> hashtable = new SortedDictionary<Int32, CsPlayDataBase>();
+            SortedDictionary<Int32, CsPlayDataBase> buckets = new SortedDictionary<Int32, CsPlayDataBase>();
             foreach (CsPlayDataBase result in this)
                 if (result.Check(variation, userId, onlySuccess, -1, startDate, CsStatConst.UntilEver))
                 {
@@ -528,21 +528,21 @@ namespace GallaRen.Data
 
                     CsPlayDataBase entry = null;
                     // selbst wenn vorhanden noch ein Datum drauf!
-                    if (!hashtable.ContainsKey(key))
+                    if (!buckets.ContainsKey(key))
                     {
                         entry = result.Clone();
-                        hashtable.Add(key, entry);
+                        buckets.Add(key, entry);
                         entry.Counter = 1;
                     }
                     else
                     {
-                        entry = hashtable[key];
+                        entry = buckets[key];
                         entry.Counter++;
                         // erhöhen wenn neuer Wert größer ist
                         if (entry.CompareTo(result) < 0)
                         {
-                            hashtable[key] = result.Clone();
-                            hashtable[key].Counter = entry.Counter;
+                            buckets[key] = result.Clone();
+                            buckets[key].Counter = entry.Counter;
                         }
                     }
                 }
@@ -550,7 +550,7 @@ namespace GallaRen.Data
             CsPlayDataCollectionBase newResults = new CsPlayDataCollectionBase();
             // The clones stored here are independent of the source entries, unlike in
             // GetHighscores.
-            newResults.AddRange(hashtable.Values);
+            newResults.AddRange(buckets.Values);
             return newResults;
         }
         #endregion
