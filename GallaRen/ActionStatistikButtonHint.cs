@@ -34,13 +34,13 @@ namespace GallaRen
       }
 
       // Nur im zweiten oder späterem Training
-      if (CsPlayDataQuery.GetNumPlayed(gameId, null, -1) < 8)
+      if (CsPlayDataQuery.GetNumPlayed(gameId, null, CsGameVariation.AllVariationsId) < 8)
       {
         return false;
       }
 
       // Nicht am ersten Tag
-      if (CsPlayDataQuery.IstErsterTrainingstag(FmGlobalUsers.CurrentUserId, gameId, -1))
+      if (CsPlayDataQuery.IstErsterTrainingstag(FmGlobalUsers.CurrentUserId, gameId, CsGameVariation.AllVariationsId))
       {
         return false;
       }

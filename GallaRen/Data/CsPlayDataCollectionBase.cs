@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using GallaRen.Config;
 using LorroMex.Helper;
 
 namespace GallaRen.Data
@@ -222,7 +223,7 @@ namespace GallaRen.Data
 
         public Int32 GetNumSuccessfulEntries(String userID, DateTime since)
         {
-            return this.GetNumEntries(userID, -1, since, true, -1);
+            return this.GetNumEntries(userID, CsGameVariation.AllVariationsId, since, true, -1);
         }
 
         public void DeleteUser(String userID)

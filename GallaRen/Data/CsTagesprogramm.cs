@@ -155,9 +155,9 @@ namespace GallaRen.Data
                 Boolean success;
                 // Only games played since StartDate count toward the plan.
                 if (CsApplicationConfig.Data.TagProgForceSuccess)
-                    success = CsPlayDataQuery.HatErfolgreichTrainiert(gameId, User.Id, -1, this.StartDate);
+                    success = CsPlayDataQuery.HatErfolgreichTrainiert(gameId, User.Id, CsGameVariation.AllVariationsId, this.StartDate);
                 else
-                    success = CsPlayDataQuery.HatTrainiert(gameId, User.Id, -1, this.StartDate);
+                    success = CsPlayDataQuery.HatTrainiert(gameId, User.Id, CsGameVariation.AllVariationsId, this.StartDate);
                 if (!success)
                     return false;
             }
@@ -179,12 +179,12 @@ namespace GallaRen.Data
 
         public Boolean HatÜbungErfolgreichAbsolviert(Int32 gameId, String userId)
         {
-            return CsPlayDataQuery.HatErfolgreichTrainiert(gameId, userId, -1, this.StartDate);
+            return CsPlayDataQuery.HatErfolgreichTrainiert(gameId, userId, CsGameVariation.AllVariationsId, this.StartDate);
         }
 
         public Boolean HatÜbungAbsolviert(Int32 gameId, String userId)
         {
-            return CsPlayDataQuery.HatTrainiert(gameId, userId, -1, this.StartDate);
+            return CsPlayDataQuery.HatTrainiert(gameId, userId, CsGameVariation.AllVariationsId, this.StartDate);
         }
 
         private void ErzeugeAutoTagesprogramm()
