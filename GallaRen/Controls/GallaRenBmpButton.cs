@@ -586,7 +586,7 @@ namespace GallaRen.Controls {
         private void PaintText(Graphics g) {
             // A literal backslash-n in Text, such as one typed in the designer, becomes a real
             // line break.
-            string done = this.Text.Replace("\\n", "\n");
+            string buttonText = this.Text.Replace("\\n", "\n");
             Color txtColor;
             if (this.Enabled && !this.UseInactiveTextColor)
                 txtColor = this.ForeColor;
@@ -599,7 +599,7 @@ namespace GallaRen.Controls {
                 g.DrawRectangle(Pens.Pink, textRect);
 
 
-            CsControlPainter.PaintText(g, textRect, done, this.Font, txtColor, this.TextAlign);
+            CsControlPainter.PaintText(g, textRect, buttonText, this.Font, txtColor, this.TextAlign);
         }
 
         public float FontSize {

@@ -170,11 +170,11 @@ namespace GallaRen.Data
 
         public void AutoActivateIfConfigured()
         {
-            Boolean val = this.IsAnySelected() && AutomatischStarten;
+            Boolean activate = this.IsAnySelected() && AutomatischStarten;
             // Active is set before IsAutoStarted because the Active setter clears that flag when
             // it deactivates.
-            this.Active = val;
-            IsAutoStarted = val;
+            this.Active = activate;
+            IsAutoStarted = activate;
         }
 
         public Boolean HatÜbungErfolgreichAbsolviert(Int32 gameId, String userId)

@@ -346,10 +346,10 @@ namespace GallaRen.Data
 		{
             if (user == null || user.IsStandardUser)
                 return;
-			var poolingUser = GetUserObject(user.Id);
-			if (poolingUser == null)
+			var storedUser = GetUserObject(user.Id);
+			if (storedUser == null)
 				return;
-			userCollection.Remove(poolingUser);
+			userCollection.Remove(storedUser);
 			userCollection.Add(user);
 		}
 
