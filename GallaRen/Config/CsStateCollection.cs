@@ -41,7 +41,7 @@ namespace GallaRen.Config
 			if (values == null) {
 				// A missing or unreadable file gives an empty collection; read errors are only
 				// logged.
-				values = (CsStateCollection<TKey>)Activator.CreateInstance(typeof(CsStateCollection<TKey>)); 
+				values = new CsStateCollection<TKey>();
 				values.valueId = valueId;
 			}
 			// The user id is always set again after loading, so the object is saved to the path of
