@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Serialization;
+using GallaRen.Config;
 using LorroMex.Helper;
 
 namespace GallaRen.Data
@@ -47,16 +48,16 @@ namespace GallaRen.Data
         // based on results
         public Int32 GetNumEntries(String userID, Int32 variationId, DateTime from, DateTime until, Boolean onlySuccessful, Int32 level)
         {
-            Int32 Count = 0;
+            Int32 count = 0;
             // Each entry decides for itself whether it matches user, variation, success, level and
             // the from/until window.
             this.ForEach(entry =>
             {
                 if (entry.Check(variationId, userID, onlySuccessful, level, from, until))
-                    Count++;
+                    count++;
             });
 
-            return Count;
+            return count;
         }
 
         /// <summary>
@@ -123,12 +124,12 @@ namespace GallaRen.Data
         {
             // Returns zero both when nothing was played and when the newest entry was just saved;
             // callers cannot tell these cases apart.
-            CsPlayDataBase FirstEntry = GetNewestSavedPlayData(UserID, variationId);
+            CsPlayDataBase newestEntry = GetNewestSavedPlayData(UserID, variationId);
 
-            if (FirstEntry == null)
+            if (newestEntry == null)
                 return TimeSpan.Zero;
 
-            return DateTime.Now - FirstEntry.Date;
+            return DateTime.Now - newestEntry.Date;
         }
 
         public CsPlayDataBase GetNewestSavedPlayData(String UserID, int variationId)
@@ -222,7 +223,7 @@ namespace GallaRen.Data
 
         public Int32 GetNumSuccessfulEntries(String userID, DateTime since)
         {
-            return this.GetNumEntries(userID, -1, since, true, -1);
+            return this.GetNumEntries(userID, CsGameVariation.AllVariationsId, since, true, -1);
         }
 
         public void DeleteUser(String userID)
@@ -249,44 +250,44 @@ namespace GallaRen.Data
         {
             // Seeding with a matching entry guarantees that the comparison loop below never starts
             // from null.
-            CsPlayDataBase newestEntry = null;
+            CsPlayDataBase smallestEntry = null;
 
             if (onlySuccess)
-                newestEntry = GetFirstSuccessfulPlayData(UserID, variationId);
+                smallestEntry = GetFirstSuccessfulPlayData(UserID, variationId);
             else
-                newestEntry = GetFirstPlayData(UserID, variationId);
+                smallestEntry = GetFirstPlayData(UserID, variationId);
 
-            if (newestEntry == null)
+            if (smallestEntry == null)
                 return null;
 
             // Ties keep the earlier candidate, because only a strictly smaller entry replaces it.
             foreach (CsPlayDataBase entry in this)
                 if (entry.CheckUser(UserID) && entry.CheckSuccess(onlySuccess) && entry.CheckVariation(variationId))
-                    if (entry.CompareTo(newestEntry) < 0)
-                        newestEntry = entry;
+                    if (entry.CompareTo(smallestEntry) < 0)
+                        smallestEntry = entry;
 
-            return newestEntry;
+            return smallestEntry;
         }
 
         public CsPlayDataBase GetBiggestPlayData(String UserID, int variationId, Boolean onlySuccess)
         {
-            CsPlayDataBase newestEntry = null;
+            CsPlayDataBase biggestEntry = null;
 
             if (onlySuccess)
-                newestEntry = GetFirstSuccessfulPlayData(UserID, variationId);
+                biggestEntry = GetFirstSuccessfulPlayData(UserID, variationId);
             else
-                newestEntry = GetFirstPlayData(UserID, variationId);
+                biggestEntry = GetFirstPlayData(UserID, variationId);
 
-            if (newestEntry == null)
+            if (biggestEntry == null)
                 return null;
 
             // Ties keep the earlier candidate, because only a strictly bigger entry replaces it.
             foreach (CsPlayDataBase entry in this)
                 if (entry.CheckUser(UserID) && entry.CheckSuccess(onlySuccess) && entry.CheckVariation(variationId))
-                    if (entry.CompareTo(newestEntry) > 0)
-                        newestEntry = entry;
+                    if (entry.CompareTo(biggestEntry) > 0)
+                        biggestEntry = entry;
 
-            return newestEntry;
+            return biggestEntry;
         }
 
         /// <summary>
@@ -436,7 +437,7 @@ namespace GallaRen.Data
         #region Aggegated value
         public CsPlayDataCollectionBase GetMiddleValues(Int32 variation, String userId, DateTime startDate, EFmResultCollectMode mode, Boolean onlySuccess)
         {
-            SortedDictionary<Int32, CsPlayDataBase> hashtable = new SortedDictionary<Int32, CsPlayDataBase>();
+            SortedDictionary<Int32, CsPlayDataBase> buckets = new SortedDictionary<Int32, CsPlayDataBase>();
             foreach (CsPlayDataBase result in this)
                 if (result.Check(variation, userId, onlySuccess, -1, startDate, CsStatConst.UntilEver))
                 {
@@ -446,15 +447,15 @@ namespace GallaRen.Data
 
                     CsPlayDataBase entry = null;
                     // selbst wenn vorhanden noch ein Datum drauf!
-                    if (!hashtable.ContainsKey(key))
+                    if (!buckets.ContainsKey(key))
                     {
                         entry = result.GetResultObject();
-                        hashtable.Add(key, entry);
+                        buckets.Add(key, entry);
                         entry.Counter = 1;
                     }
                     else
                     {
-                        entry = hashtable[key];
+                        entry = buckets[key];
                         entry.Counter++;
                     }
 
@@ -466,7 +467,7 @@ namespace GallaRen.Data
                 }
 
             CsPlayDataCollectionBase newResults = new CsPlayDataCollectionBase();
-            foreach (CsPlayDataBase entry in hashtable.Values)
+            foreach (CsPlayDataBase entry in buckets.Values)
             {
                 // Example: three entries in a bucket are summed by Add and then divided by a
                 // Counter of 3.
@@ -480,7 +481,7 @@ namespace GallaRen.Data
             DateTime startDate, EFmResultCollectMode mode, Boolean onlySuccess,
             List<CsResultDescription> valueDescription)
         {
-            SortedDictionary<Int32, CsPlayDataBase> hashtable = new SortedDictionary<Int32, CsPlayDataBase>();
+            SortedDictionary<Int32, CsPlayDataBase> buckets = new SortedDictionary<Int32, CsPlayDataBase>();
             foreach (CsPlayDataBase result in this)
                 if (result.Check(variation, userId, onlySuccess, -1, startDate, CsStatConst.UntilEver))
                 {
@@ -488,15 +489,15 @@ namespace GallaRen.Data
 
                     CsPlayDataBase entry = null;
                     // selbst wenn vorhanden noch ein Datum drauf!
-                    if (!hashtable.ContainsKey(key))
+                    if (!buckets.ContainsKey(key))
                     {
                         entry = result.GetResultObject();
-                        hashtable.Add(key, entry);
+                        buckets.Add(key, entry);
                         entry.Counter = 1;
                     }
                     else
                     {
-                        entry = hashtable[key];
+                        entry = buckets[key];
                         entry.Counter++;
                     }
                     
@@ -507,7 +508,7 @@ namespace GallaRen.Data
                 }
 
             CsPlayDataCollectionBase newResults = new CsPlayDataCollectionBase();
-            foreach (CsPlayDataBase entry in hashtable.Values)
+            foreach (CsPlayDataBase entry in buckets.Values)
             {
                 // FinishAggregation receives the count so that each value description can apply
                 // its own final step.
@@ -520,7 +521,7 @@ namespace GallaRen.Data
         public CsPlayDataCollectionBase GetMaxValues(Int32 variation, string userId, DateTime startDate,
             EFmResultCollectMode mode, Boolean onlySuccess)
         {
-            SortedDictionary<Int32, CsPlayDataBase> hashtable = new SortedDictionary<Int32, CsPlayDataBase>();
+            SortedDictionary<Int32, CsPlayDataBase> buckets = new SortedDictionary<Int32, CsPlayDataBase>();
             foreach (CsPlayDataBase result in this)
                 if (result.Check(variation, userId, onlySuccess, -1, startDate, CsStatConst.UntilEver))
                 {
@@ -528,21 +529,21 @@ namespace GallaRen.Data
 
                     CsPlayDataBase entry = null;
                     // selbst wenn vorhanden noch ein Datum drauf!
-                    if (!hashtable.ContainsKey(key))
+                    if (!buckets.ContainsKey(key))
                     {
                         entry = result.Clone();
-                        hashtable.Add(key, entry);
+                        buckets.Add(key, entry);
                         entry.Counter = 1;
                     }
                     else
                     {
-                        entry = hashtable[key];
+                        entry = buckets[key];
                         entry.Counter++;
                         // erhöhen wenn neuer Wert größer ist
                         if (entry.CompareTo(result) < 0)
                         {
-                            hashtable[key] = result.Clone();
-                            hashtable[key].Counter = entry.Counter;
+                            buckets[key] = result.Clone();
+                            buckets[key].Counter = entry.Counter;
                         }
                     }
                 }
@@ -550,7 +551,7 @@ namespace GallaRen.Data
             CsPlayDataCollectionBase newResults = new CsPlayDataCollectionBase();
             // The clones stored here are independent of the source entries, unlike in
             // GetHighscores.
-            newResults.AddRange(hashtable.Values);
+            newResults.AddRange(buckets.Values);
             return newResults;
         }
         #endregion

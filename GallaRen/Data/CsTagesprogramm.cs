@@ -155,9 +155,9 @@ namespace GallaRen.Data
                 Boolean success;
                 // Only games played since StartDate count toward the plan.
                 if (CsApplicationConfig.Data.TagProgForceSuccess)
-                    success = CsPlayDataQuery.HatErfolgreichTrainiert(gameId, User.Id, -1, this.StartDate);
+                    success = CsPlayDataQuery.HatErfolgreichTrainiert(gameId, User.Id, CsGameVariation.AllVariationsId, this.StartDate);
                 else
-                    success = CsPlayDataQuery.HatTrainiert(gameId, User.Id, -1, this.StartDate);
+                    success = CsPlayDataQuery.HatTrainiert(gameId, User.Id, CsGameVariation.AllVariationsId, this.StartDate);
                 if (!success)
                     return false;
             }
@@ -170,21 +170,21 @@ namespace GallaRen.Data
 
         public void AutoActivateIfConfigured()
         {
-            Boolean val = this.IsAnySelected() && AutomatischStarten;
+            Boolean activate = this.IsAnySelected() && AutomatischStarten;
             // Active is set before IsAutoStarted because the Active setter clears that flag when
             // it deactivates.
-            this.Active = val;
-            IsAutoStarted = val;
+            this.Active = activate;
+            IsAutoStarted = activate;
         }
 
         public Boolean HatÜbungErfolgreichAbsolviert(Int32 gameId, String userId)
         {
-            return CsPlayDataQuery.HatErfolgreichTrainiert(gameId, userId, -1, this.StartDate);
+            return CsPlayDataQuery.HatErfolgreichTrainiert(gameId, userId, CsGameVariation.AllVariationsId, this.StartDate);
         }
 
         public Boolean HatÜbungAbsolviert(Int32 gameId, String userId)
         {
-            return CsPlayDataQuery.HatTrainiert(gameId, userId, -1, this.StartDate);
+            return CsPlayDataQuery.HatTrainiert(gameId, userId, CsGameVariation.AllVariationsId, this.StartDate);
         }
 
         private void ErzeugeAutoTagesprogramm()
