@@ -104,7 +104,7 @@ namespace LorroMex.Game
 		private void ShowResultExplanation()
 		{
 			// A form opened with ShowDialog is not disposed on close, hence the explicit Dispose.
-			ResultExplanationForm efd = new ResultExplanationForm(task.Rules, task.Wuerlfelliste);
+			ResultExplanationForm efd = new ResultExplanationForm(task.Rules, task.Wuerfelliste);
 			efd.ShowDialog();
 			efd.Dispose();
 		}
@@ -153,7 +153,7 @@ namespace LorroMex.Game
             GameLevel.ComputeNextInGameLevel(MyConfig.GetLevelConfig());
             FmCommonSpeechCollection.Enqueue(EsCommonSpeechEntries.Incorrect, EsCommonAudioClips.Incorrect);
             // Must run before the next CreateTask, because the dialog reads task.Rules and
-            // task.Wuerlfelliste, which a new task replaces. The dialog is modal, so the next task
+            // task.Wuerfelliste, which a new task replaces. The dialog is modal, so the next task
             // appears only after it is closed.
             ShowResultExplanation();
         }
@@ -286,8 +286,8 @@ namespace LorroMex.Game
         private int points;
         public int Points { get { return points; } set { points = value; } }
 
-        private List<Wuerfel> wuerlfelliste;
-        public List<Wuerfel> Wuerlfelliste { get { return wuerlfelliste; } set { wuerlfelliste = value; } }
+        private List<Wuerfel> wuerfelliste;
+        public List<Wuerfel> Wuerfelliste { get { return wuerfelliste; } set { wuerfelliste = value; } }
 
         private Rule[] rules;
         public Rule[] Rules { get { return rules; } set { rules = value; } }
@@ -295,9 +295,9 @@ namespace LorroMex.Game
 		/// Counts only rules with a number above 0, so it is 0 when rules are switched off.
 		/// </summary>
 		public int NumRules { get { int n = 0; foreach (Rule r in Rules) if (r.RuleNum > 0) n++; return n; } }
-		public int NumWuerfel { get { return wuerlfelliste.Count; } }
+		public int NumWuerfel { get { return wuerfelliste.Count; } }
 		/// <summary>
-		/// Rules and Wuerlfelliste keep references to the caller's array and list, which are filled
+		/// Rules and Wuerfelliste keep references to the caller's array and list, which are filled
 		/// afterwards. Dice must be created before rules, because rules are drawn from the colours
 		/// on the board.
 		/// </summary>
@@ -305,7 +305,7 @@ namespace LorroMex.Game
 			List<Wuerfel> wuerfelList, string imageDirectory, string ruleImageDirectory, bool useRules)
 		{
 			Rules = rules;
-            Wuerlfelliste = wuerfelList;
+            Wuerfelliste = wuerfelList;
 			CreateWuerfel(levelParam, boardHeight, wuerfelList, imageDirectory);
             CreateRules(levelParam, rules, ruleImageDirectory, wuerfelList, useRules);
             Points = GetPoints(rules, wuerfelList);
@@ -421,7 +421,7 @@ namespace LorroMex.Game
 		{
 			LevelParameter levelParam = new LevelParameter("",true, 1, 1, 6, 6*2, 6, 0, 5);
 			Rules = rules;
-			Wuerlfelliste = wuerfelList;
+			Wuerfelliste = wuerfelList;
 			// The help board has exactly two dice per colour, 12 in all, each sized at a fifth of
 			// the board height.
 			for (int i = 0; i < 6; i++)

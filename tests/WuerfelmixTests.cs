@@ -63,10 +63,10 @@ namespace LorroMex.Tests
 			Play((c, view) => {
 				view.Press("buttonStart");
 				int solution = CurrentTask(c).Result;
-				var dice = CurrentTask(c).Wuerlfelliste;
+				var dice = CurrentTask(c).Wuerfelliste;
 				Answer(view, solution + 1);
 				Assert.Contains("Richtig ist: " + solution, explanation);
-				Assert.NotSame(dice, CurrentTask(c).Wuerlfelliste);
+				Assert.NotSame(dice, CurrentTask(c).Wuerfelliste);
 			}, dlg => { explanation = string.Join(" ", All(dlg).Select(x => x.Text)); dlg.Close(); });
 		}
 
