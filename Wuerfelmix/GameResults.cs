@@ -119,9 +119,9 @@ namespace LorroMex.Game
         /// <summary>
         /// The duration is fixed here, and Points always scales by this value.
         /// </summary>
-        public GameResults(int duraction, int standardDuration)
+        public GameResults(int duration, int standardDuration)
         {
-            durationInSeconds =  duraction;
+            durationInSeconds =  duration;
             this.standardDurationInSeconds = standardDuration;
         }
 

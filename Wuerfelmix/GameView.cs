@@ -57,7 +57,7 @@ namespace LorroMex.Game
                         textBoxInput.Enabled = true;
                         // Runs after the text box is enabled, because a disabled control cannot
                         // take the focus.
-                        ClearAndAktivateTextbox();
+                        ClearAndActivateTextbox();
                         results.Visible = false;
                         // The clock only runs when it is used, but its visibility is set in either
                         // case.
@@ -198,10 +198,10 @@ namespace LorroMex.Game
         {
             boardView.Populate(list);
             // A new board discards the previous answer and returns the focus to the input.
-            ClearAndAktivateTextbox();
+            ClearAndActivateTextbox();
         }
 
-        private void ClearAndAktivateTextbox()
+        private void ClearAndActivateTextbox()
         {
             textBoxInput.Clear();
             textBoxInput.Focus();

@@ -65,7 +65,7 @@ namespace LorroMex.Game
         }
 
         /// <summary>
-        /// One cache is shared by all Rule instances, so DiposeCachedImages affects the images of
+        /// One cache is shared by all Rule instances, so DisposeCachedImages affects the images of
         /// every rule at once.
         /// </summary>
         private static FmBitmapCache bitmapCache=new FmBitmapCache();
@@ -90,7 +90,7 @@ namespace LorroMex.Game
             image=bitmapCache.GetCachedBitmap(fileName);
         }
 
-        internal static void DiposeCachedImages()
+        internal static void DisposeCachedImages()
         {
             bitmapCache.Dispose();
         }
