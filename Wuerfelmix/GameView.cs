@@ -28,7 +28,7 @@ namespace LorroMex.Game
 
         public void SetGameState(EsGameState gameState, bool useCounterClock, bool useRules)
         {
-            ruleViewer1.Visible = useRules;
+            ruleViewer.Visible = useRules;
             switch (gameState)
             {
                 case EsGameState.Grundstellung:
@@ -119,18 +119,18 @@ namespace LorroMex.Game
             hs.AddPause(1000);
             hs.AddSpeechEntryWithPointer("HilfeAufgabenProZeit", stoppuhr);
             hs.AddPause(1500);
-            hs.AddSpeechEntryWithPointer("HilfeHinweisZählregeln", ruleViewer1);
+            hs.AddSpeechEntryWithPointer("HilfeHinweisZählregeln", ruleViewer);
             // Walks rule icons 0 to 5 and speaks the entries HilfeRegel0 to HilfeRegel5, so the
             // rule viewer must accept these six indexes.
             for (var i = 0; i < 6; i++)
             {
-                var pt = ruleViewer1.GetRuleIconCenter(i);
-                // GetRuleIconCenter returns a point relative to ruleViewer1, while the pointer
-                // uses form coordinates, so both parent offsets are added. With ruleViewer1 at
+                var pt = ruleViewer.GetRuleIconCenter(i);
+                // GetRuleIconCenter returns a point relative to ruleViewer, while the pointer
+                // uses form coordinates, so both parent offsets are added. With ruleViewer at
                 // (450, 11) and the panel at (0, 470), an icon centre of (20, 30) becomes (470,
                 // 511).
-                pt.X += ruleViewer1.Left + panelZaehlregel.Left;
-                pt.Y += ruleViewer1.Top + panelZaehlregel.Top;
+                pt.X += ruleViewer.Left + panelZaehlregel.Left;
+                pt.Y += ruleViewer.Top + panelZaehlregel.Top;
                 hs.AddPause(1000);
                 hs.AddSpeechEntry(string.Format("HilfeRegel{0}", i));
                 hs.AddPointerOn(this, pt, 4000);
@@ -141,7 +141,7 @@ namespace LorroMex.Game
             // cannot show it again. Help.Clear above dropped the close step of an earlier
             // segment, so its dialog is disposed here.
             if (ruleDialog != null) ruleDialog.Dispose();
-            var dlg = ruleDialog = new RuleExplanationForm(ruleViewer1.Rules);
+            var dlg = ruleDialog = new RuleExplanationForm(ruleViewer.Rules);
             hs.AddPause(1500);
             hs.AddSpeechEntry("HilfeRegelDialog");
             hs.AddDelegate(delegate()
@@ -210,7 +210,7 @@ namespace LorroMex.Game
 
         public void PopulateRuleView(Rule[] rules, bool showOneTimeCount)
         {
-            ruleViewer1.Populate(rules, showOneTimeCount);
+            ruleViewer.Populate(rules, showOneTimeCount);
         }
 
         public int GetBoardHeight()
@@ -390,7 +390,7 @@ namespace LorroMex.Game
             this.labelResult = new System.Windows.Forms.Label();
             this.panelZaehlregel = new System.Windows.Forms.Panel();
             this.labelRichtig = new GallaRen.Controls.CsFadingLabel();
-            this.ruleViewer1 = new LorroMex.Game.RuleViewer();
+            this.ruleViewer = new LorroMex.Game.RuleViewer();
             this.stoppuhr = new GallaRen.Controls.CsCountdownImage();
             this.results = new LorroMex.Game.Results();
             this.boardView = new LorroMex.Game.BoardView();
@@ -494,7 +494,7 @@ namespace LorroMex.Game
             this.panelZaehlregel.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(178)))), ((int)(((byte)(211)))), ((int)(((byte)(231)))));
             this.panelZaehlregel.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.panelZaehlregel.Controls.Add(this.labelRichtig);
-            this.panelZaehlregel.Controls.Add(this.ruleViewer1);
+            this.panelZaehlregel.Controls.Add(this.ruleViewer);
             this.panelZaehlregel.Controls.Add(this.textBoxInput);
             this.panelZaehlregel.Controls.Add(this.labelResult);
             this.panelZaehlregel.Location = new System.Drawing.Point(0, 470);
@@ -515,14 +515,14 @@ namespace LorroMex.Game
             this.labelRichtig.TabIndex = 37;
             this.labelRichtig.Text = "Richtig!";
             // 
-            // ruleViewer1
+            // ruleViewer
             // 
-            this.ruleViewer1.Anchor = System.Windows.Forms.AnchorStyles.Right;
-            this.ruleViewer1.BackColor = System.Drawing.Color.Transparent;
-            this.ruleViewer1.Location = new System.Drawing.Point(450, 11);
-            this.ruleViewer1.Name = "ruleViewer1";
-            this.ruleViewer1.Size = new System.Drawing.Size(447, 61);
-            this.ruleViewer1.TabIndex = 32;
+            this.ruleViewer.Anchor = System.Windows.Forms.AnchorStyles.Right;
+            this.ruleViewer.BackColor = System.Drawing.Color.Transparent;
+            this.ruleViewer.Location = new System.Drawing.Point(450, 11);
+            this.ruleViewer.Name = "ruleViewer";
+            this.ruleViewer.Size = new System.Drawing.Size(447, 61);
+            this.ruleViewer.TabIndex = 32;
             // 
             // stoppuhr
             // 
@@ -615,7 +615,7 @@ namespace LorroMex.Game
         private Results results;
         private CsStdButton buttonCheck;
         private BoardView boardView;
-        private RuleViewer ruleViewer1;
+        private RuleViewer ruleViewer;
         private Label labelResult;
         private CsTextBox textBoxInput;
         private Panel panelZaehlregel;
