@@ -19,11 +19,11 @@ namespace LorroMex.Game
         private GameResults gameResults;
         private Task task;
 
-        private static GameController data;
-        public static GameController Data
+        private static GameController instance;
+        public static GameController Instance
         {
-            get { return data; }
-            set { data = value; }
+            get { return instance; }
+            set { instance = value; }
         }
         private GameConfig MyConfig { get { return Config as GameConfig; } }
         private LevelParameter MyCurrentLevelParameter { get { return CurrentLevelParameter as LevelParameter; } }
@@ -104,9 +104,9 @@ namespace LorroMex.Game
 		private void ShowResultExplanation()
 		{
 			// A form opened with ShowDialog is not disposed on close, hence the explicit Dispose.
-			ResultExplanationForm efd = new ResultExplanationForm(task.Rules, task.Wuerfelliste);
-			efd.ShowDialog();
-			efd.Dispose();
+			ResultExplanationForm dialog = new ResultExplanationForm(task.Rules, task.Wuerfelliste);
+			dialog.ShowDialog();
+			dialog.Dispose();
 		}
 
         private void OnGameOver()
@@ -266,7 +266,7 @@ namespace LorroMex.Game
 			task = new Task();
             GameView.InitializeCounterClock(CsGameDefinitionPath.GetSystemGameDataPath(gameDefinition));
             // Holds the most recently constructed controller.
-            GameController.data = this;
+            GameController.instance = this;
         }
 		public override void RunTest(GallaRen.Test.TestInfraStructure ti)
 		{

@@ -81,9 +81,9 @@ namespace LorroMex.Game
             }
         }
 
-        public void SetResult(GameResults counter)
+        public void SetResult(GameResults gameResults)
         {
-            results.DataToControl(counter);
+            results.DataToControl(gameResults);
             results.Visible = true; 
         }
 

@@ -57,8 +57,8 @@ namespace LorroMex.Game
             AcceptButton = button;
             CancelButton = button;
 
-            Size text = label.PreferredSize;
-            ClientSize = new Size(Math.Max(text.Width, 420) + 40, text.Height + 150);
+            Size textSize = label.PreferredSize;
+            ClientSize = new Size(Math.Max(textSize.Width, 420) + 40, textSize.Height + 150);
             button.Location = new Point(ClientSize.Width - 189, ClientSize.Height - 67);
             HeaderText = "Auflösung";
         }
