@@ -120,10 +120,10 @@ namespace LorroMex.Game
 			{
 				CsPlayResultPoints pr = new CsPlayResultPoints(FmGlobalUsers.CurrentUserId);
 				pr.FloatLevel = gameResults.AverageLevel;
-				pr[0] = (float)gameResults.Points;
+				pr[0] = gameResults.Points;
 				// Stored as the percentage of wrong answers.
 				pr[1] = 100 - gameResults.PercentCorrectResults;
-				pr[2] = (float)gameResults.NumTasks;
+				pr[2] = gameResults.NumTasks;
 				// Results for geometric shapes are kept as variation 1 and dice as variation 0.
 				if (MyConfig.SelectedShape == GameConfig.DiceShapes.GeometricShape)
 				{
@@ -380,12 +380,11 @@ namespace LorroMex.Game
 			for (int i = 0; i < rules.Length; i++)
             {
 				int ruleNum = 0;
-				int col = i;
 				// The rule array is indexed by colour, so die colours must stay below rules.Length
 				// (6). Colours not picked above keep rule number 0.
 				if (colors.ContainsKey(i))
 					ruleNum = FmRandom.Next(minRuleNum, maxRuleNum + 1);
-                rules[i] = new Rule(ruleImageDirectory, col, ruleNum);
+                rules[i] = new Rule(ruleImageDirectory, i, ruleNum);
                 // A rule is shown only for colours that actually lie on the board, whether or not
                 // it has a rule number.
                 rules[i].Show = colorsInGame.ContainsKey(i);
@@ -411,8 +410,7 @@ namespace LorroMex.Game
 
 				int number = FmRandom.Next(1, 7);
 
-                Wuerfel w = new Wuerfel(imageDirectory, color, number, size);
-                wuerfelList.Add(w);
+                wuerfelList.Add(new Wuerfel(imageDirectory, color, number, size));
             }
         }
 

@@ -79,7 +79,7 @@ namespace LorroMex.Game
                     return 0f;
                 }
                 // Seven of nine correct gives 77.78.
-                return (float)Math.Round(((float)NumSuccess / (float)NumTasks)*100f , 2);
+                return (float)Math.Round(((float)NumSuccess / NumTasks)*100f , 2);
             } 
         }
 
@@ -92,7 +92,7 @@ namespace LorroMex.Game
             {
                 if (numTasks != 0)
                 {
-                    return (float)Math.Round((float)(sumLevel) / ((float)numTasks), 2);
+                    return (float)Math.Round((float)sumLevel / numTasks, 2);
                 }
                 // sumLevel changes only in AddResult, which also increments numTasks, so this
                 // returns 0.
@@ -136,7 +136,7 @@ namespace LorroMex.Game
             // = 154.
             currentAvailablePoints = availablePoints + level * 3 + (numRules*numColors)*12 + numWuerfel*10;
             // Continuing the example, 154 / 2.1 = 73.3, and the cast truncates it to 73.
-            currentAvailablePoints = (int)((float)currentAvailablePoints / 2.1f);
+            currentAvailablePoints = (int)(currentAvailablePoints / 2.1f);
         }
 
         /// <summary>
