@@ -164,7 +164,7 @@ namespace LorroMex.Game
             hs.AddPause(2000);
             hs.AddSpeechEntryWithPointer("HilfeEinstellungen", buttonConfig);
             hs.AddPause(1500);
-            hs.AddSpeechEntryWithPointer("HIlfeStart", buttonStart);
+            hs.AddSpeechEntryWithPointer("HilfeStart", buttonStart);
             Help.Add(hs);
             Help.Start();
         }
