@@ -178,7 +178,7 @@ namespace LorroMex.Game
 		    Test1();
 	    }
 
-        #region ICodeTest Member
+        #region ITest Member
 
 
         public string TestName
