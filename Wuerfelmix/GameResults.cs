@@ -68,7 +68,7 @@ namespace LorroMex.Game
         }
         
         /// <summary>
-        /// in Prozent, z.B. wenn von 10 Versuchen 5 richtig waren, dann ist CorrectResults=50.
+        /// in Prozent, z.B. wenn von 10 Versuchen 5 richtig waren, dann ist PercentCorrectResults=50.
         /// </summary>
         public float PercentCorrectResults 
         { 
