@@ -14,7 +14,7 @@ namespace LorroMex.Game
         /// Indexed by RuleNum, so the order must match the rule numbers 0 to 5. Entries 4 and 5
         /// have no {0}, so ToString leaves out the colour name for them.
         /// </summary>
-        static string[] taskDescriptions = { "Die Augen der {0} Würfel zählen einfach."
+        static string[] ruleDescriptions = { "Die Augen der {0} Würfel zählen einfach."
                                              , "Die {0} Würfel werden ignoriert."
                                              , "Die Augen der {0} Würfel zählen doppelt."
                                              , "Die Augen der {0} Würfel zählen dreifach."
@@ -23,7 +23,7 @@ namespace LorroMex.Game
                                              };
 
         /// <summary>
-        /// Must equal the number of entries in taskDescriptions.
+        /// Must equal the number of entries in ruleDescriptions.
         /// </summary>
         public const int NumDifferentRules = 6; // aktuell 6 verschiedene Regeln
         private Bitmap image;
@@ -98,7 +98,7 @@ namespace LorroMex.Game
         public override string ToString()
         {
             // A ruleNum outside 0 to 5 throws IndexOutOfRangeException here.
-            return string.Format(taskDescriptions[ruleNum], Wuerfel.ColornameDescriptionsPlural[Color]);
+            return string.Format(ruleDescriptions[ruleNum], Wuerfel.ColornameDescriptionsPlural[Color]);
         }
 
         /// <summary>
