@@ -68,7 +68,7 @@ namespace LorroMex.Game
         }
         
         /// <summary>
-        /// in Prozent, z.B. wenn von 10 Versuchen 5 richtig waren, dann ist CorrectResults=50.
+        /// in Prozent, z.B. wenn von 10 Versuchen 5 richtig waren, dann ist PercentCorrectResults=50.
         /// </summary>
         public float PercentCorrectResults 
         { 
@@ -79,7 +79,7 @@ namespace LorroMex.Game
                     return 0f;
                 }
                 // Seven of nine correct gives 77.78.
-                return (float)Math.Round(((float)NumSuccess / (float)NumTasks)*100f , 2);
+                return (float)Math.Round(((float)NumSuccess / NumTasks)*100f , 2);
             } 
         }
 
@@ -92,7 +92,7 @@ namespace LorroMex.Game
             {
                 if (numTasks != 0)
                 {
-                    return (float)Math.Round((float)(sumLevel) / ((float)numTasks), 2);
+                    return (float)Math.Round((float)sumLevel / numTasks, 2);
                 }
                 // sumLevel changes only in AddResult, which also increments numTasks, so this
                 // returns 0.
@@ -119,9 +119,9 @@ namespace LorroMex.Game
         /// <summary>
         /// The duration is fixed here, and Points always scales by this value.
         /// </summary>
-        public GameResults(int duraction, int standardDuration)
+        public GameResults(int duration, int standardDuration)
         {
-            durationInSeconds =  duraction;
+            durationInSeconds =  duration;
             this.standardDurationInSeconds = standardDuration;
         }
 
@@ -136,7 +136,7 @@ namespace LorroMex.Game
             // = 154.
             currentAvailablePoints = availablePoints + level * 3 + (numRules*numColors)*12 + numWuerfel*10;
             // Continuing the example, 154 / 2.1 = 73.3, and the cast truncates it to 73.
-            currentAvailablePoints = (int)((float)currentAvailablePoints / 2.1f);
+            currentAvailablePoints = (int)(currentAvailablePoints / 2.1f);
         }
 
         /// <summary>
@@ -178,7 +178,7 @@ namespace LorroMex.Game
 		    Test1();
 	    }
 
-        #region ICodeTest Member
+        #region ITest Member
 
 
         public string TestName
