@@ -454,13 +454,13 @@ namespace GallaRen.Controls
         return false;
 
       // The lookup gets the upper-cased name.
-      CsUser test = FmGlobalUsers.FindUserByName(textBoxUser.Text.ToUpper().Trim());
+      CsUser existingUser = FmGlobalUsers.FindUserByName(textBoxUser.Text.ToUpper().Trim());
 
-      if (test != null)
+      if (existingUser != null)
       { // User mit gleichem Namen ist bereits vorhanden
         // A match with the same Id is the user being edited keeping its own name, which is
         // allowed.
-        if (isNewUser || user.Id != test.Id)
+        if (isNewUser || user.Id != existingUser.Id)
         { // nicht der User selbst, der überschrieben wird
           // With no speech collection, a message box reports the duplicate instead.
           if (SpeechCol != null)
