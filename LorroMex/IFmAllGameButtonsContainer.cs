@@ -22,12 +22,4 @@ namespace LorroMex
         void UpdateButtonStatus();
         void FilterKognitiveLeistungen(List<EsKognitiveLeistungen> selectedItems);
     }
-
-    public enum MenuButtonState
-    {
-        Grundstellung,
-        Ok,
-        Offen,
-        Begonnen
-    }
 }

@@ -1,0 +1,10 @@
+namespace LorroMex
+{
+    public enum MenuButtonState
+    {
+        Grundstellung,
+        Ok,
+        Offen,
+        Begonnen
+    }
+}
