@@ -40,7 +40,7 @@ namespace LorroMex
 			GameButtons.GameStarted += GameButtons_GameStarted;
 			ShowUser();
 			GameButtons.PopulateGameContainer(CsGameDefinitionCollection.All, null);
-			VersionText.Get(labelVersion);
+			VersionText.Show(labelVersion);
 		}
 
 		/// <summary>

@@ -7,7 +7,7 @@ namespace LorroMex
     public class VersionText
     {
         //##################################################################################
-        public static void Get(Control label)
+        public static void Show(Control label)
         {
             // Placeholder; when no version info is read, the label starts "????" before the
             // edition.
