@@ -6,49 +6,6 @@ using LorroMex.Helper;
 namespace LorroMex.FmServer
 {
   [Serializable]
-  public class ComputerLicenseData
-  {
-    private string computerId;
-    private string windowsUserName;
-    private DateTime lastConnectionTime;
-
-    public string ComputerId
-    {
-      get { return computerId; }
-      set { computerId = value; }
-    }
-
-    public string WindowsUserName
-    {
-      get { return windowsUserName; }
-      set { windowsUserName = value; }
-    }
-
-    public DateTime LastConnectionTime
-    {
-      get { return lastConnectionTime; }
-      set { lastConnectionTime = value; }
-    }
-
-    public override string ToString()
-    {
-      return string.Format("{0} / {1} / {2}",
-        ComputerId,
-        WindowsUserName,
-        LastConnectionTime.ToShortDateShortTimeString());
-    }
-  }
-
-  [Serializable]
-  public class FmServerState
-  {
-    public int NumAvailableLicenses;           
-    public int NumFreeLicenses;                // number of licenses not currently used
-    public int NumUsedMachineLicenses;
-    public int NumRunningApps;
-  }
-
-  [Serializable]
   public class FmServerConnectParam
   {
     private string appInstanceId = string.Empty;
