@@ -511,16 +511,4 @@ namespace LorroMex.Helper
             RepeatOnIoException(10f, action);
         }
     }
-
-    //////////////////////////////////////////////////////////////////////////
-    public class CsFileTimes
-    {
-        /// <summary>
-        /// Defaults to now, so an unfilled instance describes "just now" rather than
-        /// DateTime.MinValue.
-        /// </summary>
-        public DateTime CreationTime = DateTime.Now;
-        public DateTime LastAccessTime = DateTime.Now;
-        public DateTime LastWriteTime = DateTime.Now;
-    }
 }
