@@ -31,18 +31,18 @@ namespace GallaRen.Export
 
 		private static string GetExportDirectory()
 		{
-			FolderBrowserDialog SaveDialog = new FolderBrowserDialog();
-			SaveDialog.Description = "Das Exportverzeichnis auswählen";
+			FolderBrowserDialog folderDialog = new FolderBrowserDialog();
+			folderDialog.Description = "Das Exportverzeichnis auswählen";
 			// The last folder is only preselected if it still exists.
 			if (Directory.Exists(CsApplicationConfig.Data.LastCsvExportDirectory)) {
-				SaveDialog.SelectedPath = CsApplicationConfig.Data.LastCsvExportDirectory;
+				folderDialog.SelectedPath = CsApplicationConfig.Data.LastCsvExportDirectory;
 			}
-			if (SaveDialog.ShowDialog() != DialogResult.OK) return null;
+			if (folderDialog.ShowDialog() != DialogResult.OK) return null;
 			// The chosen folder is saved before exporting, so it is remembered even if the export
 			// then fails.
-			CsApplicationConfig.Data.LastCsvExportDirectory = SaveDialog.SelectedPath;
+			CsApplicationConfig.Data.LastCsvExportDirectory = folderDialog.SelectedPath;
 			CsApplicationConfig.Data.Save();
-			return SaveDialog.SelectedPath;
+			return folderDialog.SelectedPath;
 		}
 	}
 }

@@ -78,8 +78,7 @@ namespace GallaRen.Export
 				userName = FmGlobalUsers.GetUser(userId);
 				userName = userName.RemoveInvalidPathChars();
 			}
-			string suffix = userId != null ? string.Format("{0}-{1}-{2}.csv", LorroMex.AppConfig.AppKuerzel, userName, gameName) : string.Format("{0}-{1}.csv", LorroMex.AppConfig.AppKuerzel, gameName);
-			return suffix;
+			return userId != null ? string.Format("{0}-{1}-{2}.csv", LorroMex.AppConfig.AppKuerzel, userName, gameName) : string.Format("{0}-{1}.csv", LorroMex.AppConfig.AppKuerzel, gameName);
 		}
 
 		private static void WriteHeader(StreamWriter writer, CsGameDefinition gameDef)
@@ -118,7 +117,7 @@ namespace GallaRen.Export
 			writer.Write(";" + entry.Date.ToShortTimeString());
 			// The stored level starts at zero and is shown from one, e.g. a FloatLevel of 2.34 is
 			// written as 3.3.
-			writer.Write(";" + Math.Round((double)(entry.FloatLevel + 1), 1));
+			writer.Write(";" + Math.Round(entry.FloatLevel + 1, 1));
 			if (entry.Successful)
 				writer.Write(";ja");
 			else
@@ -128,7 +127,7 @@ namespace GallaRen.Export
 				CsResultDescription desc = gameDef.ResultsDescriptions[i];
 				// Each value is rounded to the digit count of its description, e.g. 12.345 with
 				// NumDigits 1 gives 12.3.
-				writer.Write(";" + Math.Round((double)entry.GetStatisticValue(desc.Index), desc.NumDigits));
+				writer.Write(";" + Math.Round(entry.GetStatisticValue(desc.Index), desc.NumDigits));
 			}
 
 			// A remark with a semicolon, quote or line break is quoted (inner quotes doubled), so it
