@@ -58,7 +58,7 @@ namespace LorroMex.Helper
                 }
 
                 // Masks out only the ReadOnly bit; Hidden, Archive and other flags are kept.
-                fileAttributes &= (FileAttributes)(~(int)FileAttributes.ReadOnly);
+                fileAttributes &= ~FileAttributes.ReadOnly;
                 File.SetAttributes(filePath, fileAttributes);
             }
             catch (Exception ex)

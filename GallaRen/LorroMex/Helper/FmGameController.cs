@@ -41,7 +41,7 @@ namespace LorroMex.Helper
 		/// </summary>
 		public bool IsBeginner
 		{
-			get { return CsPlayDataQuery.GetNumPlayed(GameDef.Id, FmGlobalUsers.CurrentUserId, -1) == 0; }
+			get { return CsPlayDataQuery.GetNumPlayed(GameDef.Id, FmGlobalUsers.CurrentUserId, CsGameVariation.AllVariationsId) == 0; }
 		}
 
 		protected FmGameController(CsGameDefinition gameDefinition, TView view)

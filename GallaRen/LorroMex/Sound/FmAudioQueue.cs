@@ -258,7 +258,7 @@ namespace LorroMex.Sound
           if (x == silenceTimer)
             SoundQueueChannelSoundFinished();
       });
-      silenceTimer.Change(interval, -1);
+      silenceTimer.Change(interval, Timeout.Infinite);
     }
 
     private static void StopSilenceTimer()
