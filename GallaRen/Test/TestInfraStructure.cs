@@ -30,7 +30,7 @@ namespace GallaRen.Test {
             if (!errorsByLevel.ContainsKey(level)) {
                 errorsByLevel[level] = false;
             }
-            errorsByName[test] = false;
+            errorsByTest[test] = false;
             // Falls ein untergeordenter Test die Flags nicht gezürückgesetzt hat
             int l = level + 1;
             while (errorsByLevel.ContainsKey(l)) {
@@ -42,7 +42,7 @@ namespace GallaRen.Test {
                 test.PrepareTest(this);
                 test.RunTest(this);
                 // sofern in einem Unter-Test ein Fehler getan wurde oder in diesem selbst
-                if (errorsByName[test] || (errorsByLevel.ContainsKey(level + 1) 
+                if (errorsByTest[test] || (errorsByLevel.ContainsKey(level + 1) 
                         && errorsByLevel[level + 1])) {
                     LogError(test, "Test GESCHEITERT: {0}", test.TestName);
                 }
@@ -63,7 +63,7 @@ namespace GallaRen.Test {
                 }
                 catch {
                 }
-                errorsByName.Remove(test);
+                errorsByTest.Remove(test);
                 level--;
             }
         }
@@ -131,7 +131,7 @@ namespace GallaRen.Test {
             // parent in Run reports failure.
             errorOccured = true;
             errorsByLevel[level] = true;
-            errorsByName[test] = true;
+            errorsByTest[test] = true;
             string statusMessage = string.Format(format, values);
             if (LogErrorEvent != null) {
                 LogErrorEvent(statusMessage, level + 1);
@@ -159,7 +159,7 @@ namespace GallaRen.Test {
         int level;
         bool errorOccured;
         Dictionary<int, bool> errorsByLevel = new Dictionary<int, bool>();
-        Dictionary<ITest, bool> errorsByName = new Dictionary<ITest, bool>();
+        Dictionary<ITest, bool> errorsByTest = new Dictionary<ITest, bool>();
 
         /// <summary>
         /// Zeigt die Error-Log-Datei an

@@ -18,10 +18,10 @@ namespace LorroMex.Helper
             foreach ( object obj in comboBox.Items )
             {
                 string text = comboBox.GetItemText(obj);
-                int newWidth2 = (int)g.MeasureString(text, font).Width + vertScrollBarWidth;
-                if ( newWidth < newWidth2 )
+                int itemWidth = (int)g.MeasureString(text, font).Width + vertScrollBarWidth;
+                if ( newWidth < itemWidth )
                 {
-                    newWidth = newWidth2;
+                    newWidth = itemWidth;
                 }
             }
             g.Dispose();

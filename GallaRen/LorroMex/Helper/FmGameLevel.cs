@@ -368,15 +368,15 @@ namespace LorroMex.Helper
             this.callLevelChangedCallback = callLevelChangedCallback;
 
 			// Bei mehreren 'In-Game'-Erfolgen wird 'CurrentLevel' erhöht.
-            int In_Max = Math.Max(0, numGameSuccess);
+            int numInGameSuccess = Math.Max(0, numGameSuccess);
 
 			// Bei mehreren 'In-Game'-Misserfolgen wird 'CurrentLevel' gesenkt.
-            int In_Min = -1 * Math.Min(0, numGameSuccess);
+            int numInGameNoSuccess = -1 * Math.Min(0, numGameSuccess);
 
             if (CurrentLevel == null)
                 CurrentLevel = GetDefaultLevel();
             else
-                CurrentLevel = ComputeNextLevel(levelConfig, lastTimeSuccessful, In_Max, In_Min, CurrentLevel);
+                CurrentLevel = ComputeNextLevel(levelConfig, lastTimeSuccessful, numInGameSuccess, numInGameNoSuccess, CurrentLevel);
 
             this.callLevelChangedCallback = true;
             return CurrentLevel;

@@ -292,14 +292,14 @@ namespace LorroMex.Helper
         /// </summary>
         public static void Scramble<T>(this List<T> list)
         {
-            List<T> fool = new List<T>();
+            List<T> shuffled = new List<T>();
             while (list.Count > 0)
             {
                 int idx = FmRandom.Next(0, list.Count);
-                fool.Add(list[idx]);
+                shuffled.Add(list[idx]);
                 list.RemoveAt(idx);
             }
-            list.AddRange(fool);
+            list.AddRange(shuffled);
         }
 
         public static T GetRandom<T>(this List<T> list)
@@ -341,12 +341,12 @@ namespace LorroMex.Helper
         {
             StringBuilder builder = new StringBuilder(string.Empty);
 
-            bool first = false;
+            bool notFirst = false;
             for (int i = list.Count - 1; i >= 0; --i)
             {
-                if (first != false)
+                if (notFirst != false)
                     builder.Append(separator);
-                first = true;
+                notFirst = true;
                 builder.Append(list[i].ToString());
             }
 
@@ -376,13 +376,13 @@ namespace LorroMex.Helper
        {
            StringBuilder builder = new StringBuilder(string.Empty);
 
-           bool first = false;
+           bool notFirst = false;
            foreach (T item in list)
            {
                // A null separator simply joins the items with nothing between them.
-               if (first != false && separator != null)
+               if (notFirst != false && separator != null)
                    builder.Append(separator);
-               first = true;
+               notFirst = true;
                builder.Append(item.ToString());
            }
            
