@@ -39,7 +39,7 @@ namespace GallaRen.Test
                     gameConfig.TestGetCommonPath()));
             }
             // reproduzierbare Werte für eine gueCommonSettings erzeugen
-            MyGameConfig changedGameConfig = new MyGameConfig("CommonConfig", null, gameConfig.IntValue125, false, 0.6762m);
+            MyGameConfig changedGameConfig = new MyGameConfig("CommonConfig", null, gameConfig.IntValue, false, 0.6762m);
             changedGameConfig.SaveAsCommonSettings();
             if (!File.Exists(changedGameConfig.TestGetCommonPath()))
             {
@@ -51,7 +51,7 @@ namespace GallaRen.Test
             loadedGameConfig.LoadCommonSettings();
             if (loadedGameConfig.BoolValue != changedGameConfig.BoolValue ||
                     loadedGameConfig.DecimalValue != changedGameConfig.DecimalValue ||
-                    loadedGameConfig.IntValue125 != changedGameConfig.IntValue125 ||
+                    loadedGameConfig.IntValue != changedGameConfig.IntValue ||
                     loadedGameConfig.StringValue1 != changedGameConfig.StringValue1 ||
                     loadedGameConfig.StringValue2 != changedGameConfig.StringValue2)
             {
@@ -74,7 +74,7 @@ namespace GallaRen.Test
             loadedUserConfig.LoadUserSettings();
             if (loadedUserConfig.BoolValue != newUserConfig.BoolValue ||
                     loadedUserConfig.DecimalValue != newUserConfig.DecimalValue ||
-                    loadedUserConfig.IntValue125 != newUserConfig.IntValue125 ||
+                    loadedUserConfig.IntValue != newUserConfig.IntValue ||
                     loadedUserConfig.StringValue1 != newUserConfig.StringValue1 ||
                     loadedUserConfig.StringValue2 != newUserConfig.StringValue2)
             {
@@ -177,7 +177,7 @@ namespace GallaRen.Test
             /// <summary>
             /// IntValue
             /// </summary>
-            public int IntValue125 {
+            public int IntValue {
                 get { return intValue; }
                 set { intValue = value; }
             }
