@@ -58,7 +58,7 @@ namespace LorroMex.Helper
                 }
 
                 // Masks out only the ReadOnly bit; Hidden, Archive and other flags are kept.
-                fileAttributes &= (FileAttributes)(~(int)FileAttributes.ReadOnly);
+                fileAttributes &= ~FileAttributes.ReadOnly;
                 File.SetAttributes(filePath, fileAttributes);
             }
             catch (Exception ex)
@@ -510,17 +510,5 @@ namespace LorroMex.Helper
             // Default retry window of ten seconds.
             RepeatOnIoException(10f, action);
         }
-    }
-
-    //////////////////////////////////////////////////////////////////////////
-    public class CsFileTimes
-    {
-        /// <summary>
-        /// Defaults to now, so an unfilled instance describes "just now" rather than
-        /// DateTime.MinValue.
-        /// </summary>
-        public DateTime CreationTime = DateTime.Now;
-        public DateTime LastAccessTime = DateTime.Now;
-        public DateTime LastWriteTime = DateTime.Now;
     }
 }
