@@ -13,11 +13,11 @@ namespace LorroMex.Game
         private GallaRen.Controls.CsLevelLimitControl levelLimitControl;
         private System.Windows.Forms.ToolTip toolTip1;
         private System.Windows.Forms.ColorDialog colorDialog1;
-        private GallaRen.Controls.CsHeaderLabel csHeaderLabel2;
-        private System.Windows.Forms.Panel panel2;
+        private GallaRen.Controls.CsHeaderLabel csHeaderLabelOtherSettings;
+        private System.Windows.Forms.Panel panelOtherSettings;
         private System.Windows.Forms.CheckBox checkBoxShowResultDetails;
         private GallaRen.Controls.FmBoolComboBox comboBoxDarkBorder;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label labelDarkBorder;
 
         public GameConfigControl()
             : base()
@@ -77,12 +77,12 @@ namespace LorroMex.Game
             this.levelLimitControl = new GallaRen.Controls.CsLevelLimitControl();
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             this.colorDialog1 = new System.Windows.Forms.ColorDialog();
-            this.csHeaderLabel2 = new GallaRen.Controls.CsHeaderLabel();
-            this.panel2 = new System.Windows.Forms.Panel();
+            this.csHeaderLabelOtherSettings = new GallaRen.Controls.CsHeaderLabel();
+            this.panelOtherSettings = new System.Windows.Forms.Panel();
             this.checkBoxShowResultDetails = new System.Windows.Forms.CheckBox();
             this.comboBoxDarkBorder = new GallaRen.Controls.FmBoolComboBox(this.components);
-            this.label1 = new System.Windows.Forms.Label();
-            this.panel2.SuspendLayout();
+            this.labelDarkBorder = new System.Windows.Forms.Label();
+            this.panelOtherSettings.SuspendLayout();
             this.SuspendLayout();
             // 
             // levelLimitControl
@@ -99,30 +99,30 @@ namespace LorroMex.Game
             this.colorDialog1.AnyColor = true;
             this.colorDialog1.FullOpen = true;
             // 
-            // csHeaderLabel2
+            // csHeaderLabelOtherSettings
             // 
-            this.csHeaderLabel2.Dock = System.Windows.Forms.DockStyle.Top;
-            this.csHeaderLabel2.Location = new System.Drawing.Point(0, 0);
-            this.csHeaderLabel2.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
-            this.csHeaderLabel2.Name = "csHeaderLabel2";
-            this.csHeaderLabel2.Size = new System.Drawing.Size(489, 24);
-            this.csHeaderLabel2.TabIndex = 0;
-            this.csHeaderLabel2.Text = "Sonstige Einstellungen";
-            this.csHeaderLabel2.TextAlign = System.Drawing.ContentAlignment.TopLeft;
+            this.csHeaderLabelOtherSettings.Dock = System.Windows.Forms.DockStyle.Top;
+            this.csHeaderLabelOtherSettings.Location = new System.Drawing.Point(0, 0);
+            this.csHeaderLabelOtherSettings.Margin = new System.Windows.Forms.Padding(5, 0, 5, 0);
+            this.csHeaderLabelOtherSettings.Name = "csHeaderLabelOtherSettings";
+            this.csHeaderLabelOtherSettings.Size = new System.Drawing.Size(489, 24);
+            this.csHeaderLabelOtherSettings.TabIndex = 0;
+            this.csHeaderLabelOtherSettings.Text = "Sonstige Einstellungen";
+            this.csHeaderLabelOtherSettings.TextAlign = System.Drawing.ContentAlignment.TopLeft;
             // 
-            // panel2
+            // panelOtherSettings
             // 
-            this.panel2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
+            this.panelOtherSettings.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.panel2.Controls.Add(this.label1);
-            this.panel2.Controls.Add(this.comboBoxDarkBorder);
-            this.panel2.Controls.Add(this.checkBoxShowResultDetails);
-            this.panel2.Controls.Add(this.csHeaderLabel2);
-            this.panel2.Location = new System.Drawing.Point(0, 176);
-            this.panel2.Margin = new System.Windows.Forms.Padding(5);
-            this.panel2.Name = "panel2";
-            this.panel2.Size = new System.Drawing.Size(489, 116);
-            this.panel2.TabIndex = 3;
+            this.panelOtherSettings.Controls.Add(this.labelDarkBorder);
+            this.panelOtherSettings.Controls.Add(this.comboBoxDarkBorder);
+            this.panelOtherSettings.Controls.Add(this.checkBoxShowResultDetails);
+            this.panelOtherSettings.Controls.Add(this.csHeaderLabelOtherSettings);
+            this.panelOtherSettings.Location = new System.Drawing.Point(0, 176);
+            this.panelOtherSettings.Margin = new System.Windows.Forms.Padding(5);
+            this.panelOtherSettings.Name = "panelOtherSettings";
+            this.panelOtherSettings.Size = new System.Drawing.Size(489, 116);
+            this.panelOtherSettings.TabIndex = 3;
             // 
             // checkBoxShowResultDetails
             // 
@@ -150,26 +150,26 @@ namespace LorroMex.Game
             this.comboBoxDarkBorder.Size = new System.Drawing.Size(232, 28);
             this.comboBoxDarkBorder.TabIndex = 2;
             // 
-            // label1
+            // labelDarkBorder
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(23, 82);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(235, 20);
-            this.label1.TabIndex = 3;
-            this.label1.Text = "Die Farbe für den Bildrand ist ";
+            this.labelDarkBorder.AutoSize = true;
+            this.labelDarkBorder.Location = new System.Drawing.Point(23, 82);
+            this.labelDarkBorder.Name = "labelDarkBorder";
+            this.labelDarkBorder.Size = new System.Drawing.Size(235, 20);
+            this.labelDarkBorder.TabIndex = 3;
+            this.labelDarkBorder.Text = "Die Farbe für den Bildrand ist ";
             // 
             // GameConfigControl
             // 
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
-            this.Controls.Add(this.panel2);
+            this.Controls.Add(this.panelOtherSettings);
             this.Controls.Add(this.levelLimitControl);
             this.Margin = new System.Windows.Forms.Padding(5);
             this.Name = "GameConfigControl";
             this.Padding = new System.Windows.Forms.Padding(0, 15, 0, 0);
             this.Size = new System.Drawing.Size(489, 300);
-            this.panel2.ResumeLayout(false);
-            this.panel2.PerformLayout();
+            this.panelOtherSettings.ResumeLayout(false);
+            this.panelOtherSettings.PerformLayout();
             this.ResumeLayout(false);
         }
     }
