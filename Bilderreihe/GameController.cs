@@ -108,11 +108,11 @@ namespace LorroMex.Game
             {
                 if (row[i] == null)
                     continue;
-                int k = row[i].OrderNum;
+                int orderNum = row[i].OrderNum;
                 EsLayoutOrderTestResult result = 0;
-                if (k >= 0 && k == i)
+                if (orderNum >= 0 && orderNum == i)
                     result |= EsLayoutOrderTestResult.CorrectPosition;
-                if ((k > 0 && i > 0 && row[i - 1]?.OrderNum == k - 1) || (k >= 0 && i < row.Count - 1 && row[i + 1]?.OrderNum == k + 1))
+                if ((orderNum > 0 && i > 0 && row[i - 1]?.OrderNum == orderNum - 1) || (orderNum >= 0 && i < row.Count - 1 && row[i + 1]?.OrderNum == orderNum + 1))
                     result |= EsLayoutOrderTestResult.CorrectOrder;
                 row[i].LayoutOrderTestResult = result;
             }
