@@ -72,7 +72,7 @@ namespace LorroMex.Game
                 // correctFactor is the share of pictures in both correct position and order; with
                 // 4 of 8 it is 0.5. If numSortImages is 0 this is a float division by zero, giving
                 // NaN or Infinity rather than an exception.
-                float correctFactor = (float)NumCorrectOrderAndPosition / (float)numSortImages; 
+                float correctFactor = (float)NumCorrectOrderAndPosition / numSortImages; 
                 // Punkte für Sortierleistung
                 float points = imagePoints * StandardPointFactor;  // 3, 5 oder 15 Punkte je Bild, davon abhängig, ob Position und/oder Ordnung stimmt
 
