@@ -14,20 +14,20 @@ namespace LorroMex.Game
         /// </summary>
         /// <param name="sequenceToCheck"></param>
         /// <param name="originalSequence"></param>
-        /// <param name="numCorrectEnrties"></param>
+        /// <param name="numCorrectEntries"></param>
         /// <returns></returns>
-        public static SequenceErrorList Validate(Sequence sequenceToCheck, Sequence originalSequence, out int numCorrectEnrties)
+        public static SequenceErrorList Validate(Sequence sequenceToCheck, Sequence originalSequence, out int numCorrectEntries)
         {
             // A step counts as correct when none of its prerequisites (or steps before them in the
             // original) appear after it in the task. The loop runs over the task entries, so
-            // numCorrectEnrties is at most sequenceToCheck.Count.
+            // numCorrectEntries is at most sequenceToCheck.Count.
             SequenceErrorList result = new SequenceErrorList();
-            numCorrectEnrties = 0;
+            numCorrectEntries = 0;
 
             for (int i = 0; i < sequenceToCheck.Count; i++)
             {
                 if (GetError(sequenceToCheck, originalSequence, i, result))
-                    numCorrectEnrties++;
+                    numCorrectEntries++;
             }
 
             return result;
@@ -100,7 +100,7 @@ namespace LorroMex.Game
         /// <param name="errorList"></param>
         private static bool GetError(Sequence sequenceToCheck, Sequence originalSequence, int idx, SequenceErrorList errorList)
         {
-            List<SequenceEntry> errorEntries = GetAllMissplacedRequiredEntries(sequenceToCheck, originalSequence, idx);
+            List<SequenceEntry> errorEntries = GetAllMisplacedRequiredEntries(sequenceToCheck, originalSequence, idx);
             if (errorEntries.Count > 0)
             {
                 errorList.Add(sequenceToCheck[idx], errorEntries );
@@ -115,7 +115,7 @@ namespace LorroMex.Game
         /// <param name="sequenceToCheck"></param>
         /// <param name="originalSequence"></param>
         /// <param name="idx"></param>
-        private static List<SequenceEntry> GetAllMissplacedRequiredEntries(Sequence sequenceToCheck, Sequence originalSequence, int idx)
+        private static List<SequenceEntry> GetAllMisplacedRequiredEntries(Sequence sequenceToCheck, Sequence originalSequence, int idx)
         {
             List<SequenceEntry> result = new List<SequenceEntry>();
 
