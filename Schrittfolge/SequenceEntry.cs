@@ -8,7 +8,7 @@ namespace LorroMex.Game
     [Serializable]
     public class SequenceEntry
     {
-        private string iD;
+        private string id;
         private bool isMandatory;
         private SequenceEntry requiredEntry;
         private string text;
@@ -17,12 +17,12 @@ namespace LorroMex.Game
         {
             get
             {
-                return iD;
+                return id;
             }
 
             set
             {
-                iD = value;
+                id = value;
             }
         }
 
@@ -75,12 +75,12 @@ namespace LorroMex.Game
         /// </summary>
         public SequenceEntry()
         {
-            iD = Guid.NewGuid().ToString();
+            id = Guid.NewGuid().ToString();
         }
 
-        public SequenceEntry(string iD, bool isMandatory, SequenceEntry requiredEntry, string text)
+        public SequenceEntry(string id, bool isMandatory, SequenceEntry requiredEntry, string text)
         {
-            this.iD = iD;
+            this.id = id;
             this.isMandatory = isMandatory;
             this.requiredEntry = requiredEntry;
             this.text = text;
