@@ -52,7 +52,7 @@ namespace LorroMex.Game
             {
                 // A numSteps of 0 gives NaN or Infinity here and in the rate properties, because
                 // float division does not throw.
-                return (float)Math.Round((float)reorderDuration / (float)numSteps, 2);
+                return (float)Math.Round((float)reorderDuration / numSteps, 2);
             }
         }
 
@@ -60,7 +60,7 @@ namespace LorroMex.Game
         {
             get
             {
-                return (float)Math.Round((float)NumWrongSortedSteps / (float)numSteps * 100, 2);
+                return (float)Math.Round((float)NumWrongSortedSteps / numSteps * 100, 2);
             }
         }
 
@@ -68,7 +68,7 @@ namespace LorroMex.Game
         {
             get
             {
-                return (float)Math.Round((float)NumCorrectSortedSteps / (float)numSteps * 100, 2);
+                return (float)Math.Round((float)NumCorrectSortedSteps / numSteps * 100, 2);
             }
         }
 
@@ -76,7 +76,7 @@ namespace LorroMex.Game
         {
             get
             {
-                float ratio = (float)NumCorrectSortedSteps / (float)numSteps;
+                float ratio = (float)NumCorrectSortedSteps / numSteps;
                 // jeder Schritt zählt 55 Punkte, gewichtet mit dem Anteil richtiger Schritte
                 float result = numSteps * StandardPointFactor * ratio;
 
