@@ -35,8 +35,7 @@ namespace LorroMex.Game
 
         public void Add(SequenceEntry checkedSequenceEntry, List<SequenceEntry> requiredEntries)
         {
-            SequenceError error = new SequenceError(checkedSequenceEntry, requiredEntries);
-            items.Add(error);
+            items.Add(new SequenceError(checkedSequenceEntry, requiredEntries));
         }
 
         /// <summary>

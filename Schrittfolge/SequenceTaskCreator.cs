@@ -68,13 +68,12 @@ namespace LorroMex.Game
         /// </summary>
         public Sequence BuildTaskForHelp()
         {
-            Sequence task = new Sequence(){ Id = "1", Title = "Zug fahren",  Items = { 
+            return new Sequence(){ Id = "1", Title = "Zug fahren",  Items = { 
                 new SequenceEntry("2", true, null, "Zum Bahnhof gehen"), 
                 new SequenceEntry("1", true, null, "Fahrschein kaufen"), 
                 new SequenceEntry("3", true, null, "In den Zug einsteigen"), 
                 new SequenceEntry("4", true, null, "Auf freien Sitzplatz setzen"), 
                 new SequenceEntry("5", true, null, "Am Zielbahnhof austeigen") } };
-            return task;
         }
 
     }
