@@ -79,15 +79,15 @@ namespace GallaRen.Controls
         /// <param name="fileActive"></param>
         /// <param name="fileHover"></param>
         /// <param name="filePressed"></param>
-        /// <param name="fileInaktiv"></param>
-        public FmGuiSettingsBmpButtonBase(string fileActive, string fileHover, string filePressed, string fileInaktiv)
+        /// <param name="fileInactive"></param>
+        public FmGuiSettingsBmpButtonBase(string fileActive, string fileHover, string filePressed, string fileInactive)
         {
             // All four images are loaded eagerly in this order; a missing or unreadable file
             // throws here, which aborts construction.
             this.ImageActive = LoadImage(fileActive);
             this.ImageHover = LoadImage(fileHover);
             this.ImagePressed = LoadImage(filePressed);
-            this.ImageInactive = LoadImage(fileInaktiv);
+            this.ImageInactive = LoadImage(fileInactive);
         }
 
         /// <summary>
