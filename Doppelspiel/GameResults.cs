@@ -48,7 +48,7 @@ namespace LorroMex.Game
             // factor 1. For example, 480 s against a standard of 240 s gives 0.5.
             if (übungsdauerInSekunden > standardÜbungsdauerInSekunden)
             {
-                durationPointFactor = (float)standardÜbungsdauerInSekunden/(float)übungsdauerInSekunden;
+                durationPointFactor = (float)standardÜbungsdauerInSekunden/übungsdauerInSekunden;
             }
             this.level = level;
             this.levelFactor = levelFactor;
@@ -159,7 +159,7 @@ namespace LorroMex.Game
                 // without number clicks never passes Success.
                 if (NumNumberButtonClicks == 0)
                     return 0;
-				return (float)Math.Round(((float)numNumberButtonClickSuccess / (float)NumNumberButtonClicks)*100, 2);
+				return (float)Math.Round(((float)numNumberButtonClickSuccess / NumNumberButtonClicks)*100, 2);
             }
         }
 
@@ -171,7 +171,7 @@ namespace LorroMex.Game
                 {
                     return 100;
                 }
-				return (float)Math.Round(((float)NumNumberButtonClickErrors / (float)NumNumberButtonClicks)*100, 2);
+				return (float)Math.Round(((float)NumNumberButtonClickErrors / NumNumberButtonClicks)*100, 2);
             }
         }
 
