@@ -120,7 +120,7 @@ namespace LorroMex.Game
 			{
 				CsPlayResultPoints pr = new CsPlayResultPoints(FmGlobalUsers.CurrentUserId);
 				pr.FloatLevel = gameResults.AverageLevel;
-				pr[0] = gameResults.Points;
+				pr[CsPlayResultPoints.PointIndex] = gameResults.Points;
 				// Stored as the percentage of wrong answers.
 				pr[1] = 100 - gameResults.PercentCorrectResults;
 				pr[2] = gameResults.NumTasks;

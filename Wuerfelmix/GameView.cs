@@ -250,12 +250,12 @@ namespace LorroMex.Game
         {
             if (FmGlobalUsers.CurrentUserAnredeMitDu)
             {
-                toolTip1.SetToolTip(textBoxInput, "Gib hier dein errechnetes Ergebnis ein");
+                toolTip.SetToolTip(textBoxInput, "Gib hier dein errechnetes Ergebnis ein");
                 labelResult.Text = "Dein Ergebnis";
             }
             else
             {
-                toolTip1.SetToolTip(textBoxInput, "Geben Sie hier Ihr errechnetes Ergebnis ein");
+                toolTip.SetToolTip(textBoxInput, "Geben Sie hier Ihr errechnetes Ergebnis ein");
                 labelResult.Text = "Ihr Ergebnis";
             }
         }
@@ -382,7 +382,7 @@ namespace LorroMex.Game
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(GameView));
             this.buttonEnd = new CsStdButton(this.components);
-            this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
+            this.toolTip = new System.Windows.Forms.ToolTip(this.components);
             this.buttonStart = new CsStdButton(this.components);
             this.buttonHilfe = new CsStdButton(this.components);
             this.buttonCheck = new CsStdButton(this.components);
@@ -416,7 +416,7 @@ namespace LorroMex.Game
             this.buttonEnd.Size = new System.Drawing.Size(169, 47);
             this.buttonEnd.TabIndex = 8;
             this.buttonEnd.Text = "&Beenden";
-            this.toolTip1.SetToolTip(this.buttonEnd, "Übung beenden");
+            this.toolTip.SetToolTip(this.buttonEnd, "Übung beenden");
             this.buttonEnd.UseVisualStyleBackColor = true;
             this.buttonEnd.Click += new System.EventHandler(this.ButtonEnd_Click);
             // 
@@ -441,7 +441,7 @@ namespace LorroMex.Game
             this.buttonHilfe.Size = new System.Drawing.Size(169, 47);
             this.buttonHilfe.TabIndex = 17;
             this.buttonHilfe.Text = "&Hilfe";
-            this.toolTip1.SetToolTip(this.buttonHilfe, "Zeigt die Hilfe zum Programm an.");
+            this.toolTip.SetToolTip(this.buttonHilfe, "Zeigt die Hilfe zum Programm an.");
             this.buttonHilfe.UseVisualStyleBackColor = true;
             this.buttonHilfe.Click += new System.EventHandler(this.ButtonHilfe_Click);
             // 
@@ -454,7 +454,7 @@ namespace LorroMex.Game
             this.buttonCheck.Size = new System.Drawing.Size(169, 47);
             this.buttonCheck.TabIndex = 26;
             this.buttonCheck.Text = "&Prüfen";
-            this.toolTip1.SetToolTip(this.buttonCheck, "Prüft das eingegebene Ergebnis");
+            this.toolTip.SetToolTip(this.buttonCheck, "Prüft das eingegebene Ergebnis");
             this.buttonCheck.UseVisualStyleBackColor = true;
             this.buttonCheck.Click += new System.EventHandler(this.buttonCheck_Click);
             // 
@@ -470,7 +470,7 @@ namespace LorroMex.Game
             this.textBoxInput.ShowMessageOnReturn = false;
             this.textBoxInput.Size = new System.Drawing.Size(135, 38);
             this.textBoxInput.TabIndex = 34;
-            this.toolTip1.SetToolTip(this.textBoxInput, "Eingabebox für das errechnete Ergebnis");
+            this.toolTip.SetToolTip(this.textBoxInput, "Eingabebox für das errechnete Ergebnis");
             this.textBoxInput.TextChanged += new System.EventHandler(this.textBoxInput_TextChanged);
             this.textBoxInput.KeyUp += new System.Windows.Forms.KeyEventHandler(this.textBoxInput_KeyUp);
             // 
@@ -609,7 +609,7 @@ namespace LorroMex.Game
         private System.ComponentModel.IContainer components;
 
         private CsStdButton buttonEnd;
-        private ToolTip toolTip1;
+        private ToolTip toolTip;
         private CsStdButton buttonStart;
         private CsStdButton buttonHilfe;
         private Results results;
