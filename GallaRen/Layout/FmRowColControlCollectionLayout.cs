@@ -47,7 +47,7 @@ namespace GallaRen.Layout
 			{
 				numRows = FmRowColLayout.ComputeOptimizedNumRows(idealObjectSize, layoutSize, controls.Count, border);
 			}
-			var objectSize = FmRowColLayout.ComputeObjektSize(idealObjectSize, layoutSize, controls.Count, numRows,
+			var objectSize = FmRowColLayout.ComputeObjectSize(idealObjectSize, layoutSize, controls.Count, numRows,
 				border);
 
 			if (maxSize != Size.Empty)

@@ -24,7 +24,7 @@ namespace GallaRen.Layout
 			int bestRows = 1, bestWidth = -1;
 			for (int rows = 1; rows <= count; rows++)
 			{
-				int width = ComputeObjektSize(idealSize, area, count, rows, border).Width;
+				int width = ComputeObjectSize(idealSize, area, count, rows, border).Width;
 				if (width > bestWidth)
 				{
 					bestWidth = width;
@@ -38,7 +38,7 @@ namespace GallaRen.Layout
 		/// Größte Objektgröße im Seitenverhältnis von <code>idealSize</code>, mit der <code>count</code> Objekte auf
 		/// <code>numRows</code> Zeilen in <code>area</code> passen.
 		/// </summary>
-		public static Size ComputeObjektSize(Size idealSize, Size area, int count, int numRows, int border)
+		public static Size ComputeObjectSize(Size idealSize, Size area, int count, int numRows, int border)
 		{
 			int cols = GetNumColumns(count, numRows);
 			var cell = new Size((area.Width - (cols + 1) * border) / cols, (area.Height - (numRows + 1) * border) / numRows);
