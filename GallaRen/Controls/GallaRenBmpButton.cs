@@ -567,15 +567,15 @@ namespace GallaRen.Controls {
             xOffset += this.Width * this.percentXOffset / 100;
             yOffset += this.Height * this.percentYOffset / 100;
 
-            int widthStipp = this.Width * this.percentWidthStripping / 100;
-            int heightStipp = this.Height * this.percentHeightStripping / 100;
+            int widthStripping = this.Width * this.percentWidthStripping / 100;
+            int heightStripping = this.Height * this.percentHeightStripping / 100;
 
             // Only positive offsets reduce the width and height. A negative offset moves the text
             // rectangle without making it larger.
             Rectangle textRect = new Rectangle(
                 ClientRectangle.X + xOffset, ClientRectangle.Y + yOffset,
-                ClientRectangle.Width - Math.Max(0, xOffset) - widthStipp ,
-                ClientRectangle.Height - Math.Max(0, yOffset) - heightStipp);
+                ClientRectangle.Width - Math.Max(0, xOffset) - widthStripping ,
+                ClientRectangle.Height - Math.Max(0, yOffset) - heightStripping);
             // Leaves a 2 px margin on each side for the font resizer. PaintText adds it back
             // before drawing.
             textRect.Inflate(-2, 0);
