@@ -28,9 +28,9 @@ namespace GallaRen.Controls {
         }
 
         [DefaultValue(false)]
-        public bool AllowKeyboadControl {
-            get { return allowKeyboadControl; }
-            set { allowKeyboadControl = value; }
+        public bool AllowKeyboardControl {
+            get { return allowKeyboardControl; }
+            set { allowKeyboardControl = value; }
         }
 
         /// <summary>
@@ -58,13 +58,13 @@ namespace GallaRen.Controls {
 
 
         /// <summary>
-        /// Liegt der Mauszeiger im Button, oder der Focus liegt auf ihm und er unterstützt das AllowKeyboadControl
+        /// Liegt der Mauszeiger im Button, oder der Focus liegt auf ihm und er unterstützt das AllowKeyboardControl
         /// </summary>
         [Browsable(false)]
         public bool IsMouseInside {
             // True while the pointer is over the client area. With keyboard control on, having
             // focus also counts as hover.
-            get { return ClientRectangle.Contains(PointToClient(Control.MousePosition)) || Focused && allowKeyboadControl; }
+            get { return ClientRectangle.Contains(PointToClient(Control.MousePosition)) || Focused && allowKeyboardControl; }
         }
 
         public bool IsButtonPressed {
@@ -78,7 +78,7 @@ namespace GallaRen.Controls {
         /// </summary>
         [DefaultValue(false)]
         [Description("Die Sichtbarkeit an 'Enabled' koppeln.")]
-        public bool VisibillityLockedToEnabled { get; set; }
+        public bool VisibilityLockedToEnabled { get; set; }
 
 
         /// <summary>
@@ -390,7 +390,7 @@ namespace GallaRen.Controls {
         /// </summary>
         TimeSpan minClickDistance = new TimeSpan(0, 0, 0, 0, 250);
 
-        bool allowKeyboadControl;
+        bool allowKeyboardControl;
         bool useInactiveTextColor;
         int percentWidthStripping;
         int percentHeightStripping;
@@ -630,7 +630,7 @@ namespace GallaRen.Controls {
         protected override bool IsInputKey(Keys keyData) {
             // Without keyboard control, the arrow and Return keys are taken as input keys. This
             // stops them from moving focus or being used as the dialog key.
-            if (!allowKeyboadControl) {
+            if (!allowKeyboardControl) {
                 switch (keyData) {
                     case Keys.Left:
                     case Keys.Right:
@@ -754,7 +754,7 @@ namespace GallaRen.Controls {
             Invalidate();
 
             // When locked, disabling the button also hides it and enabling it shows it again.
-            if (this.VisibillityLockedToEnabled)
+            if (this.VisibilityLockedToEnabled)
                 this.Visible = this.Enabled;
         }
 
@@ -782,7 +782,7 @@ namespace GallaRen.Controls {
         protected override void OnKeyDown(KeyEventArgs kevent) {
             // Without keyboard control, Space does not reach the base button, so the key cannot
             // trigger a click.
-            if (!allowKeyboadControl && kevent.KeyData == System.Windows.Forms.Keys.Space)
+            if (!allowKeyboardControl && kevent.KeyData == System.Windows.Forms.Keys.Space)
                 return;
             base.OnKeyDown(kevent);
         }
