@@ -99,7 +99,7 @@ namespace GallaRen.Controls
 					cells.Add(FormatTime(times.GetPlayTime(userId, from, until.AddDays(-1))));
 				}
 				foreach (CsResultDescription desc in gameDef.ResultsDescriptions)
-					cells.Add(Math.Round((double)entry.GetStatisticValue(desc.Index), desc.NumDigits).ToString());
+					cells.Add(Math.Round(entry.GetStatisticValue(desc.Index), desc.NumDigits).ToString());
 				List.Items.Add(new ListViewItem(cells.ToArray()));
 			}
 			List.EndUpdate();
