@@ -27,12 +27,12 @@ namespace GallaRen.Layout
 		/// <typeparam name="T"></typeparam>
 		/// <param name="items"></param>
 		/// <param name="numColumns"> Anzahl der Spalten im layout-Container</param>
-		/// <param name="IsEqual"> Vergleichs-Delegate </param>
-		public static void Run<T>(List<T> items, int numColumns, IsEqualDelegate<T> IsEqual)
+		/// <param name="isEqual"> Vergleichs-Delegate </param>
+		public static void Run<T>(List<T> items, int numColumns, IsEqualDelegate<T> isEqual)
 		{
 			for (int index = 0; index < items.Count - 1; index++)  //durch alle Elemente gehen, letztes Element wird nicht überprüft
 			{
-				CheckItem(items, index, numColumns, IsEqual);
+				CheckItem(items, index, numColumns, isEqual);
 			}
 		}
 
