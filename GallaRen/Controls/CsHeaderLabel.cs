@@ -16,7 +16,7 @@ namespace GallaRen.Controls {
         /// <summary>
         /// Breite der Trennlinie (0 = keine Linie)
         /// </summary>
-        [DefaultValue(0)]
+        [DefaultValue(standardLineWidth)]
         public int LineWidth {
             get { return lineWidth; }
             set {
