@@ -14,17 +14,6 @@ namespace GallaRen.Controls
 		void Clear();
     }
 
-    public interface IFmAutoMaskDynamicDataExchange
-    {
-        void DataToControl();
-        void ControlToData();
-    }
-
-    public enum EFmAutoMaskType
-    {
-        undefined, TitleValue, Title, TitleSubtitle, Slider, EmptySeparator, Separator, CheckboxWithTitleAndDescription, DropDownListWithTitleAndDescription
-    }
-
 
 
 }

@@ -3,8 +3,6 @@ using System.Drawing;
 
 namespace GallaRen.Layout
 {
-    public delegate bool IsEqualDelegate<T>(T item1, T item2);
-
     /// <summary>
     /// Content placed into a row and column layout cell.
     /// </summary>

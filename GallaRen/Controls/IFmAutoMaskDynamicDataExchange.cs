@@ -1,0 +1,8 @@
+namespace GallaRen.Controls
+{
+    public interface IFmAutoMaskDynamicDataExchange
+    {
+        void DataToControl();
+        void ControlToData();
+    }
+}
