@@ -52,7 +52,7 @@ namespace GallaRen.Test {
             baseList.AddMany (v1, v2, v3);
             mergeList.AddMany (v1, v2, v3, v4);
 
-            ArrayList result = Merge (baseList, mergeList);
+            Merge (baseList, mergeList);
             CheckElements (ti, "Test1", baseList, v1, v2, v3, v4);
         }
         /// <summary>
@@ -63,7 +63,7 @@ namespace GallaRen.Test {
             mergeList.Clear ();
             baseList.AddMany (v1, v2, v3);
 
-            ArrayList result = Merge (baseList, mergeList);
+            Merge (baseList, mergeList);
             CheckElements (ti, "Test2", baseList, v1, v2, v3);
         }
         /// <summary>
@@ -74,7 +74,7 @@ namespace GallaRen.Test {
             mergeList.Clear ();
             mergeList.AddMany (v1, v2, v3, v4);
 
-            ArrayList result = Merge (baseList, mergeList);
+            Merge (baseList, mergeList);
             CheckElements (ti, "Test3", baseList, v1, v2, v3, v4);
         }
         /// <summary>
@@ -86,7 +86,7 @@ namespace GallaRen.Test {
             baseList.AddMany (v1, v3);
             mergeList.AddMany (v1, v2, v3, v4);
 
-            ArrayList result = Merge (baseList, mergeList);
+            Merge (baseList, mergeList);
             CheckElements (ti, "Test4", baseList, v1, v2, v3, v4);
         }
         private void RunTest5 (TestInfraStructure ti) {
@@ -95,7 +95,7 @@ namespace GallaRen.Test {
             baseList.AddMany (v1, v2, v3, v4);
             mergeList.AddMany (v1, v2, v3, v4);
 
-            ArrayList result = Merge (baseList, mergeList);
+            Merge (baseList, mergeList);
             CheckElements (ti, "Test5", baseList, v1, v2, v3, v4);
         }
         /// <summary>
@@ -107,7 +107,7 @@ namespace GallaRen.Test {
             baseList.AddMany (v1, v2, v3, v4);
             mergeList.AddMany (v1, v2, v3, v4, v5, v6);
 
-            ArrayList result = Merge (baseList, mergeList);
+            Merge (baseList, mergeList);
             CheckElements (ti, "Test6", baseList, v1, v2, v3, v4, v6);
         }
         /// <summary>
@@ -119,7 +119,7 @@ namespace GallaRen.Test {
             baseList.AddMany (v1, v2, v3, v4);
             mergeList.AddMany (v1, v1, v2, v3, v4, v4, v5, v5, v6, v6);
 
-            ArrayList result = Merge (baseList, mergeList);
+            Merge (baseList, mergeList);
             CheckElements (ti, "Test7", baseList, v1, v2, v3, v4, v6);
         }
         private void RunTest8 (TestInfraStructure ti) {
@@ -128,7 +128,7 @@ namespace GallaRen.Test {
             baseList.AddMany (v1, v2, v3, v4);
             mergeList.AddMany (v1, v1, v2, v3, v4, v4, v5, v5);
 
-            ArrayList result = Merge (baseList, mergeList);
+            Merge (baseList, mergeList);
             CheckElements (ti, "Test8", baseList, v1, v2, v3, v4);
         }
         /// <summary>
@@ -141,7 +141,7 @@ namespace GallaRen.Test {
             baseList.AddMany (v1, v3, v4, v5, v6);
             mergeList.AddMany (v1, v1, v2, v3, v4, v4, v5, v5);
 
-            ArrayList result = Merge (baseList, mergeList);
+            Merge (baseList, mergeList);
             CheckElements (ti, "Test9", baseList, v1, v2, v3, v4, v5, v6);
         }
 

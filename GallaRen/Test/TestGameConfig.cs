@@ -104,7 +104,7 @@ namespace GallaRen.Test
             for (int i = 0; i < configFilenames.GetLength(0); i++) {
                 try {
                     ti.LogStatus(this, "   prüfe {0}", configFilenames[i]);
-                    CsValueCollection set = CsValueCollectionIO.Deserialize(configFilenames[i]);
+                    CsValueCollectionIO.Deserialize(configFilenames[i]);
                 }
                 catch (Exception ex) {
                     ti.LogError(this, "Fehler beim Öffnen der Konfigdatei: '{0}': {1}",
