@@ -72,11 +72,11 @@ namespace GallaRen.Test
                 try
                 {
                     ti.LogStatus(this, "        - ConfigControl erzeugen");
-                    CsGameConfigControl config = def.CreateConfigControl();
+                    CsGameConfigControl configControl = def.CreateConfigControl();
                     ti.LogStatus(this, "        - erzeugt");
                     // A null control is only an error when the definition claims to have a
                     // configuration.
-                    if (config == null && def.HasConfiguration)
+                    if (configControl == null && def.HasConfiguration)
                     {
                         ti.LogError(this,
                             "Für '{0}' kein ConfigControl erzeugt, obwohl HasConfiguration = true ist",

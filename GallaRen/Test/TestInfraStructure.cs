@@ -32,9 +32,9 @@ namespace GallaRen.Test {
             }
             errorsByTest[test] = false;
             // Falls ein untergeordenter Test die Flags nicht gezürückgesetzt hat
-            int l = level + 1;
-            while (errorsByLevel.ContainsKey(l)) {
-                errorsByLevel.Remove(l++);
+            int subLevel = level + 1;
+            while (errorsByLevel.ContainsKey(subLevel)) {
+                errorsByLevel.Remove(subLevel++);
             }
 
             try {

@@ -23,7 +23,7 @@ namespace GallaRen.Test
             EntryCollection entryCollection = new EntryCollection();
             // Every Entry starts with UsedFlag true, so this read must reset all flags when no
             // stored state exists yet.
-            CsStateCollection<int> setCollection = CsStateCollection<int>.DeserializeAndGetStateValues(stateId, user, entryCollection.list);
+            CsStateCollection<int> stateCollection = CsStateCollection<int>.DeserializeAndGetStateValues(stateId, userId, entryCollection.list);
             // Nach dem Einlesen dürfen die UsedFlags nicht gesetzt sein
             foreach (IStateEntry<int> entry in entryCollection.list)
             {
@@ -37,13 +37,13 @@ namespace GallaRen.Test
             // Indices 1, 4 and 5 stay used; all the others were reset by the read above.
             entryCollection.SetUsed(4, true);
             entryCollection.SetUsed(5, true);
-            setCollection.SetStateValuesAndSerialize(entryCollection.list);
+            stateCollection.SetStateValuesAndSerialize(entryCollection.list);
 
             // Fall 2, Werte wieder einlesen und prüfen ob die UsedFlags richtig gesetzt sind
             entryCollection = new EntryCollection();
             // A fresh collection again starts all true, so only the stored flags may survive: 1, 4
             // and 5 set, 2 and 7 cleared.
-            setCollection = CsStateCollection<int>.DeserializeAndGetStateValues(stateId, user, entryCollection.list);
+            stateCollection = CsStateCollection<int>.DeserializeAndGetStateValues(stateId, userId, entryCollection.list);
             if (!entryCollection.GetUsedFlag(1) || !entryCollection.GetUsedFlag(4) || !entryCollection.GetUsedFlag(5) ||
                    entryCollection.GetUsedFlag(2) || entryCollection.GetUsedFlag(7))
             {
@@ -55,10 +55,10 @@ namespace GallaRen.Test
                 entry.UsedFlag = true;
             }
             // Ablegen und wieder einlesen
-            setCollection.SetStateValuesAndSerialize(entryCollection.list);
+            stateCollection.SetStateValuesAndSerialize(entryCollection.list);
             // When every entry was used on save, the read must reset them all, as the check below
             // demands.
-            setCollection = CsStateCollection<int>.DeserializeAndGetStateValues(stateId, user, entryCollection.list);
+            stateCollection = CsStateCollection<int>.DeserializeAndGetStateValues(stateId, userId, entryCollection.list);
             // prüfen ob die Flags tatsächlich noch USED sind
             foreach (IStateEntry<int> entry in entryCollection.list)
             {
@@ -68,7 +68,7 @@ namespace GallaRen.Test
                 }
             }
 		}
-		string user = "Testuser";
+		string userId = "Testuser";
         string stateId = "test";
 
 		/// <summary>
@@ -87,14 +87,14 @@ namespace GallaRen.Test
 		public void PrepareTest(TestInfraStructure ti) {
 			// The state is stored under this user, so the directory must exist before the test
 			// runs and is removed afterwards.
-			Controls.FmGamePath.CreateUserDirectory(user);
+			Controls.FmGamePath.CreateUserDirectory(userId);
 		}
 
 		/// <summary>
 		/// Räumt hinter sich auf
 		/// </summary>
 		public void CleanTest(TestInfraStructure ti) {
-			Controls.FmGamePath.DeleteUserDirectory(user);
+			Controls.FmGamePath.DeleteUserDirectory(userId);
 		}
 
 		#endregion
