@@ -7,21 +7,21 @@ namespace GallaRen.Config
 {
 	public static class CsGameVariationList
 	{
-		public static List<CsGameVariation> GetVariations(CsGameDefinition gameDef, bool includeAllEntriesId = false, bool includeAskAlwaysVariationEntryId = false)
+		public static List<CsGameVariation> GetVariations(CsGameDefinition gameDef, bool includeAllVariationsEntry = false, bool includeAskAlwaysVariationEntry = false)
 		{
-			return GetVariations(gameDef.Variations, includeAllEntriesId, includeAskAlwaysVariationEntryId);
+			return GetVariations(gameDef.Variations, includeAllVariationsEntry, includeAskAlwaysVariationEntry);
 		}
 
-		public static List<CsGameVariation> GetVariations(List<CsGameVariation> variations, bool includeAllEntriesId = false, bool includeAskAlwaysVariationEntryId = false)
+		public static List<CsGameVariation> GetVariations(List<CsGameVariation> variations, bool includeAllVariationsEntry = false, bool includeAskAlwaysVariationEntry = false)
 		{
 			// Copies the list, so the inserts do not change the game definition.
 			List<CsGameVariation> result = new List<CsGameVariation>(variations);
-			if (includeAllEntriesId) {
+			if (includeAllVariationsEntry) {
 				result.Insert(0, CsGameVariation.AllVariationEntry);
 			}
 			// Inserted after the all-variations entry, so when both are asked for the ask-always
 			// entry comes first.
-			if (includeAskAlwaysVariationEntryId) {
+			if (includeAskAlwaysVariationEntry) {
 				result.Insert(0, CsGameVariation.AskAlwaysVariationEntry);
 			}
 			return result;
