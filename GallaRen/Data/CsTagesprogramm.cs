@@ -120,20 +120,20 @@ namespace GallaRen.Data
                 StartDate = DateTime.Now;
         }
 
-        public Boolean ShouldGameButtonBeEnabled(Int32 GameId)
+        public Boolean ShouldGameButtonBeEnabled(Int32 gameId)
         {
             if (this.LockNonselectedGames == false)
                 return true;
             // When the program is inactive, locking is ignored and every game stays enabled.
             if (this.Active == false)
                 return true;
-            return IsSelected(GameId);
+            return IsSelected(gameId);
         }
 
-        public Boolean IsSelected(Int32 GameId)
+        public Boolean IsSelected(Int32 gameId)
         {
-            foreach (Int32 gameId in this.SelectedGames)
-                if (gameId == GameId)
+            foreach (Int32 selectedId in this.SelectedGames)
+                if (selectedId == gameId)
                     return true;
             return false;
         }
@@ -145,7 +145,7 @@ namespace GallaRen.Data
             return (this.SelectedGames != null && this.SelectedGames.Count != 0);
         }
 
-        public Boolean CheckTagesprogrammErfüllt(CsUser User)
+        public Boolean CheckTagesprogrammErfüllt(CsUser user)
         {
             if (this.Active == false)
                 return false;
@@ -155,16 +155,16 @@ namespace GallaRen.Data
                 Boolean success;
                 // Only games played since StartDate count toward the plan.
                 if (CsApplicationConfig.Data.TagProgForceSuccess)
-                    success = CsPlayDataQuery.HatErfolgreichTrainiert(gameId, User.Id, CsGameVariation.AllVariationsId, this.StartDate);
+                    success = CsPlayDataQuery.HatErfolgreichTrainiert(gameId, user.Id, CsGameVariation.AllVariationsId, this.StartDate);
                 else
-                    success = CsPlayDataQuery.HatTrainiert(gameId, User.Id, CsGameVariation.AllVariationsId, this.StartDate);
+                    success = CsPlayDataQuery.HatTrainiert(gameId, user.Id, CsGameVariation.AllVariationsId, this.StartDate);
                 if (!success)
                     return false;
             }
 
             // Tagesprogramm erfüllt
             this.Active = false;
-            User.SpeichereErfüllungDesTagesprogramms();
+            user.SpeichereErfüllungDesTagesprogramms();
             return true;
         }
 
