@@ -39,12 +39,12 @@ namespace LorroMex.Game
             set { numTasksBeforeHidingTheText = value; }
         }
 
-        private int numTasksBeforHidingTheOrderHint;
+        private int numTasksBeforeHidingTheOrderHint;
 
-        public int NumTasksBeforHidingTheOrderHint
+        public int NumTasksBeforeHidingTheOrderHint
         {
-            get { return numTasksBeforHidingTheOrderHint; }
-            set { numTasksBeforHidingTheOrderHint = value; }
+            get { return numTasksBeforeHidingTheOrderHint; }
+            set { numTasksBeforeHidingTheOrderHint = value; }
         }
 
         /// <summary>
@@ -60,13 +60,13 @@ namespace LorroMex.Game
         }
         
 
-        public GamePhase(EsGameMode mode, bool isTraining, int numTasks, int numTasksBeforeHidingTheText, int numTasksBeforHidingTheOrderHint)
+        public GamePhase(EsGameMode mode, bool isTraining, int numTasks, int numTasksBeforeHidingTheText, int numTasksBeforeHidingTheOrderHint)
         {
             this.mode = mode;
             this.isTraining = isTraining;
             this.numTasks = numTasks;
             this.numTasksBeforeHidingTheText = numTasksBeforeHidingTheText;
-            this.numTasksBeforHidingTheOrderHint = numTasksBeforHidingTheOrderHint;
+            this.numTasksBeforeHidingTheOrderHint = numTasksBeforeHidingTheOrderHint;
         }
 
 

@@ -10,7 +10,7 @@ namespace LorroMex.Game
     {
         private Stack<GamePhase> phases = new Stack<GamePhase>();
 
-        public void CreatePhases(EsGameMode mode, int anzahlAufgaben, int anzahlTrainingsAufgaben, int numTasksBeforeHidingTheText, int numTasksBeforHidingTheOrderHint, bool includeTraining)
+        public void CreatePhases(EsGameMode mode, int anzahlAufgaben, int anzahlTrainingsAufgaben, int numTasksBeforeHidingTheText, int numTasksBeforeHidingTheOrderHint, bool includeTraining)
         {
             // Clearing first means that calling this again for a new game never leaves phases from
             // an earlier game behind.
@@ -25,7 +25,7 @@ namespace LorroMex.Game
                     break;
                 case EsGameMode.Alternate:
                     CreateAlternateTasksGameStack(anzahlAufgaben, anzahlTrainingsAufgaben, numTasksBeforeHidingTheText,
-                        numTasksBeforHidingTheOrderHint, includeTraining);
+                        numTasksBeforeHidingTheOrderHint, includeTraining);
                     break;
                 case EsGameMode.Mixed:
                     CreateMixedTasksGameStack(anzahlAufgaben, anzahlTrainingsAufgaben);
@@ -69,11 +69,11 @@ namespace LorroMex.Game
         }
 
         private void CreateAlternateTasksGameStack(int anzahlAufgaben, int anzahlTrainingsAufgaben,
-            int numTasksBeforeHidingTheText, int numTasksBeforHidingTheOrderHint, bool includeTraining)
+            int numTasksBeforeHidingTheText, int numTasksBeforeHidingTheOrderHint, bool includeTraining)
         {
             // der eigentliche Teil des Trainings
             phases.Push(new GamePhase(EsGameMode.Alternate, false, anzahlAufgaben, numTasksBeforeHidingTheText,
-                numTasksBeforHidingTheOrderHint));
+                numTasksBeforeHidingTheOrderHint));
 
             // Practice is skipped when it is not requested or when its task count is zero, so a
             // zero count never produces an empty phase.

@@ -136,7 +136,7 @@ namespace LorroMex.Game
                 anzahlAufgaben: config.AnzahlAufgaben,
                 anzahlTrainingsAufgaben: config.AnzahlTrainingsaufgaben,
                 numTasksBeforeHidingTheText: levelParameter.NumTasksBeforeHidingTheText,
-                numTasksBeforHidingTheOrderHint: levelParameter.NumTasksBeforHidingTheOrderHint,
+                numTasksBeforeHidingTheOrderHint: levelParameter.NumTasksBeforeHidingTheOrderHint,
                 includeTraining: includeTraining);
         }
 

@@ -62,7 +62,7 @@ namespace LorroMex.Game
                 old.Dispose();
             labelRule.Text = task.TaskIndex < phase.NumTasksBeforeHidingTheText ? task.TaskType.ShortTaskDescription : "";
             string order = "";
-            if (task.TaskIndex < phase.NumTasksBeforHidingTheOrderHint)
+            if (task.TaskIndex < phase.NumTasksBeforeHidingTheOrderHint)
                 for (int i = task.TaskIndex; i < task.TaskIndex + 4; i++)
                     order += string.Format(i == task.TaskIndex ? "[{0}] " : "{0} ", i / phase.NumSameTasks % 2 == 0 ? 'A' : 'B');
             labelOrder.Text = order;

@@ -23,18 +23,18 @@ namespace LorroMex.Game
         }
 
         public LevelParameter(string levelDescription, bool defaultLevel, int anzahlErfolgeBevorAufstieg, int anzahlMisserfolgeBevorAbstieg,
-            EsGameMode gameMode, int numTasksBeforeHidingTheText, int numTasksBeforHidingTheOrderHint, float levelFactor)
+            EsGameMode gameMode, int numTasksBeforeHidingTheText, int numTasksBeforeHidingTheOrderHint, float levelFactor)
             : base(levelDescription, defaultLevel, anzahlErfolgeBevorAufstieg, anzahlMisserfolgeBevorAbstieg)
         {
             GameMode = gameMode;
             NumTasksBeforeHidingTheText = numTasksBeforeHidingTheText;
-            NumTasksBeforHidingTheOrderHint = numTasksBeforHidingTheOrderHint;
+            NumTasksBeforeHidingTheOrderHint = numTasksBeforeHidingTheOrderHint;
             LevelFactor = levelFactor;
         }
 
         public EsGameMode GameMode { get; set; }
         public int NumTasksBeforeHidingTheText { get; set; }
-        public int NumTasksBeforHidingTheOrderHint { get; set; }
+        public int NumTasksBeforeHidingTheOrderHint { get; set; }
         /// <summary>
         /// Faktor, mit dem GameResults die Punkte dieses Levels gewichtet.
         /// </summary>
