@@ -148,8 +148,8 @@ namespace LorroMex.Game
                 // Each error costs three tasks' worth of weight. For example, 50 tasks with 5
                 // errors give a factor of 35/50 = 0.7, and 17 or more errors give 0. When NumTasks
                 // is 0 the result is NaN.
-                double istGemacht = Math.Max(0.0,(NumTasks - 3.0 * NumErrors)/NumTasks);
-                result *= istGemacht;
+                double errorFactor = Math.Max(0.0,(NumTasks - 3.0 * NumErrors)/NumTasks);
+                result *= errorFactor;
 
                 
 
