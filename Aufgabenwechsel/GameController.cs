@@ -116,7 +116,7 @@ namespace LorroMex.Game
             if (results.NumTasks > 0)
             {
                 CsPlayResultPoints pr = new CsPlayResultPoints(FmGlobalUsers.CurrentUserId);
-                pr[0] = results.Points;
+                pr[CsPlayResultPoints.PointIndex] = results.Points;
                 // Als Fehlerquote gespeichert.
                 pr[1] = 100 - results.PercentCorrectResults;
                 pr[2] = results.AverageReactionTimeEqualTasks;
