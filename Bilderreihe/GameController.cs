@@ -86,7 +86,7 @@ namespace LorroMex.Game
             GameState = EsGameState.AnzeigeEndergebnis;
             GameView.SetResult(gameResults, MyConfig.ShowResultDetails);
             CsPlayResultPoints pr = new CsPlayResultPoints(FmGlobalUsers.CurrentUserId);
-            pr[0] = gameResults.Points;
+            pr[CsPlayResultPoints.PointIndex] = gameResults.Points;
             pr[1] = gameResults.NumCorrectOrderAndPosition;
             pr[2] = gameResults.NumSortImages;
             pr[3] = gameResults.LearningDuration;
