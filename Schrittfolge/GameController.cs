@@ -85,7 +85,7 @@ namespace LorroMex.Game
             GameView.ShowSteps(Task, Errors);
             GameView.SetResult(gameResults, MyConfig.ShowResultDetails);
             CsPlayResultPoints pr = new CsPlayResultPoints(FmGlobalUsers.CurrentUserId);
-            pr[0] = gameResults.Points;
+            pr[CsPlayResultPoints.PointIndex] = gameResults.Points;
             pr[1] = gameResults.ErrorRateInPercent;
             pr[2] = gameResults.ReorderDuration;
             pr[3] = gameResults.ReorderDurationPerStep;
