@@ -26,7 +26,7 @@ namespace LorroMex.Game
 
             for (int i = 0; i < sequenceToCheck.Count; i++)
             {
-                if (GetError(sequenceToCheck, originalSequence, i, result))
+                if (CheckEntry(sequenceToCheck, originalSequence, i, result))
                     numCorrectEntries++;
             }
 
@@ -40,18 +40,18 @@ namespace LorroMex.Game
         /// <param name="originalSequence"></param>
         public static void Repair(Sequence sequenceToCheck, Sequence originalSequence)
         {
-            bool finished = false;
+            bool moved = false;
             do
             {
                 for (int i = 0; i < sequenceToCheck.Count; i++)
                 {
-                    // As written, the do-while repeats only while an index needs no move.
-                    finished = !Repair(sequenceToCheck, originalSequence, i);
-                    if (finished)
+                    // After each move the pass starts again, until a pass moves no step.
+                    moved = !Repair(sequenceToCheck, originalSequence, i);
+                    if (moved)
                         break;                    
                 }
             } 
-            while (finished);
+            while (moved);
 
         }
 
@@ -98,7 +98,7 @@ namespace LorroMex.Game
         /// <param name="originalSequence"></param>
         /// <param name="idx"></param>
         /// <param name="errorList"></param>
-        private static bool GetError(Sequence sequenceToCheck, Sequence originalSequence, int idx, SequenceErrorList errorList)
+        private static bool CheckEntry(Sequence sequenceToCheck, Sequence originalSequence, int idx, SequenceErrorList errorList)
         {
             List<SequenceEntry> errorEntries = GetAllMisplacedRequiredEntries(sequenceToCheck, originalSequence, idx);
             if (errorEntries.Count > 0)
