@@ -96,7 +96,7 @@ namespace LorroMex.Tests
 		public void RichTextBuildsRtfThatARichTextBoxShows()
 		{
 			var text = new FmRichText { FontSize = 24, Colors = new List<Color> { Color.Red, Color.Blue } };
-			Assert.True(text.IsEmtpy);
+			Assert.True(text.IsEmpty);
 			text.AddBoldText("Fett").AddText(" normal\r\nzweite Zeile").AddColoredText(1, " blau").AddUnderlinedText(" unten");
 			string rtf = text.ToString();
 			Assert.Contains("{\\fonttbl{\\f0\\fnil\\fcharset0 Microsoft Sans Serif;}}{\\colortbl ;\\red255\\green0\\blue0;\\red0\\green0\\blue255;}", rtf);

@@ -68,7 +68,7 @@ namespace LorroMex.Helper
             }
         }
 
-        public bool IsEmtpy{get{return rtfText == string.Empty;}}
+        public bool IsEmpty{get{return rtfText == string.Empty;}}
 
         public FmRichText AddText(string text)
         {

@@ -11,7 +11,7 @@ namespace LorroMex.Helper
         T _0 { get; }
         T _1 { get; }
         T Add(T a, T b);
-        T Substract(T a, T b);
+        T Subtract(T a, T b);
         T Multiply(T a, T b);
         T Divide(T a, T b);
     }

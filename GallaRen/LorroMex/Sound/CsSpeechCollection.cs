@@ -196,7 +196,7 @@ namespace LorroMex.Sound
 
       if (user != null && user.AnredeMitDu)
       {
-        string duVersion = CsSpeechEntry.GetWafeFileForAnredeDu(waveFile);
+        string duVersion = CsSpeechEntry.GetWaveFileForAnredeDu(waveFile);
         wavePath = Path.Combine(directory, duVersion);
         if (File.Exists(wavePath))
           return wavePath;

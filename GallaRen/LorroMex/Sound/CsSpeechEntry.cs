@@ -33,7 +33,7 @@ namespace LorroMex.Sound
     #endregion
 
     #region Helper
-    static public string GetWafeFileForAnredeDu(string waveFile)
+    static public string GetWaveFileForAnredeDu(string waveFile)
     {
       if (string.IsNullOrEmpty(waveFile))
         return "";

@@ -23,10 +23,10 @@ namespace LorroMex.Sound
     static FmAudioChannel soundQueueChannel;
     static Timer silenceTimer;
 
-    internal class FmAudioQueueSlience
+    internal class FmAudioQueueSilence
     {
       public int Time;
-      public FmAudioQueueSlience(int time)
+      public FmAudioQueueSilence(int time)
       {
         Time = time;
       }
@@ -110,7 +110,7 @@ namespace LorroMex.Sound
       if (!CreateQueue() || errorFlag)
         return;
 
-      syncSoundQueue.Enqueue(new FmAudioQueueSlience(silenceTime));
+      syncSoundQueue.Enqueue(new FmAudioQueueSilence(silenceTime));
       StartPlaying();
     }
 
@@ -230,9 +230,9 @@ namespace LorroMex.Sound
           return;
         }
 
-        if (param.GetType() == typeof(FmAudioQueueSlience))
+        if (param.GetType() == typeof(FmAudioQueueSilence))
         {
-          StartSilenceTimer(((FmAudioQueueSlience)param).Time);
+          StartSilenceTimer(((FmAudioQueueSilence)param).Time);
         }
         else
         {
