@@ -184,12 +184,12 @@ namespace LorroMex.Helper
         {
             // Reads the machine-level variable rather than the process one, so the answer reflects
             // the installed system, not the bitness of this process.
-            string os = Environment.GetEnvironmentVariable("PROCESSOR_ARCHITECTURE", EnvironmentVariableTarget.Machine);
-            if (os == null)
+            string processorArchitecture = Environment.GetEnvironmentVariable("PROCESSOR_ARCHITECTURE", EnvironmentVariableTarget.Machine);
+            if (processorArchitecture == null)
                 return Environment.Is64BitOperatingSystem;
 
             // Any value not beginning with "x86" is reported as 64 bit.
-            if (os.StartsWith("x86"))
+            if (processorArchitecture.StartsWith("x86"))
             {
                 return false;
             }

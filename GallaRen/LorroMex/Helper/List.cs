@@ -75,21 +75,21 @@ namespace LorroMex.Helper
                 throw new ArgumentException("Es wurde keine getValue-Methode übergeben!");
 
 
-            IFmNumeric<TRet> ret = (IFmNumeric<TRet>)(object)new FmNumeric();
+            IFmNumeric<TRet> numeric = (IFmNumeric<TRet>)(object)new FmNumeric();
 
-            TRet div = ret._0;
-            TRet numRet = ret._0;
+            TRet count = numeric._0;
+            TRet sum = numeric._0;
 
             foreach(TSource sourceItem in source)
             {
-                numRet = ret.Add(getValue(sourceItem), numRet);
+                sum = numeric.Add(getValue(sourceItem), sum);
                 // Counts the items in TRet arithmetic, so the division needs no separate
                 // int-to-TRet conversion.
-                div = ret.Add(div, ret._1);
+                count = numeric.Add(count, numeric._1);
             }
 
             // An empty source divides zero by zero, and the outcome depends on FmNumeric.Divide.
-            return ret.Divide(numRet, div);
+            return numeric.Divide(sum, count);
         }
 
         public static TRet Sum<TSource, TRet>(this IEnumerable<TSource> source, GetValueDelegate<TSource, TRet> getValue)
@@ -99,13 +99,13 @@ namespace LorroMex.Helper
                 throw new ArgumentException("Es wurde keine getValue-Methode übergeben!");
 
 
-            IFmNumeric<TRet> ret = (IFmNumeric<TRet>)(object)new FmNumeric();
+            IFmNumeric<TRet> numeric = (IFmNumeric<TRet>)(object)new FmNumeric();
 
-            TRet sum = ret._0;
+            TRet sum = numeric._0;
 
             foreach (TSource sourceItem in source)
             {
-                sum = ret.Add(getValue(sourceItem), sum);
+                sum = numeric.Add(getValue(sourceItem), sum);
             }
 
             return sum;

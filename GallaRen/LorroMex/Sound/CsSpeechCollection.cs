@@ -51,8 +51,8 @@ namespace LorroMex.Sound
     /// </summary>
     public void EnqueueWave(string id)
     {
-      string temp = string.Empty;
-      string waveFile = GetWave(id, ref temp);
+      string entryText = string.Empty;
+      string waveFile = GetWave(id, ref entryText);
       if (waveFile != null)
         FmAudioQueue.EnqueueWave(waveFile);
     }
@@ -118,8 +118,8 @@ namespace LorroMex.Sound
     /// <param name="id"></param>
     public void PlayImmediate(string id)
     {
-      string temp = string.Empty;
-      string waveFile = GetWave(id, ref temp);
+      string entryText = string.Empty;
+      string waveFile = GetWave(id, ref entryText);
       if (waveFile != null)
         FmAudioQueue.PlayImmediate(waveFile);
     }
@@ -233,8 +233,8 @@ namespace LorroMex.Sound
 
     public string GetWave(string id)
     {
-      string temp = string.Empty;
-      return GetWave(id, ref temp);
+      string entryText = string.Empty;
+      return GetWave(id, ref entryText);
     }
 
     /// <summary>

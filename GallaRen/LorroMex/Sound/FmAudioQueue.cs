@@ -219,10 +219,10 @@ namespace LorroMex.Sound
           isPlaying = false;
           return;
         }
-        object param = null;
+        object item = null;
         try
         {
-          param = syncSoundQueue.Dequeue();
+          item = syncSoundQueue.Dequeue();
         }
         catch (Exception)
         {
@@ -230,14 +230,14 @@ namespace LorroMex.Sound
           return;
         }
 
-        if (param.GetType() == typeof(FmAudioQueueSilence))
+        if (item.GetType() == typeof(FmAudioQueueSilence))
         {
-          StartSilenceTimer(((FmAudioQueueSilence)param).Time);
+          StartSilenceTimer(((FmAudioQueueSilence)item).Time);
         }
         else
         {
-          var sq = (FmAudioQueueEntry)param;
-          FmAudioPlayer.Play(soundQueueChannel, sq.Path, sq.Looped, sq.Volume, SoundQueueChannelSoundFinished, true);
+          var entry = (FmAudioQueueEntry)item;
+          FmAudioPlayer.Play(soundQueueChannel, entry.Path, entry.Looped, entry.Volume, SoundQueueChannelSoundFinished, true);
         }
         isPlaying = true;
       }
