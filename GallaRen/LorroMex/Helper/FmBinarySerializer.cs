@@ -3,7 +3,7 @@ namespace LorroMex.Helper
 {
 	public static class FmBinarySerializer
 	{
-        public static bool Serialize(string Path, object obj)
+        public static bool Serialize(string path, object obj)
         {
             System.IO.Stream stream = null;
             try
@@ -11,14 +11,14 @@ namespace LorroMex.Helper
 		        System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binaryFormat = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
                 FileIO.RepeatOnIoException(delegate
                 {
-                    stream = new System.IO.FileStream(Path, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.None);
+                    stream = new System.IO.FileStream(path, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.None);
                 });
                 binaryFormat.Serialize(stream, obj);
                 return true;
             }
             catch (Exception ex)
             {
-                FmExceptionHandling.LogException(ex, "Fehler beim Schreiben der Datei '" + Path + "'");
+                FmExceptionHandling.LogException(ex, "Fehler beim Schreiben der Datei '" + path + "'");
                 return false;
             }
             finally
@@ -28,7 +28,7 @@ namespace LorroMex.Helper
             }
         }
 
-		public static object Deserialize(string Path)
+		public static object Deserialize(string path)
 		{
             System.IO.Stream stream = null;
 			try
@@ -36,13 +36,13 @@ namespace LorroMex.Helper
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binaryFormat = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
                 FileIO.RepeatOnIoException(delegate
                 {
-                    stream = new System.IO.FileStream(Path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.None);
+                    stream = new System.IO.FileStream(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.None);
                 });
                 return binaryFormat.Deserialize(stream);
 			}
 			catch (Exception ex)
 			{
-                FmExceptionHandling.LogException(ex, "Fehler beim Lesen der Datei '" + Path + "'");
+                FmExceptionHandling.LogException(ex, "Fehler beim Lesen der Datei '" + path + "'");
                 return null;
             }
 			finally

@@ -10,31 +10,31 @@ namespace LorroMex.Helper
     public static class FmXmlSerializer
     {
         #region Streaming to file
-        public static bool Serialize(string Path, object obj)
+        public static bool Serialize(string path, object obj)
         {
-            System.IO.Stream FileStream = null;
+            System.IO.Stream fileStream = null;
             try
             {
                 XmlSerializer serializer = XmlSerializerCache.Get(obj.GetType());
                 FileIO.RepeatOnIoException(delegate
                 {
-                    FileStream = new FileStream(Path, FileMode.Create);
+                    fileStream = new FileStream(path, FileMode.Create);
                 });
 
-                XmlTextWriter textWriter = new XmlTextWriter(FileStream, new UTF8Encoding());
+                XmlTextWriter textWriter = new XmlTextWriter(fileStream, new UTF8Encoding());
                 textWriter.Formatting = Formatting.Indented;
                 serializer.Serialize(textWriter, obj);
                 return true;
             }
             catch (Exception ex)
             {
-                FmExceptionHandling.LogException(ex, "Fehler beim Schreiben der Datei '" + Path + "'");
+                FmExceptionHandling.LogException(ex, "Fehler beim Schreiben der Datei '" + path + "'");
                 return false;
             }
             finally
             {
-                if (FileStream != null)
-                    FileStream.Close();
+                if (fileStream != null)
+                    fileStream.Close();
             }
         }
 
@@ -59,63 +59,63 @@ namespace LorroMex.Helper
         /// Konvertiert ein Objekt in eine Datei und speichert es als XML-Datei ab. Zusätzlich
         /// wird eine Sicherungskopie geschrieben.
         /// </summary>
-        /// <param name="Path">Dateipfad des Datenobjekts.</param>
-        /// <param name="BackupPath">Dateipfad der Sicherungskopie des Datenobjekts.</param>
+        /// <param name="path">Dateipfad des Datenobjekts.</param>
+        /// <param name="backupPath">Dateipfad der Sicherungskopie des Datenobjekts.</param>
         /// <param name="obj">Zu serialisierendes Datenobjekt.</param>
         /// <returns>
         /// <code>True</code> falls die Operation erfolgreich war, <code>False</code> sonst.
         /// </returns>
-        public static bool Serialize(string Path, string BackupPath, object obj)
+        public static bool Serialize(string path, string backupPath, object obj)
         {
-            if (!Serialize(Path, obj))
+            if (!Serialize(path, obj))
                 return false;
 
-            return Serialize(BackupPath, obj);
+            return Serialize(backupPath, obj);
         }
 
         /// <summary>
         /// Konvertiert eine XML-Datei in ein Objekt.
         /// </summary>
         /// <param name="objectType">Type of the stored object.</param>
-        /// <param name="Path">Dateipfad des zu deserialisierenden Datenobjekts.</param>
+        /// <param name="path">Dateipfad des zu deserialisierenden Datenobjekts.</param>
         /// <returns>
         /// Das deserialisierte Datenobjekt im Erfolgsfall, sonst <code>null</code>.
         /// </returns>
-        public static object Deserialize(string Path, Type objectType)
+        public static object Deserialize(string path, Type objectType)
         {
-            Stream FileStream = null;
+            Stream fileStream = null;
             try
             {
                 XmlSerializer serializer = XmlSerializerCache.Get(objectType);
                 FileIO.RepeatOnIoException(delegate
                 {
-                    FileStream = new FileStream(Path, FileMode.Open, FileAccess.Read);
+                    fileStream = new FileStream(path, FileMode.Open, FileAccess.Read);
                 });
 
-                XmlTextReader reader = new XmlTextReader(FileStream);
+                XmlTextReader reader = new XmlTextReader(fileStream);
                 reader.DtdProcessing = DtdProcessing.Prohibit;
                 reader.XmlResolver = null;
                 return serializer.Deserialize(reader);
             }
             catch (Exception ex)
             {
-                FmExceptionHandling.LogException(ex, "Fehler beim Lesen der Datei '" + Path + "'");
+                FmExceptionHandling.LogException(ex, "Fehler beim Lesen der Datei '" + path + "'");
                 return null;
             }
             finally
             {
-                if (FileStream != null)
-                    FileStream.Close();
+                if (fileStream != null)
+                    fileStream.Close();
             }
         }
 
-        public static object Deserialize(string Path, string BackupPath, Type objectType)
+        public static object Deserialize(string path, string backupPath, Type objectType)
         {
-            object obj = Deserialize(Path, objectType);
+            object obj = Deserialize(path, objectType);
             if (obj != null)
                 return obj;
 
-            return Deserialize(BackupPath, objectType);
+            return Deserialize(backupPath, objectType);
         }
         #endregion
     }
