@@ -267,7 +267,7 @@ namespace LorroMex.Helper
             CurrentOS = GetOsVersion();
 
             // Relies on the ascending enum values, so Win7 (8) against WinXP (5) yields true.
-            if ((int)CurrentOS >= (int)versionToCompare)
+            if (CurrentOS >= versionToCompare)
             {
                 return true;
             }
