@@ -244,9 +244,7 @@ namespace LorroMex.Helper
             // The text goes between name and extension, e.g. "x.dat" with "_old" gives
             // "x_old.dat".
             string onlyName = System.IO.Path.GetFileNameWithoutExtension(filePath) + additionalText + extension;
-            string newFilePath = System.IO.Path.Combine(directory, onlyName);
-
-            return newFilePath;
+            return System.IO.Path.Combine(directory, onlyName);
         }
 
         //////////////////////////////////////////////////////////////////////////

@@ -242,18 +242,14 @@ namespace LorroMex.Helper
         **********************************************************************/
         public string GetNativeVersionString()
         {
-            string NativeVersionString;
-
             // For example: "Win32NT 6.1 (Build 7601), Service Pack 1, 64bit".
-            NativeVersionString = String.Format("{0} {1}.{2} (Build {3}), {4}, {5}", 
+            return String.Format("{0} {1}.{2} (Build {3}), {4}, {5}", 
                                                 Environment.OSVersion.Platform,
                                                 Environment.OSVersion.Version.Major,
                                                 Environment.OSVersion.Version.Minor,
                                                 Environment.OSVersion.Version.Build,
                                                 Environment.OSVersion.ServicePack,
                                                 GetArchitectureString());
-
-            return NativeVersionString;
         }
 
         /** ********************************************************************
