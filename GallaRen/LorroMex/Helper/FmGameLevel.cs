@@ -216,10 +216,10 @@ namespace LorroMex.Helper
 		{
 
             int maxLevel = 0;
-            foreach (FmLevelParameter slp in LevelParameterCollection)
+            foreach (FmLevelParameter lev in LevelParameterCollection)
             {
-				if (slp.Level > maxLevel)
-					maxLevel = slp.Level;
+				if (lev.Level > maxLevel)
+					maxLevel = lev.Level;
             }
             return maxLevel;
         }

@@ -130,17 +130,17 @@ namespace LorroMex.Helper
             return convertedList;
         }
 
-        public static List<TResultList> CreateTransformedList<T, TResultList>(this List<T> list, GetValueDelegate<T, TResultList> getValue)
+        public static List<TResult> CreateTransformedList<T, TResult>(this List<T> list, GetValueDelegate<T, TResult> getValue)
         {
             
             if (getValue == null)
                 throw new ArgumentNullException("Die getValue-Methode darf nicht null sein.");
 
-            List<TResultList> transformedList = new List<TResultList>();
+            List<TResult> transformedList = new List<TResult>();
 
             foreach(T item in list)
             {
-                TResultList transformedValue = getValue(item);
+                TResult transformedValue = getValue(item);
 
                 // Null results are dropped, so the result can be shorter than the input; value
                 // types are never null and are always kept.
