@@ -216,10 +216,10 @@ namespace LorroMex.Helper
 		{
 
             int maxLevel = 0;
-            foreach (FmLevelParameter slp in LevelParameterCollection)
+            foreach (FmLevelParameter lev in LevelParameterCollection)
             {
-				if (slp.Level > maxLevel)
-					maxLevel = slp.Level;
+				if (lev.Level > maxLevel)
+					maxLevel = lev.Level;
             }
             return maxLevel;
         }
@@ -452,62 +452,4 @@ namespace LorroMex.Helper
 
 		#endregion
 	}
-
-    public class FmGameLevelNumErrors_OBSOLETE : FmGameLevel
-    {
-        public FmGameLevelNumErrors_OBSOLETE(int GameID) : base(GameID)
-        {
-        }
-
-        private int numErrors = -1;
-        public int NumErrors
-        {
-            get { return numErrors; }
-            set { numErrors = value; }
-        }
-
-        protected override FmLevelParameter ComputeNextLevel(int variationId,
-            GallaRen.Config.FmLevelConfig levelConfig, GallaRen.Data.CsPlayDataBase lastResult)
-        {
-            if (NumErrors == -1)
-                throw new Exception("Die Property 'NumErrors' wurde nicht gesetzt!");
-
-            FmLevelParameterNumErrors_OBSOLETE lp = ((FmLevelParameterNumErrors_OBSOLETE)CurrentLevel);
-
-			if (NumErrors <= lp.AnzahlFehlerFürAufstieg)
-				IncreaseLevel(levelConfig);
-
-			if (NumErrors >= lp.AnzahlFehlerFürAbstieg)
-				DecreaseLevel(levelConfig);
-
-            return CurrentLevel;
-        }
-    }
-
-    public class FmLevelParameterNumErrors_OBSOLETE : FmLevelParameter
-    {
-        #region attributes
-        private int anzahlFehlerFürAufstieg;
-        private int anzahlFehlerFürAbstieg;
-        #endregion
-
-        public FmLevelParameterNumErrors_OBSOLETE(string levelDescription, bool defaultLevel,
-            int AnzahlFehlerFürAufstieg, int AnzahlFehlerFürAbstieg) :
-            base(levelDescription, defaultLevel, 1, 1)
-        {
-			anzahlFehlerFürAbstieg = AnzahlFehlerFürAbstieg;
-		    this.AnzahlFehlerFürAufstieg = AnzahlFehlerFürAufstieg;
-        }
-
-        public int AnzahlFehlerFürAufstieg
-        {
-            get { return anzahlFehlerFürAufstieg; }
-            set { anzahlFehlerFürAufstieg = value; }
-        }
-        public int AnzahlFehlerFürAbstieg
-        {
-            get { return anzahlFehlerFürAbstieg; }
-            set { anzahlFehlerFürAbstieg = value; }
-        }
-    }
 }

@@ -184,12 +184,12 @@ namespace LorroMex.Helper
         {
             // Reads the machine-level variable rather than the process one, so the answer reflects
             // the installed system, not the bitness of this process.
-            string os = Environment.GetEnvironmentVariable("PROCESSOR_ARCHITECTURE", EnvironmentVariableTarget.Machine);
-            if (os == null)
+            string processorArchitecture = Environment.GetEnvironmentVariable("PROCESSOR_ARCHITECTURE", EnvironmentVariableTarget.Machine);
+            if (processorArchitecture == null)
                 return Environment.Is64BitOperatingSystem;
 
             // Any value not beginning with "x86" is reported as 64 bit.
-            if (os.StartsWith("x86"))
+            if (processorArchitecture.StartsWith("x86"))
             {
                 return false;
             }
@@ -242,18 +242,14 @@ namespace LorroMex.Helper
         **********************************************************************/
         public string GetNativeVersionString()
         {
-            string NativeVersionString;
-
             // For example: "Win32NT 6.1 (Build 7601), Service Pack 1, 64bit".
-            NativeVersionString = String.Format("{0} {1}.{2} (Build {3}), {4}, {5}", 
+            return String.Format("{0} {1}.{2} (Build {3}), {4}, {5}", 
                                                 Environment.OSVersion.Platform,
                                                 Environment.OSVersion.Version.Major,
                                                 Environment.OSVersion.Version.Minor,
                                                 Environment.OSVersion.Version.Build,
                                                 Environment.OSVersion.ServicePack,
                                                 GetArchitectureString());
-
-            return NativeVersionString;
         }
 
         /** ********************************************************************
@@ -267,7 +263,7 @@ namespace LorroMex.Helper
             CurrentOS = GetOsVersion();
 
             // Relies on the ascending enum values, so Win7 (8) against WinXP (5) yields true.
-            if ((int)CurrentOS >= (int)versionToCompare)
+            if (CurrentOS >= versionToCompare)
             {
                 return true;
             }

@@ -23,10 +23,10 @@ namespace LorroMex.Sound
     static FmAudioChannel soundQueueChannel;
     static Timer silenceTimer;
 
-    internal class FmAudioQueueSlience
+    internal class FmAudioQueueSilence
     {
       public int Time;
-      public FmAudioQueueSlience(int time)
+      public FmAudioQueueSilence(int time)
       {
         Time = time;
       }
@@ -110,7 +110,7 @@ namespace LorroMex.Sound
       if (!CreateQueue() || errorFlag)
         return;
 
-      syncSoundQueue.Enqueue(new FmAudioQueueSlience(silenceTime));
+      syncSoundQueue.Enqueue(new FmAudioQueueSilence(silenceTime));
       StartPlaying();
     }
 
@@ -219,10 +219,10 @@ namespace LorroMex.Sound
           isPlaying = false;
           return;
         }
-        object param = null;
+        object item = null;
         try
         {
-          param = syncSoundQueue.Dequeue();
+          item = syncSoundQueue.Dequeue();
         }
         catch (Exception)
         {
@@ -230,14 +230,14 @@ namespace LorroMex.Sound
           return;
         }
 
-        if (param.GetType() == typeof(FmAudioQueueSlience))
+        if (item.GetType() == typeof(FmAudioQueueSilence))
         {
-          StartSilenceTimer(((FmAudioQueueSlience)param).Time);
+          StartSilenceTimer(((FmAudioQueueSilence)item).Time);
         }
         else
         {
-          var sq = (FmAudioQueueEntry)param;
-          FmAudioPlayer.Play(soundQueueChannel, sq.Path, sq.Looped, sq.Volume, SoundQueueChannelSoundFinished, true);
+          var entry = (FmAudioQueueEntry)item;
+          FmAudioPlayer.Play(soundQueueChannel, entry.Path, entry.Looped, entry.Volume, SoundQueueChannelSoundFinished, true);
         }
         isPlaying = true;
       }
